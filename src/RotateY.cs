@@ -1,0 +1,40 @@
+using UnityEngine;
+using DG.Tweening;
+
+/// <summary>
+/// Spins a transform endlessly around its local Y axis. A duration of 5 gives 72 degrees a second.
+/// </summary>
+public class RotateY : MonoBehaviour
+{
+    [SerializeField]
+    private Transform m_object;
+
+    private Tweener m_Tweener;
+    [SerializeField]
+    private float m_Duration = 5;
+    public void OnEnable()
+    {
+        StartAnim(m_object);
+    }
+
+    /// <summary>
+    /// With no target given, the component's own transform spins.
+    /// </summary>
+    public void StartAnim(Transform m_Transform)
+    {
+        if (m_Transform == null)
+        {
+            m_Transform = this.transform;
+        }
+        m_Tweener = m_Transform.DORotate(new Vector3(0, -360, 0), m_Duration, RotateMode.LocalAxisAdd).SetLoops(-1).SetEase(Ease.Linear);
+    }
+
+    public void Stop()
+    {
+        if (m_Tweener != null)
+        {
+            // Kill(false) stops the tween where it is instead of jumping to its end.
+            m_Tweener.Kill(false);
+        }
+    }
+}
