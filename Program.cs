@@ -4,5 +4,7 @@ public static class Program
 {
     public static void Main(string[] args)
     {
+        new UnityEngine.GameObject("GameMgr").AddComponent<SydaTia.Game.GameMgr>();
+        UnityEngine.Player.Run(System.Console.In, System.Console.Out);
     }
 }

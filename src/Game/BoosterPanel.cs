@@ -86,8 +86,8 @@ namespace SydaTia.Game
         {
             if (isShowSuccess && isRewardSuccess)
             {
-                // 3600 seconds, which is one hour of boost per ad.
-                DataClassHandler<PlayerInfo>.data.AddRateTime(3600);
+                // 3600 seconds, one hour of boost per ad; each ad also raises the boost level.
+                DataClassHandler<PlayerInfo>.data.AddRateTime(3600, true);
             }
             else
             {

@@ -25,8 +25,8 @@ namespace SydaTia.Game
 
         protected override void OnUIInit()
         {
-            TSingleton<EventSystem>.S.Register(EventID.OnUnlockNewCashier, UpdateNewCashier);
-            TSingleton<EventSystem>.S.Register(EventID.OnLevelUpCashier, UpdateCashierProSpeedAll);
+            TSingleton<Ixberex.EventSystem>.S.Register(EventID.OnUnlockNewCashier, UpdateNewCashier);
+            TSingleton<Ixberex.EventSystem>.S.Register(EventID.OnLevelUpCashier, UpdateCashierProSpeedAll);
             UpdateNewCashier(0);
             UpdateCashierProSpeedAll(0);
             m_BackButton.onClick.AddListener(OnBackButtonClick);
@@ -49,7 +49,7 @@ namespace SydaTia.Game
         private void OnBackButtonClick()
         {
             CloseSelfPanel();
-            TSingleton<EventSystem>.S.Send(EventID.OnRefreshCashierLevelUpButton);
+            TSingleton<Ixberex.EventSystem>.S.Send(EventID.OnRefreshCashierLevelUpButton);
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace SydaTia.Game
             {
                 // The upgrade itself is done by whoever listens for OnUpgradeAllCashier. This
                 // panel only sends the event.
-                TSingleton<EventSystem>.S.Send(EventID.OnUpgradeAllCashier);
+                TSingleton<Ixberex.EventSystem>.S.Send(EventID.OnUpgradeAllCashier);
             }
 
             else

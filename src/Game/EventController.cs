@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace SydaTia.Game
 {
-    public class EventController : TSingleton<GuideShowControl>  {
+    public class EventController : TSingleton<EventController>  {
 
 
         Dictionary<int, List<TDEvents>> m_EventDic = new Dictionary<int, List<TDEvents>>();

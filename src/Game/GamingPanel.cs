@@ -317,7 +317,7 @@ namespace SydaTia.Game
                 // 2.0.
                 for (int i = 0; i < TSingleton<CashierInfoHelper>.S.GetUnlockCashier(); i++)
                 {
-                    playerSpeed += TSingleton<CashierInfoHelper>.S.GetInfoById(i).m_PeoplePerS;
+                    playerSpeed += (float)TSingleton<CashierInfoHelper>.S.GetInfoById(i).m_PeoplePerS;
                 }
                 var guestSpeed = TMonoSingleton<LevelControl>.S.GetGuestSpeed(DataClassHandler<PlayerInfo>.data.m_GuestLevel);
                 // Equal rates count as "not faster than guests", so the bus, which adds guests, is

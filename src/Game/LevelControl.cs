@@ -267,9 +267,8 @@ namespace SydaTia.Game
                 seatAll += TSingleton<UpgradeInfoHelper>.S.GetInfoById(i).m_DiningTable;
             }
 
-            // The cast to int applies to the bracketed term before it is multiplied by the seat
-            // total.
-            int count = (int)(1 - GetGuestSpeed(DataClassHandler<PlayerInfo>.data.m_GuestLevel) / eatSpeedAll) * seatAll;
+            // The ratio is applied to the seat total before the cast to int.
+            int count = (int)((1 - GetGuestSpeed(DataClassHandler<PlayerInfo>.data.m_GuestLevel) / eatSpeedAll) * seatAll);
             return count;
         }
     }

@@ -208,7 +208,7 @@ namespace SydaTia.Game
         /// </summary>
         public void StartEat()
         {
-            eatState.BeginEat(TSingleton<UpgradeInfoHelper>.S.GetInfoById(currentRestaurantIndex).m_EatingTime);
+            eatState.BeginEat((float)TSingleton<UpgradeInfoHelper>.S.GetInfoById(currentRestaurantIndex).m_EatingTime);
             m_PayPrice = TSingleton<UpgradeInfoHelper>.S.GetInfoById(currentRestaurantIndex).GetEachGuestSpend();
         }
 

@@ -1,0 +1,7 @@
+// The chef-management contract CookManager implements.
+namespace SydaTia.Game
+{
+	public interface ICookManager
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// The scroll-page contract BaseScrollViewPage implements.
+namespace SydaTia.Game
+{
+	public interface IScrollViewAdpter<T>
+	{
+	}
+}

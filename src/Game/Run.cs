@@ -1,0 +1,5 @@
+// A callback with one argument.
+namespace SydaTia.Game
+{
+	public delegate void Run<T>(T arg);
+}
