@@ -23,7 +23,7 @@ namespace Ixberex
         public virtual void OnSingletonInit() { }
     }
 
-    // S is the scene's object of type T, or a new GameObject named like T holding it.
+    // S is the scene's object of type T, or a placeholder root named like T holding it (what the missing scene holds).
     public abstract class TMonoSingleton<T> : MonoBehaviour where T : TMonoSingleton<T>
     {
         private static T s_Instance;
@@ -37,7 +37,7 @@ namespace Ixberex
                     s_Instance = FindObjectOfType<T>();
                     if (s_Instance == null)
                     {
-                        s_Instance = new GameObject(typeof(T).Name).AddComponent<T>();
+                        s_Instance = Placeholders.SceneObject(typeof(T).Name).AddComponent<T>();
                     }
                     s_Instance.OnSingletonInit();
                 }

@@ -77,6 +77,13 @@ namespace UnityEngine
         {
             List<T> list = new List<T>();
             Collect(this, includeInactive, list);
+            // On a placeholder that holds none, ChildCount blank children hold them, standing for the prefab's parts.
+            if (list.Count == 0 && m_Placeholder && World.Addable(typeof(T)))
+            {
+                for (int i = 0; i < Placeholders.ChildCount; i++)
+                    World.Blank(typeof(T).Name + "[" + i + "]", transform).AddComponent(typeof(T));
+                Collect(this, includeInactive, list);
+            }
             return list.ToArray();
         }
         static void Collect<T>(GameObject go, bool includeInactive, List<T> list)

@@ -14,6 +14,8 @@ namespace UnityEngine
     {
         public const int ListCount = 24;
         public const int MaxDepth = 6;
+        // Parts a placeholder is asked for with GetComponentsInChildren: the chef grid's twelve slots, a lab row a restaurant.
+        public const int ChildCount = 12;
 
         // A blank placeholder root in the scene, for an object the missing scene would hold.
         public static GameObject SceneObject(string name)
@@ -262,6 +264,12 @@ namespace UnityEngine
                             if (t.IsArray) list[i] = made; else list.Add(made);
                         }
                         f.SetValue(c, list);
+                    }
+                    else if (item != null && value == null)
+                    {
+                        // Values set in the inspector (colours, points …) are blank: ListCount defaults, as for art.
+                        IList list = Array.CreateInstance(item, item.IsValueType ? Placeholders.ListCount : 0);
+                        f.SetValue(c, t.IsArray ? list : Activator.CreateInstance(t, list));
                     }
                 }
             }
