@@ -45,6 +45,7 @@ namespace SydaTia
                 TMonoSingleton<GuideMgr>.S.RegisterGuideTrigger(typeof(DelayTrigger));
                 TMonoSingleton<GuideMgr>.S.RegisterGuideTrigger(typeof(ADBoradUpdateTrigger));
                 TMonoSingleton<GuideMgr>.S.RegisterGuideTrigger(typeof(ChefMergeTrigger));
+                TMonoSingleton<GuideMgr>.S.RegisterGuideTrigger(typeof(TouchPeopleTrigger));
             }
             
         }

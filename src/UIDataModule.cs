@@ -96,7 +96,7 @@ namespace SydaTia
                 UIDataTable.AddPanelData(UIID.BusBonusPanel, null, "GamePanel/BusBonusPanel", true, 1);
                 UIDataTable.AddPanelData(UIID.GuideTipsPanel, null, "GamePanel/GuideTipsPanel", true, 1);
                 UIDataTable.AddPanelData(UIID.ChefFullPanel, null, "GamePanel/ChefFullPanel", true, 1);
-                UIDataTable.AddPanelData(UIID.FoodLabPanel, null, "GamePanel/FoodLabPanel", true, 1);
+                UIDataTable.AddPanelData(UIID.FoodLabPanel, null, "GamePanel/LabFoodPanel", true, 1);
                 UIDataTable.AddPanelData(UIID.BoosterPanel, null, "GamePanel/BoosterPanel", true, 1);
                 UIDataTable.AddPanelData(UIID.UpgradePanel, null, "GamePanel/UpgradePanel", true, 1);
                 UIDataTable.AddPanelData(UIID.TipsPanel, null, "GamePanel/TipsPanel", true, 1);

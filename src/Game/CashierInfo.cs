@@ -91,6 +91,7 @@ namespace SydaTia.Game
 
             m_UnlockPrice = m_Cashier.unlockCost;
             m_UpgradePrice = m_Cashier.upgrade;
+            m_UpgradeBigPrice = new BigInteger(m_UpgradePrice);
             m_levelLimit = m_Cashier.levelLimit;
             m_PeoplePerS = m_Cashier.check;
         }

@@ -20,7 +20,7 @@ namespace SydaTia.Game
         private Image image_Food;
         [SerializeField]
         private Text text_FoodPrice;
-        int pageIndex = 0;
+        internal int pageIndex = 0;
         List<CookItem> cookItemList;
         protected override void OnUIInit()
         {

@@ -82,7 +82,7 @@ namespace SydaTia.Game
         public int RoomIndex
         { 
             get { return roomIndex; }
-            set { CookManager.roomIndex = value; }
+            set { CookManager.roomIndex = value; cookInUsePage.pageIndex = value; }
         }
 
         /// <summary>

@@ -64,6 +64,10 @@ namespace SydaTia.Game
 
         public void Reborn()
         {
+            if (index != -1)
+            {
+                TMonoSingleton<ManController>.S.RemoveCooker(index);
+            }
             Target.SetParent(this.transform);
             TMonoSingleton<GameObjectPoolMgr>.S.Recycle("CookerWalker" + step, this.gameObject);
         }

@@ -697,12 +697,12 @@ namespace SydaTia.Game
             if (isPause)
             {
                 // When the app goes to the background, the leave time is recorded. When it comes
-                // back, the offline reward check runs again.
+                // back, the time away is measured and the offline reward check runs again.
                 DataClassHandler<PlayerInfo>.data.ResetLeaveTime();
-                DataClassHandler<PlayerInfo>.data.CheckLeaveTime();
             }
             else
             {
+                DataClassHandler<PlayerInfo>.data.CheckLeaveTime();
                 DoCheck();
             }
         }

@@ -100,7 +100,7 @@ namespace SydaTia.Game
 
         private void OnCollectBtnClick()
         {
-            DataClassHandler<PlayerInfo>.data.AddLevel(1, 1);
+            DataClassHandler<PlayerInfo>.data.AddLevel(1, range);
             OnCloseBtnClick();
         }
 

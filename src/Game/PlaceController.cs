@@ -210,8 +210,8 @@ namespace SydaTia.Game
             }
         }
         /// <summary>
-        /// Frees every unlocked table, then hides all of them. The saved table ids are kept, so
-        /// InitPlace can restore the same layout.
+        /// Frees every unlocked table, then hides and unmarks all of them. The saved table ids are
+        /// kept, so InitPlace can restore the same layout.
         /// </summary>
         public void ResetPlace()
         {
@@ -222,6 +222,7 @@ namespace SydaTia.Game
             }
             for (int m = 0; m < m_Places.Length; m++)
             {
+                m_Places[m].IsShow = false;
                 m_Places[m].gameObject.SetActive(false);
             }
             m_Per_place.Clear();

@@ -566,6 +566,7 @@ namespace SydaTia.Game
 					ChangeCashierRate(2);
 					ChangeFoodRate(1.5f); 
 					ChangeGuestRate(2);
+					TMonoSingleton<ManController>.S.RunSpawnMan();
 					break;
 				default:
 					break;

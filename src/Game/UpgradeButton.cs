@@ -50,7 +50,9 @@ namespace SydaTia.Game
 
         protected void OnDestroy()
         {
-
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnPlayerLevelUp, UpdateUI);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnMoneyRefresh, UpdateUI);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnUpgradeAllCashier, AdClick);
         }
 
         private void OnPriceValueUpdate()

@@ -10,6 +10,7 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal bool m_Scene;          // a root of the scene (assets and their parts are not)
         internal bool m_Placeholder;    // made blank by the stand-in for a missing scene or prefab part
+        internal bool m_Bare;           // a blank for a GameObject-typed field: a plain part, holding only engine types
         internal bool m_Dying;
         string m_Tag = "Untagged";
 
@@ -50,14 +51,15 @@ namespace UnityEngine
             return c;
         }
 
-        // On a placeholder a missing component is added, standing for what the prefab would hold.
+        // On a placeholder a missing component is added, standing for what the prefab would hold (on a bare one, engine types only).
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type)
         {
             foreach (Component c in m_Components)
                 if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
-            return m_Placeholder && World.Addable(type) ? AddComponent(type) : null;
+            return Adds(type) ? AddComponent(type) : null;
         }
+        bool Adds(Type type) { return m_Placeholder && World.Addable(type) && (!m_Bare || (type.Namespace ?? "").StartsWith("UnityEngine")); }
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -69,18 +71,21 @@ namespace UnityEngine
         // On a placeholder that holds none, T is added to the object itself, as for GetComponent.
         public T GetComponentInChildren<T>(bool includeInactive)
         {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : m_Placeholder && World.Addable(typeof(T)) ? (T)(object)AddComponent(typeof(T)) : default(T);
+            List<T> all = new List<T>();
+            Collect(this, includeInactive, all);
+            return all.Count > 0 ? all[0] : Adds(typeof(T)) ? (T)(object)AddComponent(typeof(T)) : default(T);
         }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> list = new List<T>();
             Collect(this, includeInactive, list);
-            // On a placeholder that holds none, ChildCount blank children hold them, standing for the prefab's parts.
-            if (list.Count == 0 && m_Placeholder && World.Addable(typeof(T)))
+            // On a placeholder that holds none, ChildCount blank children (or the holder's Parts) hold them, standing for the prefab's parts.
+            if (list.Count == 0 && Adds(typeof(T)))
             {
-                for (int i = 0; i < Placeholders.ChildCount; i++)
+                int n = Placeholders.ChildCount;
+                foreach (Component c in m_Components) if (Placeholders.Parts.ContainsKey(c.GetType().Name)) n = Placeholders.Parts[c.GetType().Name];
+                for (int i = 0; i < n; i++)
                     World.Blank(typeof(T).Name + "[" + i + "]", transform).AddComponent(typeof(T));
                 Collect(this, includeInactive, list);
             }

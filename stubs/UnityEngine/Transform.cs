@@ -42,7 +42,12 @@ namespace UnityEngine
         public Transform parent { get { return m_Parent; } set { SetParent(value); } }
         public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
         public int childCount { get { return m_Children.Count; } }
-        public Transform GetChild(int index) { return m_Children[index]; }
+        // On a placeholder the missing children up to index are made blank, as Find makes missing parts.
+        public Transform GetChild(int index)
+        {
+            while (index >= m_Children.Count && gameObject.m_Placeholder) World.Blank("Child" + m_Children.Count, this);
+            return m_Children[index];
+        }
         public void SetAsLastSibling()
         {
             if (m_Parent == null) return;
