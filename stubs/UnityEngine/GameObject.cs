@@ -84,7 +84,7 @@ namespace UnityEngine
             if (list.Count == 0 && Adds(typeof(T)))
             {
                 int n = Placeholders.ChildCount;
-                foreach (Component c in m_Components) if (Placeholders.Parts.ContainsKey(c.GetType().Name)) n = Placeholders.Parts[c.GetType().Name];
+                foreach (Component c in m_Components) if (Prefabs.Parts.ContainsKey(c.GetType().Name)) n = Prefabs.Parts[c.GetType().Name];
                 for (int i = 0; i < n; i++)
                     World.Blank(typeof(T).Name + "[" + i + "]", transform).AddComponent(typeof(T));
                 Collect(this, includeInactive, list);

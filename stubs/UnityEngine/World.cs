@@ -9,27 +9,14 @@ using UnityEngine.Events;
 namespace UnityEngine
 {
     // Serialized GameObject / Component fields left null when a component is added get blank children named like the field;
-    // serialized lists and arrays of them get ListCount. The fill goes MaxDepth components deep at most.
+    // serialized lists and arrays of them get ListCount. The fill goes MaxDepth components deep at most. Prefabs names the
+    // few facts of the missing prefabs that differ.
     public static class Placeholders
     {
         public const int ListCount = 24;
         public const int MaxDepth = 6;
         // Parts a placeholder is asked for with GetComponentsInChildren: the chef grid's twelve slots, a lab row a restaurant.
         public const int ChildCount = 12;
-        // Holders whose prefab has fewer: a room's in-use chef page shows its two slots.
-        public static readonly Dictionary<string, int> Parts = new Dictionary<string, int> { { "CookInUsePage", 2 } };
-        // Values the prefab sets in the inspector on a part, by the holder's type: a room's in-use chef slots are marked so.
-        public static readonly Dictionary<string, object> Values = new Dictionary<string, object> { { "CookInUsePage/CookItem.bInUse", true } };
-        // Parts the prefab keeps inactive until the code shows them (the chef panel's dragged chef and its two offer pages).
-        public static readonly string[] Hidden = { "CookManager.followItem", "CookManager.superChefPage", "CookManager.superMergePage" };
-        // Fields the missing prefabs leave empty, as the code shows (BaseItem's message text: no item is ever given one;
-        // a belt's dishes: SendMeal fills the list at run time).
-        public static readonly string[] Unset = { "BaseItem`1.text_msg", "DishesController.m_PerDishs" };
-        // Lists whose prefab holds another number of parts (a map's twelve rooms, six desks, a room's ten tables: its most
-        // seats; none: a room's shown tables until InitPlace, its areas to hide, found by path), and parts the prefab keeps
-        // inside another (a room's tables lie in its floor, hidden while the room is locked).
-        public static readonly Dictionary<string, int> Lists = new Dictionary<string, int> { { "TotalMap.m_EachRestaurantList", 12 }, { "CashierController.m_CashierList", 6 }, { "PlaceController.m_Places", 10 }, { "PlaceController.m_Per_place", 0 }, { "EachRestaurant.m_NeedHideArea", 0 } };
-        public static readonly Dictionary<string, string> Inside = new Dictionary<string, string> { { "EachRestaurant.m_PlaceController", "GroundIn" }, { "CookItem.starList", "Stars" } };   // a chef slot's stars lie in a row
 
         // A blank placeholder root in the scene, for an object the missing scene would hold.
         public static GameObject SceneObject(string name)
@@ -267,24 +254,23 @@ namespace UnityEngine
                 {
                     Type t = f.FieldType, item = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
                     object value = f.GetValue(c);
-                    if (Array.IndexOf(Placeholders.Unset, f.DeclaringType.Name + "." + f.Name) >= 0) continue;
                     string key = f.DeclaringType.Name + "." + f.Name;
+                    if (Array.IndexOf(Prefabs.Unset, key) >= 0) continue;
                     foreach (Component h in c.transform.m_Parent?.gameObject.m_Components ?? new List<Component>())
-                        if (Placeholders.Values.TryGetValue(h.GetType().Name + "/" + key, out object set)) f.SetValue(c, set);
+                        if (Prefabs.Values.TryGetValue(h.GetType().Name + "/" + key, out object set)) f.SetValue(c, set);
                     if (Fillable(t) && (value == null || value is Object o && !o))
                     {
-                        f.SetValue(c, Make(t, f.Name, Placeholders.Inside.TryGetValue(key, out string inside) ? c.transform.Find(inside) : c.transform));
-                        if (Array.IndexOf(Placeholders.Hidden, key) >= 0) (f.GetValue(c) as GameObject ?? ((Component)f.GetValue(c)).gameObject).SetActive(false);
+                        f.SetValue(c, Make(t, f.Name, Prefabs.Inside.TryGetValue(key, out string inside) ? c.transform.Find(inside) : c.transform));
+                        if (Array.IndexOf(Prefabs.Hidden, key) >= 0) (f.GetValue(c) as GameObject ?? ((Component)f.GetValue(c)).gameObject).SetActive(false);
                     }
                     else if (item != null && Fillable(item) && (value == null || ((IList)value).Count == 0))
                     {
-                        int count = Placeholders.Lists.TryGetValue(key, out int n) ? n : Placeholders.ListCount;
+                        int count = Prefabs.Lists.TryGetValue(key, out int n) ? n : Placeholders.ListCount;
                         IList list = t.IsArray ? Array.CreateInstance(item, count) : (IList)Activator.CreateInstance(t);
                         for (int i = 0; i < count; i++)
                         {
-                            Object made = Make(item, f.Name + "[" + i + "]", Placeholders.Inside.TryGetValue(key, out string row) ? c.transform.Find(row) : c.transform);
-                            // A part the prefab numbers in the inspector (a map's rooms) holds its place in the list.
-                            FieldInfo number = made is Component part ? Serialized(part.GetType()).FirstOrDefault(x => x.Name == "m_Index" && x.FieldType == typeof(int)) : null;
+                            Object made = Make(item, f.Name + "[" + i + "]", Prefabs.Inside.TryGetValue(key, out string row) ? c.transform.Find(row) : c.transform);
+                            FieldInfo number = made is Component part ? Serialized(part.GetType()).FirstOrDefault(x => Array.IndexOf(Prefabs.Numbered, x.DeclaringType.Name + "." + x.Name) >= 0) : null;
                             if (number != null) number.SetValue(made, i);
                             if (t.IsArray) list[i] = made; else list.Add(made);
                         }
