@@ -204,10 +204,18 @@ namespace Ixberex
             {
                 m_Inited = true;
                 OnUIInit();
+                InitPages(transform);
             }
             OnPanelOpen(args);
             OnOpen();
             AfterOpen();
+        }
+
+        // The panel's pages start right after the panel's own OnUIInit, so they find what it set up.
+        static void InitPages(Transform t)
+        {
+            foreach (AbstractPage page in t.gameObject.GetComponents<AbstractPage>()) page.Init();
+            for (int i = 0; i < t.childCount; i++) InitPages(t.GetChild(i));
         }
 
         internal void Close()
@@ -248,11 +256,15 @@ namespace Ixberex
         }
     }
 
-    // A part of a panel, shown and hidden by the game; OnUIInit runs when it wakes.
+    // A part of a panel, shown and hidden by the game; its panel runs OnUIInit once, after its own.
     public class AbstractPage : MonoBehaviour
     {
-        private void Awake()
+        private bool m_Inited;
+
+        internal void Init()
         {
+            if (m_Inited) return;
+            m_Inited = true;
             OnUIInit();
         }
 
