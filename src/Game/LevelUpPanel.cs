@@ -50,14 +50,14 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Below level 20 the bonus comes from the level table. From 20 on it is earn profit times
-        /// a random factor. The factor is truncated to two decimals so the math stays in
-        /// BigInteger: factor 1.5 and profit 1000 give 1000*150/100 = 1500.
+        /// Below level 20, the level reached, the bonus comes from the level table. From 20 on it is
+        /// earn profit times a random factor. The factor is truncated to two decimals so the math
+        /// stays in BigInteger: factor 1.5 and profit 1000 give 1000*150/100 = 1500.
         /// </summary>
         private void UpdateMyUI()
         {
             BigInteger biginterger;
-            if (m_Level < 20)
+            if (m_Level + 1 < 20)
             {
                 biginterger = new BigInteger(TDLevelTable.GetData(m_Level).levelBonus);
             } else

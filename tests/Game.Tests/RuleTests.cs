@@ -41,9 +41,9 @@ namespace SydaTia.Game.Tests
 
         public RuleTests(GameData game) { m_Game = game; }
 
-        private static PlayerInfo Player0 { get { return DataClassHandler<PlayerInfo>.data; } }
+        private static PlayerInfo PlayerData { get { return DataClassHandler<PlayerInfo>.data; } }
 
-        // A room as UpgradeInfoHelper adds one, at the level and rebirth count given, with its table row.
+        // A room made as UpgradeInfoHelper adds one, set to the level given and its table row.
         private static UpgradeInfo Room(int id, int level = 1)
         {
             UpgradeInfo info = new UpgradeInfo();
@@ -56,9 +56,9 @@ namespace SydaTia.Game.Tests
 
         private static void WithRebornCount(int count, Action check)
         {
-            int saved = Player0.m_ReBornCount;
-            Player0.m_ReBornCount = count;
-            try { check(); } finally { Player0.m_ReBornCount = saved; }
+            int saved = PlayerData.m_ReBornCount;
+            PlayerData.m_ReBornCount = count;
+            try { check(); } finally { PlayerData.m_ReBornCount = saved; }
         }
 
         [Fact]
@@ -76,7 +76,7 @@ namespace SydaTia.Game.Tests
                 Assert.Equal(prices[i], cashier.m_UpgradePrice);
             }
             Assert.Equal(6 + 0.5 * 101, cashier.m_PeoplePerS);
-            Assert.Equal(10.0 / 56.5, cashier.GetLoadTime() / 6, 9);
+            Assert.Equal(60 / 56.5, cashier.GetLoadTime(), 9);
 
             // A loaded save goes on from its saved price; a rebirth starts again from the table's.
             CashierInfo loaded = new CashierInfo { m_level = 10, m_UpgradePrice = "290", m_PeoplePerS = 6 };
@@ -121,7 +121,7 @@ namespace SydaTia.Game.Tests
                 Assert.Equal("187500", first.GetShowProfit().ToString());
                 Assert.Equal("187500", fifth.GetShowProfit().ToString());
                 Assert.Equal("187500", ninth.GetShowProfit().ToString());
-                Assert.Equal("228000", first.GetProfitNext().ToString());
+                Assert.Equal("227500", first.GetProfitNext().ToString());
             });
         }
 
@@ -129,6 +129,9 @@ namespace SydaTia.Game.Tests
         public void GuestBillTakesBothChefsInHundredthsThenTheRebirthRate()
         {
             UpgradeInfo room = Room(0);
+            room.EquipChef(0, 0);                       // a star of 0 or -1 is no chef
+            room.EquipChef(1, -1);
+            Assert.Equal("5", room.GetEachGuestSpend().ToString());
             room.EquipChef(0, -1);
             room.EquipChef(1, 0);
             Assert.Equal("5", room.GetEachGuestSpend().ToString());
@@ -178,7 +181,7 @@ namespace SydaTia.Game.Tests
         [Fact]
         public void LevelUpResetsExpSetsTheNextTargetAndPaysTheBonus()
         {
-            PlayerInfo p = Player0;
+            PlayerInfo p = PlayerData;
             int level = p.m_Level;
             double exp = p.m_Exp, target = p.denomiter;
             string gold = p.m_GoldCountStr;
@@ -204,8 +207,12 @@ namespace SydaTia.Game.Tests
                 BigInteger profit = TSingleton<UpgradeInfoHelper>.S.GetEarnProfit();
                 Assert.True(profit > 0);
                 p.m_Level = 19;
-                p.AddLevel(1, 2);
+                p.AddLevel(1);
                 Assert.Equal(double.Parse((profit * 174 / 60).ToString()), p.denomiter);
+                p.m_GoldCountStr = "0";
+                p.GetGoldCount();
+                p.AddLevel(1, 2);
+                Assert.Equal(double.Parse((profit * 180 / 60).ToString()), p.denomiter);
                 Assert.Equal((profit * 2).ToString(), p.GetGoldCount().ToString());
                 p.m_Level = TDLevelTable.count;
                 p.AddLevel(1);                          // past the table the last row serves
@@ -225,7 +232,7 @@ namespace SydaTia.Game.Tests
         [Fact]
         public void BoosterLevelsRaiseTheRatesUpToThreeAndSixHours()
         {
-            PlayerInfo p = Player0;
+            PlayerInfo p = PlayerData;
             try
             {
                 p.ResetRate();
@@ -281,11 +288,21 @@ namespace SydaTia.Game.Tests
 
         // The one test that starts the game in this process (the world and the singletons are static).
         [Fact]
-        public void ResumeMeasuresTheTimeAwayAndOffersTheCappedOfflineReward()
+        public void TappedGuestSpeedsUpAndResumeMeasuresTheTimeAwayForTheCappedOfflineReward()
         {
             new GameObject("GameMgr").AddComponent<GameMgr>();
             Player.Wait(0.5f);
             Assert.NotNull(GameObject.Find("UIRoot/GamingPanel"));
+
+            // Before the guide's first step (3.5 s) blocks map taps: tap the guests until one, walking, speeds up.
+            Transform guests = GameObject.Find("ManController/m_ManRoot").transform;
+            bool faster = false;
+            for (int frame = 0; frame < 40 && !faster; frame++)
+            {
+                for (int i = 0; i < guests.childCount; i++) Player.Execute("tap \"ManController/m_ManRoot/" + guests.GetChild(i).name + "\" Man");
+                faster = guests.GetComponentsInChildren<Man>().Any(m => m.maxSpeed > TMonoSingleton<LevelControl>.S.InitManSpeed);
+            }
+            Assert.True(faster);
 
             Player.Execute("pause");
             Player.Execute("resume");
@@ -293,7 +310,7 @@ namespace SydaTia.Game.Tests
             Assert.Null(GameObject.Find("UIRoot/OfflinePanel"));
 
             Player.Execute("pause");
-            PlayerInfo p = Player0;
+            PlayerInfo p = PlayerData;
             p.m_LeaveTime = (long.Parse(p.m_LeaveTime) - 50000).ToString();
             Player.Execute("resume");
             Assert.InRange(p.m_OfflineTime, 50000, 50002);
