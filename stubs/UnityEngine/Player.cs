@@ -142,7 +142,6 @@ namespace UnityEngine
                 Input.s_Touches.Clear();
                 Input.s_Touches.Add(new Touch { position = p, deltaPosition = p - last, phase = phase });
                 Input.s_MousePosition = last = p;
-                Input.s_Mouse = phase != TouchPhase.Ended;
                 Input.s_MouseDown = phase == TouchPhase.Began;
                 Input.s_MouseUp = phase == TouchPhase.Ended;
                 data.position = p;

@@ -90,7 +90,6 @@ namespace UnityEngine
 
         [SerializeField] Vector2 m_SizeDelta = new Vector2(100, 100);
 
-        public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
         public void SetSizeWithCurrentAnchors(Axis axis, float size)
         {
             if (axis == Axis.Horizontal) m_SizeDelta.x = size; else m_SizeDelta.y = size;
