@@ -209,7 +209,7 @@ namespace SydaTia.Game
         public void StartEat()
         {
             eatState.BeginEat((float)TSingleton<UpgradeInfoHelper>.S.GetInfoById(currentRestaurantIndex).m_EatingTime);
-            m_PayPrice = TSingleton<UpgradeInfoHelper>.S.GetInfoById(currentRestaurantIndex).GetEachGuestSpend();
+            m_PayPrice = TSingleton<UpgradeInfoHelper>.S.GetInfoById(currentRestaurantIndex).GetAllPrice();
         }
 
         public void EatEnd()

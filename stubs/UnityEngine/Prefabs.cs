@@ -21,12 +21,25 @@ namespace UnityEngine
         public static readonly Dictionary<string, object> Values = new Dictionary<string, object> { { "CookInUsePage/CookItem.bInUse", true } };
         // Fields numbered in the inspector with the part's place in its list: a map's rooms.
         public static readonly string[] Numbered = { "EachRestaurant.m_Index" };
-        // Parts kept inactive until the code shows them: the chef panel's dragged chef and its two offer pages.
-        public static readonly string[] Hidden = { "CookManager.followItem", "CookManager.superChefPage", "CookManager.superMergePage" };
+        // Parts kept inactive until the code shows them: the chef panel's dragged chef and its two offer pages; the
+        // country panel, its back button and its confirm dialog.
+        public static readonly string[] Hidden =
+        {
+            "CookManager.followItem", "CookManager.superChefPage", "CookManager.superMergePage",
+            "GamingPanel.m_RebornPanel", "GamingPanel.m_RebornBackButton", "GamingPanel.m_RebornConfirmPanel"
+        };
         // Fields left empty: BaseItem's message text (no item is ever given one).
         public static readonly string[] Unset = { "BaseItem`1.text_msg" };
         // Parts that lie inside another part: a room's tables in its floor (hidden while the room is locked), a chef slot's
-        // stars in a row.
-        public static readonly Dictionary<string, string> Inside = new Dictionary<string, string> { { "EachRestaurant.m_PlaceController", "GroundIn" }, { "CookItem.starList", "Stars" } };
+        // stars in a row; the country list in the country panel's background, and the confirm dialog's flags, texts and
+        // button in the dialog.
+        public static readonly Dictionary<string, string> Inside = new Dictionary<string, string>
+        {
+            { "EachRestaurant.m_PlaceController", "GroundIn" }, { "CookItem.starList", "Stars" },
+            { "GamingPanel.m_RebornCountryListView", "m_RebornPanel/m_RebornPanelBg" }, { "GamingPanel.m_RebornPanelBg", "m_RebornPanel" },
+            { "GamingPanel.m_BeforeCountryIcon", "m_RebornConfirmPanel" }, { "GamingPanel.m_NextCountryIcon", "m_RebornConfirmPanel" },
+            { "GamingPanel.RebornConfirmProfitCountText", "m_RebornConfirmPanel" }, { "GamingPanel.m_RebornConfirmButton", "m_RebornConfirmPanel" },
+            { "GamingPanel.m_RebornConfirmGoldText", "m_RebornConfirmPanel" }
+        };
     }
 }

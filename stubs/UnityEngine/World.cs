@@ -298,7 +298,9 @@ namespace UnityEngine
                         if (t.IsInstanceOfType(c) && !c.m_Destroyed) return c;
             Component owner = s_Filling.LastOrDefault(f => t.IsInstanceOfType(f));
             if (owner != null) return owner;
-            GameObject go = Blank(name, parent);
+            // A part that an earlier field's path (Prefabs.Inside) made blank under this name is the one this field names.
+            Transform made = parent?.m_Children.Find(c => c.name == name && !c.gameObject.m_Bare && c.gameObject.m_Components.Count == 1);
+            GameObject go = made != null ? made.gameObject : Blank(name, parent);
             go.m_Bare = t == typeof(GameObject);
             return go.m_Bare ? go : go.GetComponent(t);
         }

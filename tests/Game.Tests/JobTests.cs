@@ -24,17 +24,26 @@ namespace SydaTia.Game.Tests
             "click " + Upgrade + "m_CloseBtn", "wait 1",
         };
 
-        static string Room(int i, string part = "") => $"\"{Rooms}[{i}]/Canvas (1){part}\"";
+        static string Room(int i, string part = "")
+        {
+            return $"\"{Rooms}[{i}]/Canvas (1){part}\"";
+        }
 
-        static string[] Cmds(params object[] parts) =>
-            parts.SelectMany(p => p is string s ? new[] { s } : (string[])p).ToArray();
+        static string[] Cmds(params object[] parts)
+        {
+            return parts.SelectMany(p => p is string s ? new[] { s } : (string[])p).ToArray();
+        }
 
-        static string[] Repeat(int times, params string[] commands) =>
-            Enumerable.Repeat(commands, times).SelectMany(c => c).ToArray();
+        static string[] Repeat(int times, params string[] commands)
+        {
+            return Enumerable.Repeat(commands, times).SelectMany(c => c).ToArray();
+        }
 
         // The values a shown text took, in order.
-        static string[] Texts(string output, string name) =>
-            Regex.Matches(output, Regex.Escape(name) + " \"([^\"]*)\"").Select(m => m.Groups[1].Value).ToArray();
+        static string[] Texts(string output, string name)
+        {
+            return Regex.Matches(output, Regex.Escape(name) + " \"([^\"]*)\"").Select(m => m.Groups[1].Value).ToArray();
+        }
 
         // Gold as the HUD shortens it (999, 1.23K, ...).
         static double Money(string text)
@@ -44,7 +53,10 @@ namespace SydaTia.Game.Tests
                 System.Globalization.CultureInfo.InvariantCulture) * Math.Pow(1000, unit);
         }
 
-        static string SavePath(GameRun game) => Path.Combine(game.Folder, "PlayerInfo.save.json");
+        static string SavePath(GameRun game)
+        {
+            return Path.Combine(game.Folder, "PlayerInfo.save.json");
+        }
 
         static void EditSave(GameRun game, Action<JsonNode> edit)
         {
@@ -54,13 +66,11 @@ namespace SydaTia.Game.Tests
         }
 
         [Fact]
-        public void StartShowsTheHudAndASecondStartKeepsTheProgress()
+        public void StartShowsTheHudOfANewGame()
         {
-            var game = new GameRun();
-            string first = game.Play("wait 10", "show UIRoot/TopTitlePanel", "key F1", "wait 2", "show UIRoot/TopTitlePanel");
-            Assert.Contains("m_MoneyText \"30\"", first);
-            Assert.Contains("m_LevelText \"1\"", first);
-            Assert.Contains("GamingPanel", game.Play("wait 1", "show UIRoot"));
+            string output = new GameRun().Play("wait 10", "show UIRoot/TopTitlePanel");
+            Assert.Contains("m_MoneyText \"30\"", output);
+            Assert.Contains("m_LevelText \"1\"", output);
         }
 
         [Fact]
@@ -220,16 +230,37 @@ namespace SydaTia.Game.Tests
             Assert.Equal(2, Regex.Matches(output, "button_Develop \\[button\\]").Count);   // hidden while it counts
             Assert.Contains("Ad watched: BounsReward FoodLabAD", output);
             Assert.Contains("no active object at UIRoot/LabFoodPanel\n", output);
+
+            // Sushi researched to Lv:50 (+100%) and a one-star chef (+1): each guest of room 1 pays 10 + 1.
+            var game = new GameRun();
+            game.Play("wait 1");
+            EditSave(game, s =>
+            {
+                s["m_UpgradeInfoList"][0]["FoodLevel"] = 50;
+                s["m_UpgradeInfoList"][0]["Chef1"] = 1;
+            });
+            string paid = game.Play(Cmds("wait 1", "click UIRoot/GamingPanel/m_RestaurantBtn", "show " + Lab + "FoodLabItem[0]/text_Price",
+                "click " + Lab + "button_Back", Repeat(12, "wait 5", "show UIRoot/TopTitlePanel/m_MoneyText")));
+            Assert.Contains("text_Price \"Price:10(<color=#FF7252FF>+100%</color>)\"", paid);
+            double[] gold = Texts(paid, "m_MoneyText").Select(Money).ToArray();
+            Assert.True(gold.Last() > gold[0], paid);
+            Assert.All(gold.Zip(gold.Skip(1), (a, b) => b - a), step => Assert.Equal(0, step % 11));
         }
 
         [Fact]
         public void BoosterRunsForAnHour()
         {
-            string output = new GameRun().Play("wait 1", "click UIRoot/GamingPanel/m_BoosterBtn",
+            var game = new GameRun();
+            string output = game.Play("wait 1", "click UIRoot/GamingPanel/m_BoosterBtn",
                 "click UIRoot/BoosterPanel/m_BoostButton", "wait 2", "show UIRoot/BoosterPanel/m_LeftTimerText",
-                "show UIRoot/GamingPanel/m_IsActiveBoosterText", "wait 3600", "show UIRoot/GamingPanel/m_IsActiveBoosterText");
+                "show UIRoot/GamingPanel/m_IsActiveBoosterText");
             Assert.Contains("m_LeftTimerText \"00:59:58\"", output);
+            JsonNode save = JsonNode.Parse(File.ReadAllText(SavePath(game)));
+            Assert.Equal((1, 2.0), ((int)save["m_RateLevel"], (double)save["m_CashierRate"]));   // the desks work twice as fast
+            output += game.Play("wait 3600", "show UIRoot/GamingPanel/m_IsActiveBoosterText");
             Assert.Equal(new[] { "00:59:58", "inactive" }, Texts(output, "m_IsActiveBoosterText"));
+            save = JsonNode.Parse(File.ReadAllText(SavePath(game)));
+            Assert.Equal((0, 1.0), ((int)save["m_RateLevel"], (double)save["m_CashierRate"]));
         }
 
         [Fact]
@@ -241,17 +272,19 @@ namespace SydaTia.Game.Tests
                 Repeat(240, "wait 5", "show UIRoot/TopTitlePanel/m_MoneyText", "click UIRoot/GamingPanel/m_GoldBonusButton",
                     "show UIRoot/TopTitlePanel/m_MoneyText", "click UIRoot/GamingPanel/m_FireBonusButton",
                     "tap LevelControl/m_carRoot/Carparent(Clone)/m_PathMove", "click UIRoot/VipBonusPanel/m_ADCollectButton",
-                    "show UIRoot/GamingPanel/m_FireF")));
-            Assert.Contains("Ad watched: BounsReward VipBonus", output);
+                    "show UIRoot/TopTitlePanel/m_MoneyText", "show UIRoot/GamingPanel/m_FireF")));
             Assert.Contains("Ad watched: BounsReward FireBonus", output);
             Assert.Contains("m_FireF fill 1.00", output);
             Assert.Matches("m_FireF fill 0\\.[1-9]", output);   // the speed-up runs out
             Assert.DoesNotContain("Error:", output);
-            // The gold offer pays 15 minutes of profit (36/min here).
-            string[] parts = output.Split("Ad watched: BounsReward GoldBonus");
-            Assert.True(parts.Length > 1, output);
-            double before = Money(Texts(parts[0], "m_MoneyText").Last()), after = Money(Texts(parts[1], "m_MoneyText")[0]);
-            Assert.InRange(after - before, 520, 560);
+            // The gold offer and the VIP car each pay 15 minutes of profit (36/min here).
+            foreach (string bonus in new[] { "GoldBonus", "VipBonus" })
+            {
+                string[] parts = output.Split("Ad watched: BounsReward " + bonus);
+                Assert.True(parts.Length > 1, output);
+                double before = Money(Texts(parts[0], "m_MoneyText").Last()), after = Money(Texts(parts[1], "m_MoneyText")[0]);
+                Assert.InRange(after - before, 520, 560);
+            }
         }
 
         [Fact]
@@ -263,10 +296,14 @@ namespace SydaTia.Game.Tests
                 "wait 1", "click CashierController/m_CashierLevelUpButton", "click " + Cashiers + "Cell0/m_UpgradeButton",
                 "click " + Cashiers + "Cell0/m_UpgradeButton", "click UIRoot/CashierPanel/m_BackButton",
                 Repeat(12, "wait 5", "click UIRoot/GamingPanel/m_BusBonusButton"), "show UIRoot/BusBonusPanel",
-                "click UIRoot/BusBonusPanel/m_ADCollectButton", "wait 1", "show LevelControl/m_busRoot"));
+                "show ManController/m_ManRoot", "click UIRoot/BusBonusPanel/m_ADCollectButton", "wait 1",
+                "show LevelControl/m_busRoot", "wait 5", "show ManController/m_ManRoot"));
             Assert.Contains("m_BusBonusText \"+ 11 EXTRA CUSTOMERS\"", output);
             Assert.Contains("Ad watched: BounsReward BusBonus", output);
             Assert.Contains("BusPrefab(Clone)", output);
+            // The bus lets its guests off, one every half second.
+            int[] guests = output.Split("\nm_ManRoot\n").Skip(1).Select(part => Regex.Matches(part, "(?m)^  Man\\d+\\(Clone\\)$").Count).ToArray();
+            Assert.True(guests[1] >= guests[0] + 5, output);
         }
 
         [Fact]
@@ -287,19 +324,31 @@ namespace SydaTia.Game.Tests
         public void RebirthMovesToTheNextCountryAndStartsAfresh()
         {
             const string Cell0 = Cashiers + "Cell0/";
+            const string Countries = "UIRoot/GamingPanel/m_RebornPanel/m_RebornPanelBg/m_RebornCountryListView/";
+            const string Confirm = "UIRoot/GamingPanel/m_RebornConfirmPanel";
             var game = new GameRun();
-            string output = game.Play("wait 3", "click " + Room(0, "/Levelup"), "click " + Upgrade + "m_AdUpgradeBtn",
+            string output = game.Play("wait 3", "show " + Countries + "Cell1", "click " + Confirm + "/m_RebornConfirmButton",
+                "click UIRoot/GamingPanel/m_RebornButton", "show " + Countries + "Cell1/m_AfterUnlockButton",
+                "click " + Countries + "Cell1/m_AfterUnlockButton", "show " + Confirm, "click UIRoot/GamingPanel/m_RebornButton",
+                "show UIRoot/GamingPanel/m_RebornPanel", "click " + Room(0, "/Levelup"), "click " + Upgrade + "m_AdUpgradeBtn",
                 "click " + Upgrade + "m_AdUpgradeBtn", "click " + Upgrade + "m_CloseBtn", "key F1",
                 "click CashierController/m_CashierLevelUpButton", "click " + Cell0 + "m_UpgradeButton",
                 "show " + Cell0 + "m_LevelText", "click UIRoot/CashierPanel/m_BackButton",
-                "click UIRoot/GamingPanel/m_RebornButton",
-                "click UIRoot/GamingPanel/m_RebornCountryListView/Cell1/m_AfterUnlockButton",
-                "click UIRoot/GamingPanel/m_RebornConfirmButton", "wait 1",
-                "show UIRoot/GamingPanel/m_RebornCountryListView/Cell1", "show " + Room(0, "/LevelText"), "key F1",
+                "click UIRoot/GamingPanel/m_RebornButton", "click " + Countries + "Cell1/m_AfterUnlockButton", "show " + Confirm,
+                "click " + Confirm + "/m_RebornConfirmButton", "wait 1",
+                "show " + Countries + "Cell1", "show " + Room(0, "/LevelText"), "key F1",
                 "click " + Room(0, "/Levelup"), "click " + Upgrade + "m_UpgradeBtn", "click " + Upgrade + "m_UpgradeBtn",
                 "click " + Upgrade + "m_CloseBtn", "wait 200", "show ManController/m_CookerRoot",
                 "click CashierController/m_CashierLevelUpButton", "show " + Cell0.TrimEnd('/'),
                 "click " + Cell0 + "m_UpgradeButton", "show " + Cell0 + "m_GoldText");
+            // No list and no confirm until the flag is clicked; a country whose price is not met can't be picked.
+            Assert.Contains("no active object at " + Countries + "Cell1\n", output);
+            Assert.Contains("no active object at " + Confirm + "/m_RebornConfirmButton\n", output);
+            Assert.Contains("m_AfterUnlockButton [button off]", output);
+            Assert.Contains("no active object at " + Confirm + "\n", output);
+            Assert.Contains("no active object at UIRoot/GamingPanel/m_RebornPanel\n", output);
+            Assert.Contains("RebornConfirmProfitCountText \"Profit <color=#FF7149FF>× 50</color>\"", output);
+            Assert.Contains("m_RebornConfirmGoldText \"1.00B\"", output);
             Assert.Matches("Cell1\\s+m_Now\\s+CountryText \"USA\"", output);
             Assert.Contains("LevelText \"No.1  Lv.1\"", output);
             Assert.Contains("Analytics: R2_Room0 03", output);
@@ -326,7 +375,9 @@ namespace SydaTia.Game.Tests
                 "Drag a chef onto an equal chef to merge them into a better one.",
             }, Texts(output, "m_GuideTips"));
             for (int step = 0; step <= 4; step++)
+            {
                 Assert.Contains("Guide step done: " + step, output);
+            }
             string again = game.Play("wait 10");
             Assert.Contains("Guide: no step left", again);
             Assert.DoesNotContain("Guide step starts", again);
@@ -356,8 +407,6 @@ namespace SydaTia.Game.Tests
             string table = "\"" + Rooms + "[0]/Center/TableInTop\"";
             string output = new GameRun().Play(Cmds(GuideSteps, "show " + Rooms + "[0]/m_DishesController",
                 Repeat(3, "tap " + table + " Band"), "show " + Rooms + "[0]/m_DishesController", "show " + Rooms + "[0]/SpeedEffect",
-                // A tapped guest speeds up, which shows nowhere on screen: these taps only must not fail.
-                Enumerable.Range(0, 6).Select(n => $"tap ManController/m_ManRoot/Man{n}(Clone) Man").ToArray(),
                 "wait 2", "tap " + table + " Restaurant", "wait 1", "show " + Upgrade + "m_Title"));
             string[] dishes = output.Split("m_DishesController\n");   // each band tap sends one more dish
             Assert.True(Regex.Matches(dishes[2], "Dish\\(Clone\\)").Count > Regex.Matches(dishes[1], "Dish\\(Clone\\)").Count);

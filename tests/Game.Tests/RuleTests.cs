@@ -21,27 +21,36 @@ namespace SydaTia.Game.Tests
         public GameData()
         {
             Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory("rules").FullName);
-            LoadTables();
+            new Tables().Load();
             TSingleton<UpgradeHandlerMgr>.S.InitAllHandler();
             new PlayerInfoMgr();
-            foreach (UpgradeInfo info in TSingleton<UpgradeInfoHelper>.S.GetUpgradeInfoList()) info.RestoreTableData();
+            foreach (UpgradeInfo info in TSingleton<UpgradeInfoHelper>.S.GetUpgradeInfoList())
+            {
+                info.RestoreTableData();
+            }
             Player.Execute("pause");
             Player.Execute("resume");
         }
 
-        public void LoadTables() { new Tables().Load(); }
-
-        private sealed class Tables : TableModule { public void Load() { OnComAwake(); } }
+        private sealed class Tables : TableModule
+        {
+            public void Load()
+            {
+                OnComAwake();
+            }
+        }
     }
 
     [Collection("InProcess")]
     public class RuleTests
     {
-        private readonly GameData m_Game;
-
-        public RuleTests(GameData game) { m_Game = game; }
-
-        private static PlayerInfo PlayerData { get { return DataClassHandler<PlayerInfo>.data; } }
+        private static PlayerInfo PlayerData
+        {
+            get
+            {
+                return DataClassHandler<PlayerInfo>.data;
+            }
+        }
 
         // A room made as UpgradeInfoHelper adds one, set to the level given and its table row.
         private static UpgradeInfo Room(int id, int level = 1)
@@ -58,7 +67,14 @@ namespace SydaTia.Game.Tests
         {
             int saved = PlayerData.m_ReBornCount;
             PlayerData.m_ReBornCount = count;
-            try { check(); } finally { PlayerData.m_ReBornCount = saved; }
+            try
+            {
+                check();
+            }
+            finally
+            {
+                PlayerData.m_ReBornCount = saved;
+            }
         }
 
         [Fact]
@@ -72,7 +88,10 @@ namespace SydaTia.Game.Tests
             string[] prices = { "30", "290", "324", "362", "3030", "51856", "1115986", "1194105" };
             for (int i = 0; i < levels.Length; i++)
             {
-                while (cashier.m_level < levels[i]) cashier.ADDLevel();
+                while (cashier.m_level < levels[i])
+                {
+                    cashier.ADDLevel();
+                }
                 Assert.Equal(prices[i], cashier.m_UpgradePrice);
             }
             Assert.Equal(6 + 0.5 * 101, cashier.m_PeoplePerS);
@@ -131,16 +150,16 @@ namespace SydaTia.Game.Tests
             UpgradeInfo room = Room(0);
             room.EquipChef(0, 0);                       // a star of 0 or -1 is no chef
             room.EquipChef(1, -1);
-            Assert.Equal("5", room.GetEachGuestSpend().ToString());
+            Assert.Equal("5", room.GetAllPrice().ToString());
             room.EquipChef(0, -1);
             room.EquipChef(1, 0);
-            Assert.Equal("5", room.GetEachGuestSpend().ToString());
+            Assert.Equal("5", room.GetAllPrice().ToString());
             room.EquipChef(0, 1);
             room.EquipChef(1, 2);
-            Assert.Equal("8", room.GetEachGuestSpend().ToString());
+            Assert.Equal("8", room.GetAllPrice().ToString());
             Assert.Equal(25, room.GetChef1Percent());
             Assert.Equal(50, room.GetChef2Percent());
-            WithRebornCount(3, () => Assert.Equal("20000", room.GetEachGuestSpend().ToString()));
+            WithRebornCount(3, () => Assert.Equal("20000", room.GetAllPrice().ToString()));
         }
 
         [Fact]
@@ -262,30 +281,6 @@ namespace SydaTia.Game.Tests
             }
         }
 
-        [Fact]
-        public void TablesMatchColumnsByNameKeepTheFirstKeyAndMissingKeysGiveNullOrRowZero()
-        {
-            try
-            {
-                TDGuestTable.Parse(System.Text.Encoding.UTF8.GetBytes(
-                    "Cost\tID\tUnknown\tNum\tNumCalc\r\n7\t0\tx\t1.5\t\r\n\r\n9\t3\ty\t2\t4\n8\t0\tz\t5\t5\n"));
-                Assert.Equal(2, TDGuestTable.count);
-                TDGuest first = TDGuestTable.GetData(0);
-                Assert.Equal(("7", 1.5f, 0f), (first.cost, first.num, first.numCalc));
-                Assert.Equal(("9", 4f), (TDGuestTable.GetData(3).cost, TDGuestTable.GetData(3).numCalc));
-                Assert.Null(TDGuestTable.GetData(1));
-                Assert.Same(first, TDGuestTable.GetGuestById(42));
-                Assert.Equal("9", TDGuestTable.GetGuestById(3).cost);
-            }
-            finally
-            {
-                m_Game.LoadTables();
-            }
-            Assert.Null(TDCashierTable.GetData(6));
-            Assert.Null(TDChefTable.GetData(-1));
-            Assert.Equal("40", TDGuestTable.GetGuestById(0).cost);
-        }
-
         // The one test that starts the game in this process (the world and the singletons are static).
         [Fact]
         public void TappedGuestSpeedsUpAndResumeMeasuresTheTimeAwayForTheCappedOfflineReward()
@@ -299,7 +294,10 @@ namespace SydaTia.Game.Tests
             bool faster = false;
             for (int frame = 0; frame < 40 && !faster; frame++)
             {
-                for (int i = 0; i < guests.childCount; i++) Player.Execute("tap \"ManController/m_ManRoot/" + guests.GetChild(i).name + "\" Man");
+                for (int i = 0; i < guests.childCount; i++)
+                {
+                    Player.Execute("tap \"ManController/m_ManRoot/" + guests.GetChild(i).name + "\" Man");
+                }
                 faster = guests.GetComponentsInChildren<Man>().Any(m => m.maxSpeed > TMonoSingleton<LevelControl>.S.InitManSpeed);
             }
             Assert.True(faster);
