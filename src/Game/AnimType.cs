@@ -1,8 +1,8 @@
-// The one-shot animations AnimationManager plays.
 namespace SydaTia.Game
 {
 	/// <summary>
-	/// Each value is the index of its SkeletonGraphic among AnimationManager's children.
+	/// The one-shot animations AnimationManager plays. Each value is the index of its SkeletonGraphic
+	/// among AnimationManager's children.
 	/// </summary>
 	public enum AnimType
 	{

@@ -10,7 +10,7 @@ namespace SydaTia.Game
     public class Bus : MonoBehaviour
     {
         // Seconds of scaled time between two passengers getting off.
-        private const float GET_OFF_INTERVAL = 0.5f;
+        private const float GetOffInterval = 0.5f;
 
         private int m_PassengerCount;
 
@@ -36,7 +36,7 @@ namespace SydaTia.Game
                 TMonoSingleton<LevelControl>.S.RecycleBus();
                 // The bonus button click stopped the bonus cycle, so the leaving bus starts it again.
                 TSingleton<EventSystem>.S.Send(EventID.OnRunBonus);
-            }, GET_OFF_INTERVAL, -1);
+            }, GetOffInterval, -1);
         }
 
         public void Recycle()

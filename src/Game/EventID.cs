@@ -1,4 +1,3 @@
-// The game's event keys on the framework's event bus.
 namespace SydaTia.Game
 {
 	/// <summary>

@@ -1,6 +1,8 @@
-// The chef-management contract CookManager implements.
 namespace SydaTia.Game
 {
+	/// <summary>
+	/// The chef-management contract CookManager implements.
+	/// </summary>
 	public interface ICookManager
 	{
 	}

@@ -1,6 +1,8 @@
-// The scroll-page contract BaseScrollViewPage implements.
 namespace SydaTia.Game
 {
+	/// <summary>
+	/// The scroll-page contract BaseScrollViewPage implements.
+	/// </summary>
 	public interface IScrollViewAdpter<T>
 	{
 	}

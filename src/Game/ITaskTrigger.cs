@@ -1,6 +1,8 @@
-// The condition of one task row, made by TaskFactory from the row's task type.
 namespace SydaTia.Game
 {
+	/// <summary>
+	/// The condition of one task row, made by TaskFactory from the row's task type.
+	/// </summary>
 	public interface ITaskTrigger
 	{
 		// True once the save data meets the goal.

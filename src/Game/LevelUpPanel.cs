@@ -50,9 +50,9 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Below level 20, the level reached, the bonus comes from the level table. From 20 on it is
-        /// earn profit times a random factor. The factor is truncated to two decimals so the math
-        /// stays in BigInteger: factor 1.5 and profit 1000 give 1000*150/100 = 1500.
+        /// When the level reached is below 20, the bonus is the level table's bonus for that level.
+        /// From 20 on it is earn profit times a random factor. The factor is truncated to two
+        /// decimals so the math stays in BigInteger: factor 1.5 and profit 1000 give 1000*150/100 = 1500.
         /// </summary>
         private void UpdateMyUI()
         {

@@ -1,4 +1,3 @@
-// A callback with one argument.
 namespace SydaTia.Game
 {
 	public delegate void Run<T>(T arg);

@@ -1,6 +1,8 @@
-// The guest states of Man's state machine, one per *State class.
 namespace SydaTia.Game
 {
+	/// <summary>
+	/// The guest states of Man's state machine, one per *State class.
+	/// </summary>
 	public enum StateID
 	{
 		GoRoadEnterState,

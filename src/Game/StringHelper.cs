@@ -1,8 +1,10 @@
-// The game's text helper: money shortened with unit letters, as the HUD shows it.
 using Ixberex;
 
 namespace SydaTia.Game
 {
+	/// <summary>
+	/// The game's text helper: money shortened with unit letters, as the HUD shows it.
+	/// </summary>
 	public static class StringHelper
 	{
 		/// <summary>

@@ -1,9 +1,12 @@
-// The game's "ColorConfig" table: the food colours of each restaurant, keyed by iD (the restaurant index).
 using System.Collections.Generic;
 using Ixberex;
 
 namespace SydaTia.Game
 {
+	/// <summary>
+	/// The game's "ColorConfig" table: the food colours of each restaurant, keyed by iD (the restaurant
+	/// index).
+	/// </summary>
 	public static class TDColorConfigTable
 	{
 		static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "ColorConfig");

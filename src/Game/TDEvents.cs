@@ -1,9 +1,11 @@
-// Row of the game's "Events" table: one random in-game event.
 using System.Collections.Generic;
 using Ixberex;
 
 namespace SydaTia.Game
 {
+	/// <summary>
+	/// Row of the game's "Events" table: one random in-game event.
+	/// </summary>
 	public class TDEvents
 	{
 		private EInt m_ID = (EInt)0;

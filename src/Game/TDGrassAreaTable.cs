@@ -1,9 +1,11 @@
-// The game's grass-area tables: the level rows of each restaurant, one file per restaurant.
 using System.Collections.Generic;
 using Ixberex;
 
 namespace SydaTia.Game
 {
+	/// <summary>
+	/// The game's grass-area tables: the level rows of each restaurant, one file per restaurant.
+	/// </summary>
 	public static class TDGrassAreaTable
 	{
 		// grass_area_a to grass_area_l, each parsed under its own name.

@@ -1,9 +1,11 @@
-// The game's "level" table: the player levels, keyed by iD (level - 1).
 using System.Collections.Generic;
 using Ixberex;
 
 namespace SydaTia.Game
 {
+	/// <summary>
+	/// The game's "level" table: the player levels, keyed by iD (level - 1).
+	/// </summary>
 	public static class TDLevelTable
 	{
 		static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "level");

@@ -1,9 +1,11 @@
-// Row and table of the game's "Myguide" table: the in-button guide steps, keyed by id (0 up).
 using System.Collections.Generic;
 using Ixberex;
 
 namespace SydaTia.Game
 {
+	/// <summary>
+	/// Row of the game's "Myguide" table: one in-button guide step.
+	/// </summary>
 	public class TDMyguide
 	{
 		private EInt m_ID = (EInt)0;
@@ -48,6 +50,9 @@ namespace SydaTia.Game
 		}
 	}
 
+	/// <summary>
+	/// The game's "Myguide" table: the in-button guide steps, keyed by id (0 up).
+	/// </summary>
 	public static class TDMyguideTable
 	{
 		static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "Myguide");

@@ -1,9 +1,11 @@
-// The game's "reborn" table: the countries a rebirth unlocks.
 using System.Collections.Generic;
 using Ixberex;
 
 namespace SydaTia.Game
 {
+	/// <summary>
+	/// The game's "reborn" table: the countries a rebirth unlocks.
+	/// </summary>
 	public static class TDRebornTable
 	{
 		static TDTableMetaData m_MetaData = new TDTableMetaData(Parse, "reborn");

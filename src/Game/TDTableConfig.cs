@@ -1,9 +1,11 @@
-// The game's table registry: every table TableModule loads.
 using System.Linq;
 using Ixberex;
 
 namespace SydaTia.Game
 {
+	/// <summary>
+	/// The game's table registry: every table TableModule loads.
+	/// </summary>
 	public static class TDTableConfig
 	{
 		public static TDTableMetaData[] allTableArray = new TDTableMetaData[]

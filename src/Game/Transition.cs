@@ -1,6 +1,8 @@
-// The moves between guest states in Man's state machine.
 namespace SydaTia.Game
 {
+	/// <summary>
+	/// The moves between guest states in Man's state machine.
+	/// </summary>
 	public enum Transition
 	{
 		Arrive,

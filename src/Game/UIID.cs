@@ -1,9 +1,8 @@
-// The game's panel ids, in the order UIDataModule registers them.
 namespace SydaTia.Game
 {
 	/// <summary>
-	/// Starts at 1000, above the framework's own panel ids (EngineUI, SDKUI), since all share one
-	/// panel table.
+	/// The game's panel ids, in the order UIDataModule registers them. Starts at 1000, above the
+	/// framework's own panel ids (EngineUI, SDKUI), since all share one panel table.
 	/// </summary>
 	public enum UIID
 	{

@@ -78,8 +78,14 @@ namespace DG.Tweening
             {
                 points.Add(target.position);
                 points.AddRange(path);
-                if (tween.plugOptions.isClosedPath) points.Add(target.position);
-                for (int i = 1; i < points.Count; i++) length += Vector3.Distance(points[i - 1], points[i]);
+                if (tween.plugOptions.isClosedPath)
+                {
+                    points.Add(target.position);
+                }
+                for (int i = 1; i < points.Count; i++)
+                {
+                    length += Vector3.Distance(points[i - 1], points[i]);
+                }
             }, k =>
             {
                 float left = k * length;
@@ -125,24 +131,36 @@ namespace DG.Tweening
         // Null or already killed tweens are ignored. complete: jumps to the end and calls OnComplete first.
         public static void Kill(this Tween t, bool complete = false)
         {
-            if (t == null || t.killed) return;
+            if (t == null || t.killed)
+            {
+                return;
+            }
             t.Remove();
             if (complete && t.loops >= 0)
             {
                 t.Goto(t.Full);
-                if (t.onComplete != null) t.onComplete();
+                if (t.onComplete != null)
+                {
+                    t.onComplete();
+                }
             }
         }
 
         public static T Pause<T>(this T t) where T : Tween
         {
-            if (t != null) t.paused = true;
+            if (t != null)
+            {
+                t.paused = true;
+            }
             return t;
         }
 
         public static T Play<T>(this T t) where T : Tween
         {
-            if (t != null) t.paused = false;
+            if (t != null)
+            {
+                t.paused = false;
+            }
             return t;
         }
     }

@@ -39,12 +39,18 @@ namespace DG.Tweening
             if (!started)
             {
                 started = true;
-                if (onStart != null) onStart();
+                if (onStart != null)
+                {
+                    onStart();
+                }
             }
             bool end = p >= Full - 1e-4;
             int cycle = end ? Math.Max(loops - 1, 0) : duration > 0 ? (int)(p / duration) : 0;
             float k = end || duration <= 0 ? 1 : (float)((p - (double)cycle * duration) / duration);
-            if (loopType == LoopType.Yoyo && cycle % 2 == 1) k = 1 - k;
+            if (loopType == LoopType.Yoyo && cycle % 2 == 1)
+            {
+                k = 1 - k;
+            }
             onApply(ease == Ease.OutQuad ? k * (2 - k) : k);
             return end;
         }
@@ -70,7 +76,10 @@ namespace DG.Tweening
                 double p = (double)k * duration;
                 foreach (KeyValuePair<float, Tween> item in m_Items)
                 {
-                    if (p >= item.Key) item.Value.Goto(Math.Min(p - item.Key, item.Value.Full));
+                    if (p >= item.Key)
+                    {
+                        item.Value.Goto(Math.Min(p - item.Key, item.Value.Full));
+                    }
                 }
             };
         }
@@ -111,7 +120,10 @@ namespace DG.Tweening
             t.target = target;
             t.duration = duration;
             t.onStart = start;
-            if (apply != null) t.onApply = apply;
+            if (apply != null)
+            {
+                t.onApply = apply;
+            }
             s_Live.Add(t);
             return t;
         }
@@ -122,19 +134,28 @@ namespace DG.Tweening
             {
                 foreach (Tween t in s_Live.ToArray())
                 {
-                    if (t.killed) continue;
+                    if (t.killed)
+                    {
+                        continue;
+                    }
                     // A tween whose target was destroyed stops without completing.
                     if (t.target is UnityEngine.Object o && !o)
                     {
                         t.Remove();
                         continue;
                     }
-                    if (t.paused) continue;
+                    if (t.paused)
+                    {
+                        continue;
+                    }
                     t.position += (t.unscaled ? Time.unscaledDeltaTime : Time.deltaTime) * t.timeScale;
                     if (t.Goto(t.position))
                     {
                         t.Remove();
-                        if (t.onComplete != null) t.onComplete();
+                        if (t.onComplete != null)
+                        {
+                            t.onComplete();
+                        }
                     }
                 }
             }

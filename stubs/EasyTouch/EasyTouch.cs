@@ -31,7 +31,7 @@ namespace HedgehogTeam.EasyTouch
         public static event TouchStartHandler On_TouchStart { add { Watch(); s_TouchStart += value; } remove { s_TouchStart -= value; } }
         public static event TouchUpHandler On_TouchUp { add { Watch(); s_TouchUp += value; } remove { s_TouchUp -= value; } }
 
-        // Swipes and drags are never raised: the player makes none.
+        // Swipes and drags are never raised: a drag by the player gives only its touch start and touch up.
         public static event SwipeStartHandler On_SwipeStart;
         public static event SwipeHandler On_Swipe;
         public static event SwipeEndHandler On_SwipeEnd;
@@ -42,7 +42,10 @@ namespace HedgehogTeam.EasyTouch
 
         static void Watch()
         {
-            if (!s_Instance) s_Instance = new GameObject("EasyTouch").AddComponent<EasyTouch>();
+            if (!s_Instance)
+            {
+                s_Instance = new GameObject("EasyTouch").AddComponent<EasyTouch>();
+            }
         }
 
         void Update()
@@ -52,11 +55,17 @@ namespace HedgehogTeam.EasyTouch
             Gesture gesture = new Gesture { position = touch ? t.position : new Vector2(Input.mousePosition.x, Input.mousePosition.y) };
             if (touch ? t.phase == TouchPhase.Began : Input.GetMouseButtonDown(0))
             {
-                if (s_TouchStart != null) s_TouchStart(gesture);
+                if (s_TouchStart != null)
+                {
+                    s_TouchStart(gesture);
+                }
             }
             else if (touch ? t.phase == TouchPhase.Ended : Input.GetMouseButtonUp(0))
             {
-                if (s_TouchUp != null) s_TouchUp(gesture);
+                if (s_TouchUp != null)
+                {
+                    s_TouchUp(gesture);
+                }
             }
         }
     }

@@ -21,7 +21,10 @@ namespace Ixberex
         // With sound off nothing plays and the id is -1.
         public int PlaySound(string name)
         {
-            if (!isSoundEnable) return -1;
+            if (!isSoundEnable)
+            {
+                return -1;
+            }
             Log.i("Sound: " + name);
             return ++m_LastID;
         }

@@ -35,7 +35,10 @@ namespace Ixberex
         public void UnRegister(int key, OnEvent fun)
         {
             List<OnEvent> list;
-            if (m_Handlers.TryGetValue(key, out list)) list.Remove(fun);
+            if (m_Handlers.TryGetValue(key, out list))
+            {
+                list.Remove(fun);
+            }
         }
 
         public void UnRegister<T>(T key, OnEvent fun) where T : IConvertible
@@ -48,10 +51,16 @@ namespace Ixberex
         public void Send(int key, params object[] param)
         {
             List<OnEvent> list;
-            if (!m_Handlers.TryGetValue(key, out list)) return;
+            if (!m_Handlers.TryGetValue(key, out list))
+            {
+                return;
+            }
             foreach (OnEvent fun in list.ToArray())
             {
-                if (list.Contains(fun)) fun(key, param);
+                if (list.Contains(fun))
+                {
+                    fun(key, param);
+                }
             }
         }
 

@@ -113,7 +113,10 @@ namespace Ixberex
         // those commands send on finishing (DelayTrigger and OnGuideNextRefresh).
         internal void FinishStep(AbstractGuideCommand command)
         {
-            if (!m_Commands.Contains(command)) return;
+            if (!m_Commands.Contains(command))
+            {
+                return;
+            }
             List<AbstractGuideCommand> done = m_Commands;
             m_Commands = new List<AbstractGuideCommand>();
             TDGuide step = TDGuideTable.dataList[m_Index];
@@ -125,7 +128,10 @@ namespace Ixberex
             }
             BeginStep(m_Index + 1);
             m_Finishing = true;
-            foreach (AbstractGuideCommand c in done) c.Finish(false);
+            foreach (AbstractGuideCommand c in done)
+            {
+                c.Finish(false);
+            }
             m_Finishing = false;
             CheckTriggers();
         }
@@ -133,30 +139,51 @@ namespace Ixberex
         private void BeginStep(int index)
         {
             List<TDGuide> steps = TDGuideTable.dataList;
-            while (index < steps.Count && PlayerPrefs.GetInt("guide_" + steps[index].guide, 0) == 1) index++;
+            while (index < steps.Count && PlayerPrefs.GetInt("guide_" + steps[index].guide, 0) == 1)
+            {
+                index++;
+            }
             m_Index = index;
             if (index >= steps.Count)
             {
                 Log.i("Guide: no step left");
                 return;
             }
-            foreach (object obj in Create(steps[index].triggers, m_TriggerTypes)) m_Triggers.Add((ITrigger)obj);
-            foreach (ITrigger t in m_Triggers.ToArray()) t.Start(OnTriggerChange);
+            foreach (object obj in Create(steps[index].triggers, m_TriggerTypes))
+            {
+                m_Triggers.Add((ITrigger)obj);
+            }
+            foreach (ITrigger t in m_Triggers.ToArray())
+            {
+                t.Start(OnTriggerChange);
+            }
         }
 
         private void OnTriggerChange(bool ready, ITrigger trigger)
         {
-            if (ready && m_Triggers.Contains(trigger)) CheckTriggers();
+            if (ready && m_Triggers.Contains(trigger))
+            {
+                CheckTriggers();
+            }
         }
 
         private void CheckTriggers()
         {
-            if (m_Finishing || m_Index >= TDGuideTable.dataList.Count || m_Commands.Count > 0) return;
+            if (m_Finishing || m_Index >= TDGuideTable.dataList.Count || m_Commands.Count > 0)
+            {
+                return;
+            }
             foreach (ITrigger t in m_Triggers)
             {
-                if (!t.isReady) return;
+                if (!t.isReady)
+                {
+                    return;
+                }
             }
-            foreach (ITrigger t in m_Triggers) t.Stop();
+            foreach (ITrigger t in m_Triggers)
+            {
+                t.Stop();
+            }
             m_Triggers.Clear();
             Log.i("Guide step starts: " + TDGuideTable.dataList[m_Index].id);
             foreach (object obj in Create(TDGuideTable.dataList[m_Index].commands, m_CommandTypes))
@@ -164,7 +191,10 @@ namespace Ixberex
                 ((AbstractGuideCommand)obj).mgr = this;
                 m_Commands.Add((AbstractGuideCommand)obj);
             }
-            foreach (AbstractGuideCommand c in m_Commands.ToArray()) c.Start();
+            foreach (AbstractGuideCommand c in m_Commands.ToArray())
+            {
+                c.Start();
+            }
         }
 
         // "A;B(x,@Panel/node)": an object of each registered class, its parameters set.
@@ -188,13 +218,25 @@ namespace Ixberex
                     {
                         string s = p.Trim();
                         int slash = s.IndexOf('/');
-                        if (s.StartsWith("@")) param.Add(new UINodeFinder(s.Substring(1, slash - 1), s.Substring(slash + 1)));
-                        else param.Add(s);
+                        if (s.StartsWith("@"))
+                        {
+                            param.Add(new UINodeFinder(s.Substring(1, slash - 1), s.Substring(slash + 1)));
+                        }
+                        else
+                        {
+                            param.Add(s);
+                        }
                     }
                 }
                 object obj = Activator.CreateInstance(type);
-                if (obj is ITrigger) ((ITrigger)obj).SetParam(param.ToArray());
-                else ((AbstractGuideCommand)obj).SetParam(param.ToArray());
+                if (obj is ITrigger)
+                {
+                    ((ITrigger)obj).SetParam(param.ToArray());
+                }
+                else
+                {
+                    ((AbstractGuideCommand)obj).SetParam(param.ToArray());
+                }
                 list.Add(obj);
             }
             return list;

@@ -28,7 +28,10 @@ namespace Ixberex
         {
             string[] parts = s.Split(separator);
             float[] v = new float[3];
-            for (int i = 0; i < 3 && i < parts.Length; i++) v[i] = float.Parse(parts[i], CultureInfo.InvariantCulture);
+            for (int i = 0; i < 3 && i < parts.Length; i++)
+            {
+                v[i] = float.Parse(parts[i], CultureInfo.InvariantCulture);
+            }
             return new Vector3(v[0], v[1], v[2]);
         }
     }

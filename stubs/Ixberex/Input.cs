@@ -12,29 +12,30 @@ namespace Ixberex
         void RegisterKeyCodeMonitor(KeyCode key, Action keyDown, Action keyUp, Action keyHold);
     }
 
-    // keyDown when a key goes down, keyUp once when that press ends, keyHold each frame it is held.
+    // keyUp once when a press of the key ends; the game passes null for keyDown and keyHold, so they are not kept.
     public class KeyboardInputter : IInputter
     {
         private class Monitor
         {
             public KeyCode key;
-            public Action keyDown, keyUp, keyHold;
+            public Action keyUp;
         }
 
         private readonly List<Monitor> m_Monitors = new List<Monitor>();
 
         public void RegisterKeyCodeMonitor(KeyCode key, Action keyDown, Action keyUp, Action keyHold)
         {
-            m_Monitors.Add(new Monitor { key = key, keyDown = keyDown, keyUp = keyUp, keyHold = keyHold });
+            m_Monitors.Add(new Monitor { key = key, keyUp = keyUp });
         }
 
         public void LateUpdate()
         {
             foreach (Monitor m in m_Monitors)
             {
-                if (Input.GetKeyDown(m.key) && m.keyDown != null) m.keyDown();
-                if (Input.GetKey(m.key) && m.keyHold != null) m.keyHold();
-                if (Input.GetKeyUp(m.key) && m.keyUp != null) m.keyUp();
+                if (Input.GetKeyUp(m.key) && m.keyUp != null)
+                {
+                    m.keyUp();
+                }
             }
         }
     }
@@ -53,14 +54,20 @@ namespace Ixberex
 
         public void LateUpdate()
         {
-            if (!Input.GetKeyDown(KeyCode.Escape)) return;
+            if (!Input.GetKeyDown(KeyCode.Escape))
+            {
+                return;
+            }
             if (Time.unscaledTime - m_LastPress <= QuitInterval)
             {
                 Application.Quit();
                 return;
             }
             m_LastPress = Time.unscaledTime;
-            if (m_Listener != null) m_Listener();
+            if (m_Listener != null)
+            {
+                m_Listener();
+            }
         }
     }
 }

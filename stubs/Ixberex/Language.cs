@@ -35,7 +35,10 @@ namespace Ixberex
         public static string Get(string key)
         {
             string value;
-            if (m_Values.TryGetValue(key, out value)) return value;
+            if (m_Values.TryGetValue(key, out value))
+            {
+                return value;
+            }
             Log.w("TDLanguageTable: no text for " + key);
             return key;
         }

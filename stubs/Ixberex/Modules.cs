@@ -30,7 +30,10 @@ namespace Ixberex
         {
             foreach (AbstractModule com in m_Modules)
             {
-                if (com is C) return (C)com;
+                if (com is C)
+                {
+                    return (C)com;
+                }
             }
             return null;
         }
@@ -85,10 +88,16 @@ namespace Ixberex
                     m_Begun = true;
                     node.OnBegin();
                 }
-                if (!node.isFinish) return;
+                if (!node.isFinish)
+                {
+                    return;
+                }
                 m_Index++;
                 m_Begun = false;
-                if (m_Index == m_Nodes.Count && m_OnFinish != null) m_OnFinish();
+                if (m_Index == m_Nodes.Count && m_OnFinish != null)
+                {
+                    m_OnFinish();
+                }
             }
         }
     }

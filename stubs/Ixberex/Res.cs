@@ -64,7 +64,10 @@ namespace Ixberex
             foreach (KeyValuePair<string, Action<bool, IRes>> item in m_Wait)
             {
                 IRes res = TMonoSingleton<ResMgr>.S.Load(item.Key);
-                if (item.Value != null) item.Value(true, res);
+                if (item.Value != null)
+                {
+                    item.Value(true, res);
+                }
             }
             m_Wait.Clear();
         }
@@ -103,7 +106,10 @@ namespace Ixberex
         public void AddPool(string poolName, GameObject prefab, int maxCount, int initCount)
         {
             m_Pools[poolName] = new Pool { prefab = prefab, maxCount = maxCount };
-            for (int i = 0; i < initCount; i++) Recycle(poolName, Create(poolName));
+            for (int i = 0; i < initCount; i++)
+            {
+                Recycle(poolName, Create(poolName));
+            }
         }
 
         public GameObject Allocate(string poolName)
@@ -132,14 +138,23 @@ namespace Ixberex
         public void Recycle(GameObject obj)
         {
             string poolName;
-            if (m_Owner.TryGetValue(obj, out poolName)) Recycle(poolName, obj);
-            else Destroy(obj);
+            if (m_Owner.TryGetValue(obj, out poolName))
+            {
+                Recycle(poolName, obj);
+            }
+            else
+            {
+                Destroy(obj);
+            }
         }
 
         public void Recycle(string poolName, GameObject obj)
         {
             Pool pool = m_Pools[poolName];
-            if (pool.free.Contains(obj)) return;
+            if (pool.free.Contains(obj))
+            {
+                return;
+            }
             obj.SetActive(false);
             obj.transform.SetParent(transform);
             if (pool.free.Count < pool.maxCount)
@@ -180,7 +195,10 @@ namespace Ixberex
         private void Update()
         {
             m_Left -= Time.deltaTime;
-            if (m_Left <= 0f) TMonoSingleton<GameObjectPoolMgr>.S.Recycle(gameObject);
+            if (m_Left <= 0f)
+            {
+                TMonoSingleton<GameObjectPoolMgr>.S.Recycle(gameObject);
+            }
         }
     }
 }

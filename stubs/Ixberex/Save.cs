@@ -23,7 +23,10 @@ namespace Ixberex
 
         protected void SetDataDirty()
         {
-            if (m_Recorder != null) m_Recorder.isDirty = true;
+            if (m_Recorder != null)
+            {
+                m_Recorder.isDirty = true;
+            }
         }
 
         public virtual void InitWithEmptyData() { }
@@ -71,7 +74,10 @@ namespace Ixberex
 
         private static void Save()
         {
-            if (data.recorder != null) data.recorder.isDirty = false;
+            if (data.recorder != null)
+            {
+                data.recorder.isDirty = false;
+            }
             File.WriteAllText(path, JsonMapper.ToJson(data));
         }
     }
@@ -85,14 +91,23 @@ namespace Ixberex
         private void Update()
         {
             m_Elapsed += Time.unscaledDeltaTime;
-            if (m_Elapsed < 1f) return;
+            if (m_Elapsed < 1f)
+            {
+                return;
+            }
             m_Elapsed = 0f;
-            if (isDirty()) save();
+            if (isDirty())
+            {
+                save();
+            }
         }
 
         private void OnApplicationPause(bool pause)
         {
-            if (pause) save();
+            if (pause)
+            {
+                save();
+            }
         }
 
         private void OnApplicationQuit() { save(); }

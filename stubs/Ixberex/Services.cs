@@ -59,7 +59,10 @@ namespace Ixberex
             public void Show(string tag)
             {
                 Log.i("Ad watched: " + m_PlacementID + " " + tag);
-                if (m_Callback != null) m_Callback(true, true, tag);
+                if (m_Callback != null)
+                {
+                    m_Callback(true, true, tag);
+                }
             }
         }
     }
@@ -74,12 +77,10 @@ namespace Ixberex
 
     public class FirebaseDataWrap
     {
-        public readonly string key;
         public readonly string defaultValue;
 
         public FirebaseDataWrap(string key, string defaultValue)
         {
-            this.key = key;
             this.defaultValue = defaultValue;
         }
 
@@ -119,6 +120,7 @@ namespace Ixberex
         public void InitSignSystem() { }
     }
 
+    // The device's security check is not here: nothing is checked.
     public class SecurityMgr : TSingleton<SecurityMgr>
     {
         public void DoSecurityChecker() { }

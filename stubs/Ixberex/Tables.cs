@@ -38,9 +38,18 @@ namespace Ixberex
             foreach (string line in Encoding.UTF8.GetString(fileData).TrimStart('\uFEFF').Split('\n'))
             {
                 string text = line.TrimEnd('\r');
-                if (text.Trim().Length == 0) continue;
-                if (m_Head.Length == 0) m_Head = text.Split('\t');
-                else m_Rows.Add(text.Split('\t'));
+                if (text.Trim().Length == 0)
+                {
+                    continue;
+                }
+                if (m_Head.Length == 0)
+                {
+                    m_Head = text.Split('\t');
+                }
+                else
+                {
+                    m_Rows.Add(text.Split('\t'));
+                }
             }
         }
 
@@ -63,7 +72,10 @@ namespace Ixberex
         public int MoreFieldOnRow()
         {
             m_Field++;
-            if (m_Row < m_Rows.Count && m_Field < Math.Min(m_Rows[m_Row].Length, m_Head.Length)) return m_Field;
+            if (m_Row < m_Rows.Count && m_Field < Math.Min(m_Rows[m_Row].Length, m_Head.Length))
+            {
+                return m_Field;
+            }
             m_Row++;
             m_Field = -1;
             return -1;
@@ -95,8 +107,14 @@ namespace Ixberex
             foreach (TDTableMetaData table in SydaTia.Game.TDTableConfig.allTableArray)
             {
                 string file = Path.Combine(folder, table.tableName + ".txt");
-                if (File.Exists(file)) table.onParse(File.ReadAllBytes(file));
-                else Log.e("Table file missing: " + file);
+                if (File.Exists(file))
+                {
+                    table.onParse(File.ReadAllBytes(file));
+                }
+                else
+                {
+                    Log.e("Table file missing: " + file);
+                }
             }
             isTableLoadFinish = true;
         }

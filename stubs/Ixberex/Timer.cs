@@ -37,7 +37,10 @@ namespace Ixberex
         public void Cancel(int id)
         {
             int index = m_Items.FindIndex(t => t.id == id);
-            if (index < 0) return;
+            if (index < 0)
+            {
+                return;
+            }
             m_Items[index].dead = true;
             m_Items.RemoveAt(index);
         }
@@ -55,12 +58,21 @@ namespace Ixberex
         {
             foreach (Item t in m_Items.ToArray())
             {
-                if (t.dead) continue;
+                if (t.dead)
+                {
+                    continue;
+                }
                 t.elapsed += t.scaled ? Time.deltaTime : Time.unscaledDeltaTime;
-                if (t.elapsed < t.interval) continue;
+                if (t.elapsed < t.interval)
+                {
+                    continue;
+                }
                 t.elapsed -= t.interval;
                 t.count++;
-                if (t.repeat > 0 && t.count >= t.repeat) Cancel(t.id);
+                if (t.repeat > 0 && t.count >= t.repeat)
+                {
+                    Cancel(t.id);
+                }
                 t.callback(t.count);
             }
         }

@@ -62,7 +62,10 @@ namespace Ixberex
         {
             get
             {
-                if (m_UIRoot == null) m_UIRoot = FindObjectOfType<UIRoot>();
+                if (m_UIRoot == null)
+                {
+                    m_UIRoot = FindObjectOfType<UIRoot>();
+                }
                 if (m_UIRoot == null)
                 {
                     GameObject root = new GameObject("UIRoot");
@@ -81,14 +84,20 @@ namespace Ixberex
         public AbstractPanel OpenTopPanel<T>(T uiID, Action<AbstractPanel> listener = null, params object[] args) where T : IConvertible
         {
             AbstractPanel panel = Open(uiID.ToInt32(null), true, args);
-            if (panel != null && listener != null) listener(panel);
+            if (panel != null && listener != null)
+            {
+                listener(panel);
+            }
             return panel;
         }
 
         public void ClosePanelAsUIID<T>(T uiID) where T : IConvertible
         {
             AbstractPanel panel = FindPanel(uiID);
-            if (panel != null) ClosePanel(panel);
+            if (panel != null)
+            {
+                ClosePanel(panel);
+            }
         }
 
         public AbstractPanel FindPanel<T>(T uiID) where T : IConvertible
@@ -102,7 +111,10 @@ namespace Ixberex
         {
             foreach (AbstractPanel panel in m_Open.Values)
             {
-                if (panel.name == panelName) return panel;
+                if (panel.name == panelName)
+                {
+                    return panel;
+                }
             }
             return null;
         }
@@ -110,7 +122,10 @@ namespace Ixberex
         internal void ClosePanel(AbstractPanel panel)
         {
             AbstractPanel open;
-            if (!m_Open.TryGetValue(panel.uiID, out open) || open != panel) return;
+            if (!m_Open.TryGetValue(panel.uiID, out open) || open != panel)
+            {
+                return;
+            }
             m_Open.Remove(panel.uiID);
             panel.Close();
         }
@@ -142,7 +157,10 @@ namespace Ixberex
             {
                 foreach (AbstractPanel other in m_Open.Values)
                 {
-                    if (other.isTop) other.transform.SetAsLastSibling();
+                    if (other.isTop)
+                    {
+                        other.transform.SetAsLastSibling();
+                    }
                 }
             }
             panel.Open(args ?? new object[0]);
@@ -153,7 +171,10 @@ namespace Ixberex
         {
             foreach (Type type in typeof(AbstractPanel).Assembly.GetTypes())
             {
-                if (type.Name == name && typeof(AbstractPanel).IsAssignableFrom(type) && !type.IsAbstract) return type;
+                if (type.Name == name && typeof(AbstractPanel).IsAssignableFrom(type) && !type.IsAbstract)
+                {
+                    return type;
+                }
             }
             return typeof(BlankPanel);
         }
@@ -214,24 +235,31 @@ namespace Ixberex
         // The panel's pages start right after the panel's own OnUIInit, so they find what it set up.
         static void InitPages(Transform t)
         {
-            foreach (AbstractPage page in t.gameObject.GetComponents<AbstractPage>()) page.Init();
-            for (int i = 0; i < t.childCount; i++) InitPages(t.GetChild(i));
+            foreach (AbstractPage page in t.gameObject.GetComponents<AbstractPage>())
+            {
+                page.Init();
+            }
+            for (int i = 0; i < t.childCount; i++)
+            {
+                InitPages(t.GetChild(i));
+            }
         }
 
         internal void Close()
         {
             OnClose();
             BeforDestroy();
-            foreach (KeyValuePair<int, OnEvent> e in m_Events) EventSystem.S.UnRegister(e.Key, e.Value);
+            foreach (KeyValuePair<int, OnEvent> e in m_Events)
+            {
+                EventSystem.S.UnRegister(e.Key, e.Value);
+            }
             m_Events.Clear();
             Destroy(gameObject);
         }
 
         internal static Sprite NamedSprite(string name)
         {
-            Sprite sprite = Sprite.Create(null, new Rect(), Vector2.zero);
-            sprite.name = name;
-            return sprite;
+            return new Sprite { name = name };
         }
     }
 
@@ -263,7 +291,10 @@ namespace Ixberex
 
         internal void Init()
         {
-            if (m_Inited) return;
+            if (m_Inited)
+            {
+                return;
+            }
             m_Inited = true;
             OnUIInit();
         }

@@ -37,7 +37,10 @@ namespace Ixberex
             for (int i = 0; i < m_Cells.Count; i++)
             {
                 m_Cells[i].SetActive(i < count);
-                if (i < count && m_Renderer != null) m_Renderer(m_Cells[i].transform, i);
+                if (i < count && m_Renderer != null)
+                {
+                    m_Renderer(m_Cells[i].transform, i);
+                }
             }
         }
     }

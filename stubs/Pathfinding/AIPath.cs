@@ -18,32 +18,38 @@ namespace Pathfinding
 
         public float maxSpeed = 5;
         public bool canMove = true;
-        public Vector3 destination;
-        public bool reachedEndOfPath;
 
+        Vector3 m_Destination;
+        bool m_ReachedEndOfPath;
         float m_Repath;
         bool m_Reported;
 
         protected virtual void Update()
         {
             AIDestinationSetter setter = GetComponent<AIDestinationSetter>();
-            if (setter != null && setter.target != null) destination = setter.target.position;
-            if (!canMove) return;
+            if (setter != null && setter.target != null)
+            {
+                m_Destination = setter.target.position;
+            }
+            if (!canMove)
+            {
+                return;
+            }
             m_Repath -= Time.deltaTime;
             if (m_Repath <= 0)
             {
                 m_Repath = RepathRate;
                 m_Reported = false;
             }
-            float distance = Vector3.Distance(transform.position, destination);
+            float distance = Vector3.Distance(transform.position, m_Destination);
             float step = maxSpeed * Time.deltaTime;
             if (distance > EndReachedDistance)
             {
-                transform.position = transform.position + (destination - transform.position) * Math.Min(step / distance, 1);
+                transform.position = transform.position + (m_Destination - transform.position) * Math.Min(step / distance, 1);
                 distance = Math.Max(distance - step, 0);
             }
-            reachedEndOfPath = distance <= EndReachedDistance;
-            if (!reachedEndOfPath)
+            m_ReachedEndOfPath = distance <= EndReachedDistance;
+            if (!m_ReachedEndOfPath)
             {
                 m_Reported = false;
             }

@@ -25,7 +25,10 @@ namespace Spine
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
             TrackEntry old;
-            if (m_Tracks.TryGetValue(trackIndex, out old) && End != null) End(old);
+            if (m_Tracks.TryGetValue(trackIndex, out old) && End != null)
+            {
+                End(old);
+            }
             return m_Tracks[trackIndex] = new TrackEntry { loop = loop };
         }
 
@@ -38,7 +41,10 @@ namespace Spine
                 if (!entry.loop && entry.time >= AnimationDuration)
                 {
                     m_Tracks.Remove(track.Key);
-                    if (End != null) End(entry);
+                    if (End != null)
+                    {
+                        End(entry);
+                    }
                 }
             }
         }

@@ -15,7 +15,6 @@ namespace UnityEngine
         internal static double s_Time, s_UnscaledTime;
         public static float time { get { return (float)s_Time; } }
         public static float unscaledTime { get { return (float)s_UnscaledTime; } }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; internal set; }
     }
 
@@ -50,7 +49,9 @@ namespace UnityEngine
             get
             {
                 if (s_Prefs == null)
+                {
                     s_Prefs = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) : new Dictionary<string, string>();
+                }
                 return s_Prefs;
             }
         }
@@ -63,7 +64,10 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Prefs[key] = "i:" + value; }
         public static void Save()
         {
-            if (s_Prefs != null) File.WriteAllText(FilePath, JsonSerializer.Serialize(s_Prefs));
+            if (s_Prefs != null)
+            {
+                File.WriteAllText(FilePath, JsonSerializer.Serialize(s_Prefs));
+            }
         }
     }
 
@@ -76,9 +80,15 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
         static Object Load(string path, Type type)
         {
-            if (type == typeof(Object)) type = typeof(GameObject);
+            if (type == typeof(Object))
+            {
+                type = typeof(GameObject);
+            }
             string key = type.FullName + ":" + path;
-            if (s_Loaded.TryGetValue(key, out Object o)) return o;
+            if (s_Loaded.TryGetValue(key, out Object o))
+            {
+                return o;
+            }
             string name = path.Substring(path.LastIndexOf('/') + 1);
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {

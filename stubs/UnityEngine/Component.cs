@@ -18,7 +18,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
     }
@@ -30,7 +29,14 @@ namespace UnityEngine
         public bool enabled
         {
             get { return m_Enabled; }
-            set { if (m_Enabled != value) { m_Enabled = value; World.Sync(m_GameObject); } }
+            set
+            {
+                if (m_Enabled != value)
+                {
+                    m_Enabled = value;
+                    World.Sync(m_GameObject);
+                }
+            }
         }
         public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject.activeInHierarchy; } }
     }
@@ -45,24 +51,33 @@ namespace UnityEngine
         {
             MethodInfo m = null;
             for (Type t = GetType(); m == null && t != null; t = t.BaseType)
+            {
                 m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+            }
             return Coroutine.Start(this, (IEnumerator)m.Invoke(this, null), methodName);
         }
         public void StopCoroutine(string methodName) { Stop(c => c.m_Method == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Stop(c => c.m_Routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Stop(c => c == routine); }
         public void StopAllCoroutines() { Stop(c => true); }
         void Stop(Predicate<Coroutine> which)
         {
             foreach (Coroutine c in m_Coroutines.ToArray())
-                if (which(c)) { c.m_Done = true; m_Coroutines.Remove(c); }
+            {
+                if (which(c))
+                {
+                    c.m_Done = true;
+                    m_Coroutines.Remove(c);
+                }
+            }
         }
 
         // Newest first, so a parent waiting on a nested coroutine resumes in the frame the nested one ends.
         internal void RunCoroutines()
         {
             Coroutine[] all = m_Coroutines.ToArray();
-            for (int i = all.Length - 1; i >= 0; i--) all[i].Advance();
+            for (int i = all.Length - 1; i >= 0; i--)
+            {
+                all[i].Advance();
+            }
             m_Coroutines.RemoveAll(c => c.m_Done);
         }
     }
@@ -97,13 +112,29 @@ namespace UnityEngine
 
         internal void Advance()
         {
-            if (m_Done || m_Frame == Time.frameCount) return;
-            if (m_Wait is WaitForSeconds && Time.time < m_Until || m_Wait is Coroutine c && !c.m_Done) return;
+            if (m_Done || m_Frame == Time.frameCount)
+            {
+                return;
+            }
+            if (m_Wait is WaitForSeconds && Time.time < m_Until || m_Wait is Coroutine c && !c.m_Done)
+            {
+                return;
+            }
             m_Frame = Time.frameCount;
-            if (!m_Routine.MoveNext()) { m_Done = true; return; }
+            if (!m_Routine.MoveNext())
+            {
+                m_Done = true;
+                return;
+            }
             m_Wait = m_Routine.Current;
-            if (m_Wait is IEnumerator nested) m_Wait = m_Owner.StartCoroutine(nested);
-            if (m_Wait is WaitForSeconds w) m_Until = Time.time + w.m_Seconds;
+            if (m_Wait is IEnumerator nested)
+            {
+                m_Wait = m_Owner.StartCoroutine(nested);
+            }
+            if (m_Wait is WaitForSeconds w)
+            {
+                m_Until = Time.time + w.m_Seconds;
+            }
         }
     }
 }

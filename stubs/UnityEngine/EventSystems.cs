@@ -47,12 +47,14 @@ namespace UnityEngine.EventSystems
         public static EventSystem current
         {
             get { return s_Current ? s_Current : (s_Current = FindObjectOfType<EventSystem>() ?? new GameObject("EventSystem").AddComponent<EventSystem>()); }
-            set { s_Current = value; }
         }
         public bool IsPointerOverGameObject(int pointerId) { return Player.IsUI(Input.s_Hit); }
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
-            if (Player.IsUI(Input.s_Hit)) raycastResults.Add(new RaycastResult { gameObject = Input.s_Hit });
+            if (Player.IsUI(Input.s_Hit))
+            {
+                raycastResults.Add(new RaycastResult { gameObject = Input.s_Hit });
+            }
         }
     }
 }

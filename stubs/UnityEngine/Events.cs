@@ -18,7 +18,13 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { m_Calls.Add(call); }
         public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
-        public void Invoke() { foreach (UnityAction a in m_Calls.ToArray()) a(); }
+        public void Invoke()
+        {
+            foreach (UnityAction a in m_Calls.ToArray())
+            {
+                a();
+            }
+        }
     }
 
     [Serializable]
@@ -26,6 +32,12 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { m_Calls.Remove(call); }
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in m_Calls.ToArray()) a(arg0); }
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> a in m_Calls.ToArray())
+            {
+                a(arg0);
+            }
+        }
     }
 }

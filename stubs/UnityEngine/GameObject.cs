@@ -21,13 +21,15 @@ namespace UnityEngine
             this.name = name;
             m_Placeholder = placeholder;
             World.Attach(this, new RectTransform());
-            if (scene) World.AddRoot(this);
+            if (scene)
+            {
+                World.AddRoot(this);
+            }
         }
 
         public Transform transform { get { return (Transform)m_Components[0]; } }
         public GameObject gameObject { get { return this; } }
         public string tag { get { return m_Tag; } set { m_Tag = value; } }
-        public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy
         {
             get { return m_ActiveSelf && !m_Dying && (transform.m_Parent == null || transform.m_Parent.gameObject.activeInHierarchy); }
@@ -35,7 +37,10 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
-            if (m_ActiveSelf == value) return;
+            if (m_ActiveSelf == value)
+            {
+                return;
+            }
             m_ActiveSelf = value;
             World.Sync(this);
         }
@@ -43,7 +48,10 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
-            if (typeof(Transform).IsAssignableFrom(type)) return transform;
+            if (typeof(Transform).IsAssignableFrom(type))
+            {
+                return transform;
+            }
             Component c = (Component)Activator.CreateInstance(type, true);
             World.Attach(this, c);
             World.Fill(c);
@@ -56,7 +64,12 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             foreach (Component c in m_Components)
-                if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
+            {
+                if (type.IsInstanceOfType(c) && !c.m_Destroyed)
+                {
+                    return c;
+                }
+            }
             return Adds(type) ? AddComponent(type) : null;
         }
         bool Adds(Type type) { return m_Placeholder && World.Addable(type) && (!m_Bare || (type.Namespace ?? "").StartsWith("UnityEngine")); }
@@ -64,7 +77,12 @@ namespace UnityEngine
         {
             List<T> list = new List<T>();
             foreach (Component c in m_Components)
-                if (c is T t && !c.m_Destroyed) list.Add(t);
+            {
+                if (c is T t && !c.m_Destroyed)
+                {
+                    list.Add(t);
+                }
+            }
             return list.ToArray();
         }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
@@ -84,18 +102,32 @@ namespace UnityEngine
             if (list.Count == 0 && Adds(typeof(T)))
             {
                 int n = Placeholders.ChildCount;
-                foreach (Component c in m_Components) if (Prefabs.Parts.ContainsKey(c.GetType().Name)) n = Prefabs.Parts[c.GetType().Name];
+                foreach (Component c in m_Components)
+                {
+                    if (Prefabs.Parts.ContainsKey(c.GetType().Name))
+                    {
+                        n = Prefabs.Parts[c.GetType().Name];
+                    }
+                }
                 for (int i = 0; i < n; i++)
+                {
                     World.Blank(typeof(T).Name + "[" + i + "]", transform).AddComponent(typeof(T));
+                }
                 Collect(this, includeInactive, list);
             }
             return list.ToArray();
         }
         static void Collect<T>(GameObject go, bool includeInactive, List<T> list)
         {
-            if (!includeInactive && !go.activeInHierarchy) return;
+            if (!includeInactive && !go.activeInHierarchy)
+            {
+                return;
+            }
             list.AddRange(go.GetComponents<T>());
-            foreach (Transform child in go.transform.m_Children.ToArray()) Collect(child.gameObject, includeInactive, list);
+            foreach (Transform child in go.transform.m_Children.ToArray())
+            {
+                Collect(child.gameObject, includeInactive, list);
+            }
         }
 
         // A name finds the first active object of that name; "A/B/C" finds C under B under an A.

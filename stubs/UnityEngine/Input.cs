@@ -24,13 +24,12 @@ namespace UnityEngine
     // The player sets this state for the frames of its key, click, tap and drag commands.
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_Down = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
         internal static bool s_MouseDown, s_MouseUp;
         internal static Vector3 s_MousePosition;
         internal static readonly List<Touch> s_Touches = new List<Touch>();
         internal static GameObject s_Hit;   // what Physics casts hit in this frame
 
-        public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_MouseDown; }

@@ -9,10 +9,6 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public override string ToString() { return "(" + Mathf.F(x) + ", " + Mathf.F(y) + ")"; }
@@ -101,14 +97,32 @@ namespace UnityEngine
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
             Vector3 f = forward.normalized;
-            if (f == Vector3.zero) return identity;
+            if (f == Vector3.zero)
+            {
+                return identity;
+            }
             Vector3 r = Vector3.Cross(upwards, f).normalized;
-            if (r == Vector3.zero) r = Vector3.Cross(Vector3.forward, f).normalized;
+            if (r == Vector3.zero)
+            {
+                r = Vector3.Cross(Vector3.forward, f).normalized;
+            }
             Vector3 u = Vector3.Cross(f, r);
             float t = r.x + u.y + f.z, s;
-            if (t > 0) { s = Mathf.Sqrt(t + 1) * 2; return new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, s / 4); }
-            if (r.x > u.y && r.x > f.z) { s = Mathf.Sqrt(1 + r.x - u.y - f.z) * 2; return new Quaternion(s / 4, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s); }
-            if (u.y > f.z) { s = Mathf.Sqrt(1 + u.y - r.x - f.z) * 2; return new Quaternion((u.x + r.y) / s, s / 4, (f.y + u.z) / s, (f.x - r.z) / s); }
+            if (t > 0)
+            {
+                s = Mathf.Sqrt(t + 1) * 2;
+                return new Quaternion((u.z - f.y) / s, (f.x - r.z) / s, (r.y - u.x) / s, s / 4);
+            }
+            if (r.x > u.y && r.x > f.z)
+            {
+                s = Mathf.Sqrt(1 + r.x - u.y - f.z) * 2;
+                return new Quaternion(s / 4, (u.x + r.y) / s, (f.x + r.z) / s, (u.z - f.y) / s);
+            }
+            if (u.y > f.z)
+            {
+                s = Mathf.Sqrt(1 + u.y - r.x - f.z) * 2;
+                return new Quaternion((u.x + r.y) / s, s / 4, (f.y + u.z) / s, (f.x - r.z) / s);
+            }
             s = Mathf.Sqrt(1 + f.z - r.x - u.y) * 2;
             return new Quaternion((f.x + r.z) / s, (f.y + u.z) / s, s / 4, (r.y - u.x) / s);
         }
@@ -116,7 +130,11 @@ namespace UnityEngine
         {
             t = Mathf.Clamp01(t);
             float d = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-            if (d < 0) { d = -d; b = new Quaternion(-b.x, -b.y, -b.z, -b.w); }
+            if (d < 0)
+            {
+                d = -d;
+                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+            }
             float ka = 1 - t, kb = t;
             if (d < 0.9995f)
             {
@@ -145,7 +163,6 @@ namespace UnityEngine
     public struct Color
     {
         public float r, g, b, a;
-        public Color(float r, float g, float b) : this(r, g, b, 1) { }
         public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color white { get { return new Color(1, 1, 1, 1); } }
         public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f, 1); } }
@@ -176,13 +193,10 @@ namespace UnityEngine
         internal static string F(float f) { return f.ToString("F2", CultureInfo.InvariantCulture); }
     }
 
-    // Seeded at start from the clock, as Unity is; InitState gives a repeatable sequence.
+    // Seeded at start from the clock, as Unity is.
     public static class Random
     {
         static System.Random s_Rng = new System.Random();
-        public static void InitState(int seed) { s_Rng = new System.Random(seed); }
         public static int Range(int min, int max) { return min < max ? s_Rng.Next(min, max) : min; }
-        public static float Range(float min, float max) { return min + (max - min) * value; }
-        public static float value { get { return s_Rng.Next(0x1000001) / (float)0x1000000; } }
     }
 }

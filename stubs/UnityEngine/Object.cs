@@ -32,9 +32,18 @@ namespace UnityEngine
         public static Object FindObjectOfType(Type type)
         {
             foreach (GameObject g in World.Objects())
+            {
                 if (g.activeInHierarchy)
+                {
                     foreach (Component c in g.m_Components)
-                        if (type.IsInstanceOfType(c) && !c.m_Destroyed) return c;
+                    {
+                        if (type.IsInstanceOfType(c) && !c.m_Destroyed)
+                        {
+                            return c;
+                        }
+                    }
+                }
+            }
             return null;
         }
     }

@@ -40,7 +40,10 @@ namespace UnityEngine
             while (!s_Ended && (line = input.ReadLine()) != null)
             {
                 Execute(line);
-                if (s_QuitAsked) Quit();
+                if (s_QuitAsked)
+                {
+                    Quit();
+                }
             }
             Quit();
             output.Flush();
@@ -49,7 +52,10 @@ namespace UnityEngine
         public static void Execute(string line)
         {
             List<string> a = Split(line);
-            if (a.Count == 0 || a[0].StartsWith("#")) return;
+            if (a.Count == 0 || a[0].StartsWith("#"))
+            {
+                return;
+            }
             string cmd = a[0].ToLowerInvariant();
             World.Guard(() =>
             {
@@ -59,22 +65,43 @@ namespace UnityEngine
                     case "click" when a.Count == 2: Pointer(Target(a[1]), null, false); break;
                     case "tap" when a.Count == 2 || a.Count == 3:
                         GameObject go = Target(a[1]);
-                        if (go != null && a.Count == 3) go.tag = a[2];
+                        if (go != null && a.Count == 3)
+                        {
+                            go.tag = a[2];
+                        }
                         Pointer(go, null, true);
                         break;
                     case "drag" when a.Count == 3:
                         GameObject from = Target(a[1]), to = Target(a[2]);
-                        if (from != null && to != null) Pointer(from, to, true);
+                        if (from != null && to != null)
+                        {
+                            Pointer(from, to, true);
+                        }
                         break;
                     case "key" when a.Count == 2:
-                        if (!Enum.TryParse(a[1], true, out KeyCode k)) { Print("unknown key: " + a[1]); break; }
-                        Frame(() => { Input.s_Held.Add(k); Input.s_Down.Add(k); });
-                        Frame(() => { Input.s_Held.Remove(k); Input.s_Up.Add(k); });
+                        if (!Enum.TryParse(a[1], true, out KeyCode k))
+                        {
+                            Print("unknown key: " + a[1]);
+                            break;
+                        }
+                        Frame(() => { Input.s_Down.Add(k); });
+                        Frame(() => { Input.s_Up.Add(k); });
                         break;
                     case "pause": World.Broadcast("OnApplicationPause", true); break;
                     case "resume": World.Broadcast("OnApplicationPause", false); break;
-                    case "show" when a.Count == 1: foreach (GameObject r in World.Roots.ToArray()) Show(r, 0, false); break;
-                    case "show" when a.Count == 2: GameObject at = Target(a[1]); if (at != null) Show(at, 0, true); break;
+                    case "show" when a.Count == 1:
+                        foreach (GameObject r in World.Roots.ToArray())
+                        {
+                            Show(r, 0, false);
+                        }
+                        break;
+                    case "show" when a.Count == 2:
+                        GameObject at = Target(a[1]);
+                        if (at != null)
+                        {
+                            Show(at, 0, true);
+                        }
+                        break;
                     case "quit": Quit(); break;
                     case "help": Print(Help); break;
                     default: Print("unknown command: " + line.Trim() + " (help lists the commands)"); break;
@@ -82,9 +109,12 @@ namespace UnityEngine
             });
         }
 
-        public static void RunFrames(int n)
+        static void RunFrames(int n)
         {
-            for (int i = 0; i < n && !s_QuitAsked && !s_Ended; i++) Frame(null);
+            for (int i = 0; i < n && !s_QuitAsked && !s_Ended; i++)
+            {
+                Frame(null);
+            }
         }
 
         public static void Wait(float seconds) { RunFrames((int)Math.Ceiling(seconds / FrameStep - 1e-4)); }
@@ -95,14 +125,20 @@ namespace UnityEngine
             Time.frameCount++;
             Time.s_Time += s_Step * Time.timeScale;
             Time.s_UnscaledTime += s_Step;
-            if (input != null) World.Guard(input);
+            if (input != null)
+            {
+                World.Guard(input);
+            }
             World.Frame();
             Input.EndFrame();
         }
 
         static void Quit()
         {
-            if (s_Ended) return;
+            if (s_Ended)
+            {
+                return;
+            }
             s_Ended = true;
             World.Broadcast("OnApplicationQuit");
             PlayerPrefs.Save();
@@ -113,14 +149,19 @@ namespace UnityEngine
         {
             List<string> words = new List<string>();
             foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(line, "\"([^\"]*)\"|(\\S+)"))
+            {
                 words.Add(m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value);
+            }
             return words;
         }
 
         static GameObject Target(string path)
         {
             GameObject go = World.FindActive(path);
-            if (go == null) Print("no active object at " + path);
+            if (go == null)
+            {
+                Print("no active object at " + path);
+            }
             return go;
         }
 
@@ -129,7 +170,10 @@ namespace UnityEngine
         // frames also carry a touch and the mouse button at the object's screen point, and Physics casts hit it.
         static void Pointer(GameObject from, GameObject to, bool touch)
         {
-            if (from == null) return;
+            if (from == null)
+            {
+                return;
+            }
             bool drag = to != null;
             to = to ?? from;
             Vector3 a = from.transform.position, b = to.transform.position, last = a;
@@ -138,7 +182,10 @@ namespace UnityEngine
             Action<Vector3, TouchPhase, GameObject> feed = (p, phase, hit) =>
             {
                 Input.s_Hit = hit;
-                if (!touch) return;
+                if (!touch)
+                {
+                    return;
+                }
                 Input.s_Touches.Clear();
                 Input.s_Touches.Add(new Touch { position = p, deltaPosition = p - last, phase = phase });
                 Input.s_MousePosition = last = p;
@@ -150,8 +197,14 @@ namespace UnityEngine
             {
                 feed(a, TouchPhase.Began, from);
                 pressed = Nearest<IPointerDownHandler>(from) ?? Nearest<IPointerClickHandler>(from);
-                if (pressed != null) Handle<IPointerDownHandler>(pressed, h => h.OnPointerDown(data));
-                else if (!IsUI(from)) World.SendTo(from, "OnMouseDown");
+                if (pressed != null)
+                {
+                    Handle<IPointerDownHandler>(pressed, h => h.OnPointerDown(data));
+                }
+                else if (!IsUI(from))
+                {
+                    World.SendTo(from, "OnMouseDown");
+                }
             });
             for (int i = 1; drag && i <= DragMoves; i++)
             {
@@ -159,16 +212,25 @@ namespace UnityEngine
                 Frame(() =>
                 {
                     feed(p, TouchPhase.Moved, null);
-                    if (i == 1 && pressed != null && from != to) Handle<IPointerExitHandler>(pressed, h => h.OnPointerExit(data));
+                    if (i == 1 && pressed != null && from != to)
+                    {
+                        Handle<IPointerExitHandler>(pressed, h => h.OnPointerExit(data));
+                    }
                 });
             }
             Frame(() =>
             {
                 feed(b, TouchPhase.Ended, to);
-                if (pressed == null) return;
+                if (pressed == null)
+                {
+                    return;
+                }
                 Handle<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
                 GameObject clicked = Nearest<IPointerClickHandler>(to);
-                if (clicked == pressed) Handle<IPointerClickHandler>(clicked, h => h.OnPointerClick(data));
+                if (clicked == pressed)
+                {
+                    Handle<IPointerClickHandler>(clicked, h => h.OnPointerClick(data));
+                }
             });
             Input.s_Touches.Clear();
         }
@@ -176,44 +238,87 @@ namespace UnityEngine
         static GameObject Nearest<T>(GameObject go)
         {
             for (Transform t = go.transform; t != null; t = t.parent)
-                if (t.gameObject.m_Components.Any(c => c is T && c is Behaviour b && b.isActiveAndEnabled)) return t.gameObject;
+            {
+                if (t.gameObject.m_Components.Any(c => c is T && c is Behaviour b && b.isActiveAndEnabled))
+                {
+                    return t.gameObject;
+                }
+            }
             return null;
         }
 
         static void Handle<T>(GameObject go, Action<T> call)
         {
             foreach (Component c in go.m_Components.ToArray())
-                if (c is T h && c is Behaviour b && b.isActiveAndEnabled) World.Guard(() => call(h));
+            {
+                if (c is T h && c is Behaviour b && b.isActiveAndEnabled)
+                {
+                    World.Guard(() => call(h));
+                }
+            }
         }
 
         // UI is what a UI raycast would hit: graphics, selectables, pointer handlers, or anything under a Canvas.
         internal static bool IsUI(GameObject go)
         {
-            if (go == null || !go.activeInHierarchy) return false;
-            if (go.m_Components.Any(c => c is UIBehaviour || c is IEventSystemHandler)) return true;
+            if (go == null || !go.activeInHierarchy)
+            {
+                return false;
+            }
+            if (go.m_Components.Any(c => c is UIBehaviour || c is IEventSystemHandler))
+            {
+                return true;
+            }
             for (Transform t = go.transform; t != null; t = t.parent)
-                if (t.gameObject.m_Components.Any(c => c is Canvas)) return true;
+            {
+                if (t.gameObject.m_Components.Any(c => c is Canvas))
+                {
+                    return true;
+                }
+            }
             return false;
         }
 
         // The screen: each active object's name, then its texts, button state and partial fills.
         static bool Show(GameObject go, int depth, bool all)
         {
-            if (!go.activeInHierarchy) return false;
+            if (!go.activeInHierarchy)
+            {
+                return false;
+            }
             StringBuilder line = new StringBuilder(new string(' ', depth * 2)).Append(go.name);
             bool shown = false;
             foreach (Component c in go.m_Components)
             {
-                if (c is Text t && t.enabled) { line.Append(" \"").Append(t.text.Replace("\n", "\\n")).Append('"'); shown = true; }
-                else if (c is Button btn) { line.Append(btn.enabled && btn.interactable ? " [button]" : " [button off]"); shown = true; }
-                else if (c is Image img && img.fillAmount != 1) { line.Append(" fill ").Append(Mathf.F(img.fillAmount)); shown = true; }
+                if (c is Text t && t.enabled)
+                {
+                    line.Append(" \"").Append(t.text.Replace("\n", "\\n")).Append('"');
+                    shown = true;
+                }
+                else if (c is Button btn)
+                {
+                    line.Append(btn.enabled && btn.interactable ? " [button]" : " [button off]");
+                    shown = true;
+                }
+                else if (c is Image img && img.fillAmount != 1)
+                {
+                    line.Append(" fill ").Append(Mathf.F(img.fillAmount));
+                    shown = true;
+                }
             }
             StringWriter below = new StringWriter();
             TextWriter saved = s_Out;
             s_Out = below;
-            foreach (Transform child in go.transform.m_Children.ToArray()) shown |= Show(child.gameObject, depth + 1, all);
+            foreach (Transform child in go.transform.m_Children.ToArray())
+            {
+                shown |= Show(child.gameObject, depth + 1, all);
+            }
             s_Out = saved;
-            if (shown || all || depth == 0) { Print(line.ToString()); s_Out.Write(below.ToString()); }
+            if (shown || all || depth == 0)
+            {
+                Print(line.ToString());
+                s_Out.Write(below.ToString());
+            }
             return shown;
         }
     }

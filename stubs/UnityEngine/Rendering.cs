@@ -11,7 +11,12 @@ namespace UnityEngine
             get
             {
                 foreach (GameObject g in World.Objects())
-                    if (g.tag == "MainCamera" && g.activeInHierarchy && g.GetComponent<Camera>() is Camera c && c.enabled) return c;
+                {
+                    if (g.tag == "MainCamera" && g.activeInHierarchy && g.GetComponent<Camera>() is Camera c && c.enabled)
+                    {
+                        return c;
+                    }
+                }
                 return null;
             }
         }
@@ -48,14 +53,7 @@ namespace UnityEngine
     public class Texture2D : Texture { }
     public class Sprite : Object
     {
-        Sprite() { }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite(); }
-    }
-
-    public struct Rect
-    {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        internal Sprite() { }
     }
     public class ScriptableObject : Object { }
 

@@ -45,12 +45,18 @@ namespace UnityEngine
         // On a placeholder the missing children up to index are made blank, as Find makes missing parts.
         public Transform GetChild(int index)
         {
-            while (index >= m_Children.Count && gameObject.m_Placeholder) World.Blank("Child" + m_Children.Count, this);
+            while (index >= m_Children.Count && gameObject.m_Placeholder)
+            {
+                World.Blank("Child" + m_Children.Count, this);
+            }
             return m_Children[index];
         }
         public void SetAsLastSibling()
         {
-            if (m_Parent == null) return;
+            if (m_Parent == null)
+            {
+                return;
+            }
             m_Parent.m_Children.Remove(this);
             m_Parent.m_Children.Add(this);
         }
@@ -61,7 +67,10 @@ namespace UnityEngine
             Vector3 p = position, s = lossyScale;
             Quaternion r = rotation;
             World.Reparent(this, parent);
-            if (!worldPositionStays) return;
+            if (!worldPositionStays)
+            {
+                return;
+            }
             position = p;
             rotation = r;
             Vector3 ps = m_Parent == null ? Vector3.one : m_Parent.lossyScale;
@@ -75,8 +84,14 @@ namespace UnityEngine
             foreach (string part in n.Split('/'))
             {
                 Transform next = t.m_Children.Find(c => c.name == part);
-                if (next == null && t.gameObject.m_Placeholder) next = World.Blank(part, t).transform;
-                if (next == null) return null;
+                if (next == null && t.gameObject.m_Placeholder)
+                {
+                    next = World.Blank(part, t).transform;
+                }
+                if (next == null)
+                {
+                    return null;
+                }
                 t = next;
             }
             return t;
@@ -88,11 +103,7 @@ namespace UnityEngine
     {
         public enum Axis { Horizontal = 0, Vertical = 1 }
 
-        [SerializeField] Vector2 m_SizeDelta = new Vector2(100, 100);
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            if (axis == Axis.Horizontal) m_SizeDelta.x = size; else m_SizeDelta.y = size;
-        }
+        // Nothing is laid out, so the size is not kept.
+        public void SetSizeWithCurrentAnchors(Axis axis, float size) { }
     }
 }

@@ -59,7 +59,10 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (IsActive() && IsInteractable()) m_OnClick.Invoke();
+            if (IsActive() && IsInteractable())
+            {
+                m_OnClick.Invoke();
+            }
         }
     }
 
@@ -84,9 +87,18 @@ namespace UnityEngine.UI
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
             GameObject hit = Input.s_Hit;
-            if (!Player.IsUI(hit)) return;
+            if (!Player.IsUI(hit))
+            {
+                return;
+            }
             for (Transform t = hit.transform; t != null; t = t.parent)
-                if (t == transform) { resultAppendList.Add(new RaycastResult { gameObject = hit }); return; }
+            {
+                if (t == transform)
+                {
+                    resultAppendList.Add(new RaycastResult { gameObject = hit });
+                    return;
+                }
+            }
         }
     }
 }

@@ -60,16 +60,25 @@ namespace UnityEngine
         // Every object in the scene, parents before children.
         internal static List<GameObject> Objects()
         {
-            if (s_Objects != null) return s_Objects;
+            if (s_Objects != null)
+            {
+                return s_Objects;
+            }
             s_Behaviours = null;
             List<GameObject> all = new List<GameObject>();
-            foreach (GameObject r in Roots) Walk(r, all);
+            foreach (GameObject r in Roots)
+            {
+                Walk(r, all);
+            }
             return s_Objects = all;
         }
         static void Walk(GameObject go, List<GameObject> all)
         {
             all.Add(go);
-            foreach (Transform c in go.transform.m_Children) Walk(c.gameObject, all);
+            foreach (Transform c in go.transform.m_Children)
+            {
+                Walk(c.gameObject, all);
+            }
         }
 
         internal static bool InScene(GameObject go) { return go.transform.root.gameObject.m_Scene && !go.m_Destroyed; }
@@ -79,11 +88,19 @@ namespace UnityEngine
             string[] parts = path.Split('/');
             foreach (GameObject g in Objects())
             {
-                if (!g.activeInHierarchy || g.name != parts[0]) continue;
+                if (!g.activeInHierarchy || g.name != parts[0])
+                {
+                    continue;
+                }
                 Transform t = g.transform;
                 for (int i = 1; t != null && i < parts.Length; i++)
+                {
                     t = t.m_Children.Find(c => c.name == parts[i] && c.gameObject.activeInHierarchy);
-                if (t != null) return t.gameObject;
+                }
+                if (t != null)
+                {
+                    return t.gameObject;
+                }
             }
             return null;
         }
@@ -97,10 +114,24 @@ namespace UnityEngine
 
         internal static void Reparent(Transform t, Transform parent)
         {
-            if (t.m_Parent != null) t.m_Parent.m_Children.Remove(t);
-            else if (t.gameObject.m_Scene) { s_Roots.Remove(t.gameObject); t.gameObject.m_Scene = false; }
+            if (t.m_Parent != null)
+            {
+                t.m_Parent.m_Children.Remove(t);
+            }
+            else if (t.gameObject.m_Scene)
+            {
+                s_Roots.Remove(t.gameObject);
+                t.gameObject.m_Scene = false;
+            }
             t.m_Parent = parent;
-            if (parent != null) parent.m_Children.Add(t); else AddRoot(t.gameObject);
+            if (parent != null)
+            {
+                parent.m_Children.Add(t);
+            }
+            else
+            {
+                AddRoot(t.gameObject);
+            }
             s_Objects = null;
             Sync(t.gameObject);
         }
@@ -117,18 +148,44 @@ namespace UnityEngine
         internal static void Sync(GameObject go)
         {
             for (Transform t = go.transform; t != null; t = t.m_Parent)
-                if (s_Filling.Exists(c => c.m_GameObject == t.gameObject)) return;
+            {
+                if (s_Filling.Exists(c => c.m_GameObject == t.gameObject))
+                {
+                    return;
+                }
+            }
             foreach (Component c in go.m_Components.ToArray())
             {
-                if (!(c is MonoBehaviour b) || c.m_Destroyed) continue;
+                if (!(c is MonoBehaviour b) || c.m_Destroyed)
+                {
+                    continue;
+                }
                 bool live = go.activeInHierarchy && InScene(go);
-                if (live && !b.m_Awoken) { b.m_Awoken = true; Send(b, "Awake"); }
+                if (live && !b.m_Awoken)
+                {
+                    b.m_Awoken = true;
+                    Send(b, "Awake");
+                }
                 bool on = live && b.m_Enabled && go.activeInHierarchy;
-                if (on && !b.m_OnEnabled) { b.m_OnEnabled = true; Send(b, "OnEnable"); }
-                else if (!on && b.m_OnEnabled) { b.m_OnEnabled = false; Send(b, "OnDisable"); }
-                if (!go.activeInHierarchy) b.StopAllCoroutines();
+                if (on && !b.m_OnEnabled)
+                {
+                    b.m_OnEnabled = true;
+                    Send(b, "OnEnable");
+                }
+                else if (!on && b.m_OnEnabled)
+                {
+                    b.m_OnEnabled = false;
+                    Send(b, "OnDisable");
+                }
+                if (!go.activeInHierarchy)
+                {
+                    b.StopAllCoroutines();
+                }
             }
-            foreach (Transform child in go.transform.m_Children.ToArray()) Sync(child.gameObject);
+            foreach (Transform child in go.transform.m_Children.ToArray())
+            {
+                Sync(child.gameObject);
+            }
         }
 
         // Calls a message method (private ones too) as Unity does; an exception is reported once and play goes on.
@@ -139,100 +196,195 @@ namespace UnityEngine
             {
                 Type[] sig = args.Select(a => a.GetType()).ToArray();
                 for (Type t = type; m == null && t != typeof(MonoBehaviour); t = t.BaseType)
+                {
                     m = t.GetMethod(message, Fields, null, sig, null);
+                }
                 s_Messages[(type, message)] = m;
             }
-            if (m != null) Guard(() => m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null));
+            if (m != null)
+            {
+                Guard(() => m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null));
+            }
         }
 
         internal static void Guard(Action a)
         {
-            try { a(); }
-            catch (Exception e) { if (s_Reported.Add(e.ToString())) Debug.LogError(e); }
+            try
+            {
+                a();
+            }
+            catch (Exception e)
+            {
+                if (s_Reported.Add(e.ToString()))
+                {
+                    Debug.LogError(e);
+                }
+            }
         }
 
         // Rebuilt (never changed in place) after the scene changes, so a phase may go on over the old one.
         internal static List<MonoBehaviour> Behaviours()
         {
-            if (s_Objects != null && s_Behaviours != null) return s_Behaviours;
+            if (s_Objects != null && s_Behaviours != null)
+            {
+                return s_Behaviours;
+            }
             List<MonoBehaviour> list = new List<MonoBehaviour>();
             foreach (GameObject g in Objects())
+            {
                 foreach (Component c in g.m_Components)
-                    if (c is MonoBehaviour b) list.Add(b);
+                {
+                    if (c is MonoBehaviour b)
+                    {
+                        list.Add(b);
+                    }
+                }
+            }
             return s_Behaviours = list;
         }
 
         internal static void Broadcast(string message, params object[] args)
         {
             foreach (MonoBehaviour b in Behaviours())
-                if (!b.m_Destroyed && b.m_GameObject.activeInHierarchy) Send(b, message, args);
+            {
+                if (!b.m_Destroyed && b.m_GameObject.activeInHierarchy)
+                {
+                    Send(b, message, args);
+                }
+            }
         }
 
         internal static void SendTo(GameObject go, string message)
         {
             foreach (Component c in go.m_Components.ToArray())
-                if (c is MonoBehaviour b && b.m_OnEnabled) Send(b, message);
+            {
+                if (c is MonoBehaviour b && b.m_OnEnabled)
+                {
+                    Send(b, message);
+                }
+            }
         }
 
         // One frame after input: Start for new behaviours, Update, coroutines, LateUpdate, then the destroys.
         internal static void Frame()
         {
             foreach (MonoBehaviour b in Behaviours())
-                if (b.m_OnEnabled && !b.m_Started && !b.m_Destroyed) { b.m_Started = true; Send(b, "Start"); }
+            {
+                if (b.m_OnEnabled && !b.m_Started && !b.m_Destroyed)
+                {
+                    b.m_Started = true;
+                    Send(b, "Start");
+                }
+            }
             foreach (MonoBehaviour b in Behaviours())
-                if (b.m_OnEnabled && b.m_Started && !b.m_Destroyed) Send(b, "Update");
+            {
+                if (b.m_OnEnabled && b.m_Started && !b.m_Destroyed)
+                {
+                    Send(b, "Update");
+                }
+            }
             foreach (MonoBehaviour b in Behaviours())
-                if (b.m_Coroutines.Count > 0 && !b.m_Destroyed) Guard(b.RunCoroutines);
+            {
+                if (b.m_Coroutines.Count > 0 && !b.m_Destroyed)
+                {
+                    Guard(b.RunCoroutines);
+                }
+            }
             foreach (MonoBehaviour b in Behaviours())
-                if (b.m_OnEnabled && b.m_Started && !b.m_Destroyed) Send(b, "LateUpdate");
-            foreach (Object o in s_Doomed.ToArray()) Kill(o);
+            {
+                if (b.m_OnEnabled && b.m_Started && !b.m_Destroyed)
+                {
+                    Send(b, "LateUpdate");
+                }
+            }
+            foreach (Object o in s_Doomed.ToArray())
+            {
+                Kill(o);
+            }
             s_Doomed.Clear();
         }
 
         internal static void Destroy(Object o)
         {
-            if (o && !s_Doomed.Contains(o)) s_Doomed.Add(o);
+            if (o && !s_Doomed.Contains(o))
+            {
+                s_Doomed.Add(o);
+            }
         }
 
         static void Kill(Object o)
         {
-            if (!o) return;
+            if (!o)
+            {
+                return;
+            }
             if (o is GameObject go)
             {
                 go.m_Dying = true;
                 Sync(go);
                 Component[] parts = go.GetComponentsInChildren<Component>(true);
-                foreach (Component c in parts) Kill(c);
-                foreach (Component c in parts) c.m_Destroyed = c.m_GameObject.m_Destroyed = true;
+                foreach (Component c in parts)
+                {
+                    Kill(c);
+                }
+                foreach (Component c in parts)
+                {
+                    c.m_Destroyed = c.m_GameObject.m_Destroyed = true;
+                }
                 Transform tr = go.transform;
-                if (tr.m_Parent != null) tr.m_Parent.m_Children.Remove(tr);
+                if (tr.m_Parent != null)
+                {
+                    tr.m_Parent.m_Children.Remove(tr);
+                }
                 s_Roots.Remove(go);
                 s_Objects = null;
             }
-            else if (o is Transform) { }
+            else if (o is Transform)
+            {
+            }
             else if (o is Component c)
             {
                 if (c is MonoBehaviour b)
                 {
-                    if (b.m_OnEnabled) { b.m_OnEnabled = false; Send(b, "OnDisable"); }
+                    if (b.m_OnEnabled)
+                    {
+                        b.m_OnEnabled = false;
+                        Send(b, "OnDisable");
+                    }
                     b.StopAllCoroutines();
-                    if (b.m_Awoken) Send(b, "OnDestroy");
+                    if (b.m_Awoken)
+                    {
+                        Send(b, "OnDestroy");
+                    }
                 }
                 c.m_Destroyed = true;
                 c.m_GameObject.m_Components.Remove(c);
                 s_Objects = null;
             }
-            else o.m_Destroyed = true;
+            else
+            {
+                o.m_Destroyed = true;
+            }
         }
 
         // Fields Unity would serialize: public or [SerializeField], not static, const or [NonSerialized].
         static FieldInfo[] Serialized(Type type)
         {
-            if (s_Serialized.TryGetValue(type, out FieldInfo[] found)) return found;
+            if (s_Serialized.TryGetValue(type, out FieldInfo[] found))
+            {
+                return found;
+            }
             List<FieldInfo> list = new List<FieldInfo>();
             for (Type t = type; t != null && t != typeof(Object); t = t.BaseType)
+            {
                 foreach (FieldInfo f in t.GetFields(Fields))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute))) list.Add(f);
+                {
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)))
+                    {
+                        list.Add(f);
+                    }
+                }
+            }
             return s_Serialized[type] = list.ToArray();
         }
 
@@ -246,7 +398,10 @@ namespace UnityEngine
         internal static void Fill(Component c)
         {
             Type type = c.GetType();
-            if (s_Filling.Count >= Placeholders.MaxDepth || s_Filling.Exists(f => f.GetType() == type)) return;
+            if (s_Filling.Count >= Placeholders.MaxDepth || s_Filling.Exists(f => f.GetType() == type))
+            {
+                return;
+            }
             s_Filling.Add(c);
             try
             {
@@ -255,13 +410,24 @@ namespace UnityEngine
                     Type t = f.FieldType, item = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
                     object value = f.GetValue(c);
                     string key = f.DeclaringType.Name + "." + f.Name;
-                    if (Array.IndexOf(Prefabs.Unset, key) >= 0) continue;
+                    if (Array.IndexOf(Prefabs.Unset, key) >= 0)
+                    {
+                        continue;
+                    }
                     foreach (Component h in c.transform.m_Parent?.gameObject.m_Components ?? new List<Component>())
-                        if (Prefabs.Values.TryGetValue(h.GetType().Name + "/" + key, out object set)) f.SetValue(c, set);
+                    {
+                        if (Prefabs.Values.TryGetValue(h.GetType().Name + "/" + key, out object set))
+                        {
+                            f.SetValue(c, set);
+                        }
+                    }
                     if (Fillable(t) && (value == null || value is Object o && !o))
                     {
                         f.SetValue(c, Make(t, f.Name, Prefabs.Inside.TryGetValue(key, out string inside) ? c.transform.Find(inside) : c.transform));
-                        if (Array.IndexOf(Prefabs.Hidden, key) >= 0) (f.GetValue(c) as GameObject ?? ((Component)f.GetValue(c)).gameObject).SetActive(false);
+                        if (Array.IndexOf(Prefabs.Hidden, key) >= 0)
+                        {
+                            (f.GetValue(c) as GameObject ?? ((Component)f.GetValue(c)).gameObject).SetActive(false);
+                        }
                     }
                     else if (item != null && Fillable(item) && (value == null || ((IList)value).Count == 0))
                     {
@@ -271,8 +437,18 @@ namespace UnityEngine
                         {
                             Object made = Make(item, f.Name + "[" + i + "]", Prefabs.Inside.TryGetValue(key, out string row) ? c.transform.Find(row) : c.transform);
                             FieldInfo number = made is Component part ? Serialized(part.GetType()).FirstOrDefault(x => Array.IndexOf(Prefabs.Numbered, x.DeclaringType.Name + "." + x.Name) >= 0) : null;
-                            if (number != null) number.SetValue(made, i);
-                            if (t.IsArray) list[i] = made; else list.Add(made);
+                            if (number != null)
+                            {
+                                number.SetValue(made, i);
+                            }
+                            if (t.IsArray)
+                            {
+                                list[i] = made;
+                            }
+                            else
+                            {
+                                list.Add(made);
+                            }
                         }
                         f.SetValue(c, list);
                     }
@@ -289,15 +465,30 @@ namespace UnityEngine
 
         static Object Make(Type t, string name, Transform parent)
         {
-            if (Singleton(t, out Object one)) return one;
+            if (Singleton(t, out Object one))
+            {
+                return one;
+            }
             // A part pointing back at its owner: a game or framework component type that the object or a parent
             // already holds gives that one; any type being filled higher up gives that one.
             if (!(t.Namespace ?? "").StartsWith("UnityEngine"))
+            {
                 for (Transform p = parent; p != null; p = p.m_Parent)
+                {
                     foreach (Component c in p.gameObject.m_Components)
-                        if (t.IsInstanceOfType(c) && !c.m_Destroyed) return c;
+                    {
+                        if (t.IsInstanceOfType(c) && !c.m_Destroyed)
+                        {
+                            return c;
+                        }
+                    }
+                }
+            }
             Component owner = s_Filling.LastOrDefault(f => t.IsInstanceOfType(f));
-            if (owner != null) return owner;
+            if (owner != null)
+            {
+                return owner;
+            }
             GameObject go = Blank(name, parent);
             go.m_Bare = t == typeof(GameObject);
             return go.m_Bare ? go : go.GetComponent(t);
@@ -309,12 +500,17 @@ namespace UnityEngine
         {
             one = null;
             for (Type k = t.BaseType; k != null; k = k.BaseType)
+            {
                 if (k.IsGenericType && k.GetGenericTypeDefinition().Name == "TMonoSingleton`1")
                 {
                     one = Object.FindObjectOfType(t);
-                    if (!one) one = (Object)k.GetProperty("S", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).GetValue(null);
+                    if (!one)
+                    {
+                        one = (Object)k.GetProperty("S", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy).GetValue(null);
+                    }
                     return true;
                 }
+            }
             return false;
         }
 
@@ -327,13 +523,27 @@ namespace UnityEngine
             GameObject copy = Clone(src, map);
             copy.name = src.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> p in map)
+            {
                 if (p.Key is Component from)
                 {
                     foreach (FieldInfo f in Serialized(from.GetType()))
-                        if (!typeof(UnityEventBase).IsAssignableFrom(f.FieldType)) f.SetValue(p.Value, Remap(f.GetValue(from), map));
+                    {
+                        if (!typeof(UnityEventBase).IsAssignableFrom(f.FieldType))
+                        {
+                            f.SetValue(p.Value, Remap(f.GetValue(from), map));
+                        }
+                    }
                 }
+            }
             copy.transform.m_Parent = parent;
-            if (parent != null) parent.m_Children.Add(copy.transform); else AddRoot(copy);
+            if (parent != null)
+            {
+                parent.m_Children.Add(copy.transform);
+            }
+            else
+            {
+                AddRoot(copy);
+            }
             s_Objects = null;
             Sync(copy);
             return map[original];
@@ -347,7 +557,10 @@ namespace UnityEngine
             foreach (Component c in src.m_Components)
             {
                 Component k = c is Transform ? go.transform : (Component)Activator.CreateInstance(c.GetType(), true);
-                if (!(c is Transform)) Attach(go, k);
+                if (!(c is Transform))
+                {
+                    Attach(go, k);
+                }
                 map[c] = k;
             }
             foreach (Transform child in src.transform.m_Children)
@@ -361,17 +574,26 @@ namespace UnityEngine
 
         static object Remap(object value, Dictionary<Object, Object> map)
         {
-            if (value is Object o) return map.TryGetValue(o, out Object to) ? to : o;
+            if (value is Object o)
+            {
+                return map.TryGetValue(o, out Object to) ? to : o;
+            }
             if (value is Array a)
             {
                 Array copy = (Array)a.Clone();
-                for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
+                for (int i = 0; i < copy.Length; i++)
+                {
+                    copy.SetValue(Remap(copy.GetValue(i), map), i);
+                }
                 return copy;
             }
             if (value is IList list && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
             {
                 IList copy = (IList)Activator.CreateInstance(value.GetType());
-                foreach (object item in list) copy.Add(Remap(item, map));
+                foreach (object item in list)
+                {
+                    copy.Add(Remap(item, map));
+                }
                 return copy;
             }
             return value;
