@@ -20,7 +20,6 @@ namespace Pathfinding
         public bool canMove = true;
 
         Vector3 m_Destination;
-        bool m_ReachedEndOfPath;
         float m_Repath;
         bool m_Reported;
 
@@ -48,8 +47,7 @@ namespace Pathfinding
                 transform.position = transform.position + (m_Destination - transform.position) * Math.Min(step / distance, 1);
                 distance = Math.Max(distance - step, 0);
             }
-            m_ReachedEndOfPath = distance <= EndReachedDistance;
-            if (!m_ReachedEndOfPath)
+            if (distance > EndReachedDistance)
             {
                 m_Reported = false;
             }

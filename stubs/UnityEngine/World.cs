@@ -423,7 +423,7 @@ namespace UnityEngine
                     }
                     if (Fillable(t) && (value == null || value is Object o && !o))
                     {
-                        f.SetValue(c, Make(t, f.Name, Prefabs.Inside.TryGetValue(key, out string inside) ? c.transform.Find(inside) : c.transform));
+                        f.SetValue(c, Make(t, f.Name, Holder(c, key)));
                         if (Array.IndexOf(Prefabs.Hidden, key) >= 0)
                         {
                             (f.GetValue(c) as GameObject ?? ((Component)f.GetValue(c)).gameObject).SetActive(false);
@@ -435,7 +435,7 @@ namespace UnityEngine
                         IList list = t.IsArray ? Array.CreateInstance(item, count) : (IList)Activator.CreateInstance(t);
                         for (int i = 0; i < count; i++)
                         {
-                            Object made = Make(item, f.Name + "[" + i + "]", Prefabs.Inside.TryGetValue(key, out string row) ? c.transform.Find(row) : c.transform);
+                            Object made = Make(item, f.Name + "[" + i + "]", Holder(c, key));
                             FieldInfo number = made is Component part ? Serialized(part.GetType()).FirstOrDefault(x => Array.IndexOf(Prefabs.Numbered, x.DeclaringType.Name + "." + x.Name) >= 0) : null;
                             if (number != null)
                             {
@@ -461,6 +461,12 @@ namespace UnityEngine
                 }
             }
             finally { s_Filling.Remove(c); }
+        }
+
+        // Where a field's parts lie: inside the part that Prefabs.Inside names, else in the component's object.
+        static Transform Holder(Component c, string key)
+        {
+            return Prefabs.Inside.TryGetValue(key, out string inside) ? c.transform.Find(inside) : c.transform;
         }
 
         static Object Make(Type t, string name, Transform parent)
