@@ -109,11 +109,11 @@ namespace SydaTia
                 {
                     Log.i("延迟引导22222");
                     // Each callback adds one to TimeCount and signals only when ready. This path
-                    // never reports false.
+                    // never reports false, and nothing once Stop has cleared the listener.
                     TMonoSingleton<Timer>.S.Post2Really((x) =>
                     {
                         TimeCount++;
-                        if (isReady)
+                        if (isReady && m_Listener != null)
                         {
                             m_Listener(true, this);
                         }

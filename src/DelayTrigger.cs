@@ -68,7 +68,8 @@ namespace SydaTia
                 Log.i("开始延迟引导");
                 TMonoSingleton<UIMgr>.S.OpenTopPanel(EngineUI.MaskPanel);
                 // The timer repeats (-1) until it is cancelled on readiness, so its handle is kept
-                // in TimeIndex.
+                // in TimeIndex; a timer still running from an earlier event is cancelled first.
+                TMonoSingleton<Timer>.S.Cancel(TimeIndex);
                 TimeIndex = TMonoSingleton<Timer>.S.Post2Really((x) =>
                 {
                     Count++;

@@ -118,7 +118,9 @@ namespace SydaTia
                     return null;
                 }
                 GameObject instObj = (GameObject)GameObject.Instantiate(data);
-                // This loader is not recycled; returns null when the prefab has no GameplayRoot.
+                // Recycled after instantiation, as in LoadLevelRoot; returns null when the prefab
+                // has no GameplayRoot.
+                resLoader.Recycle2Cache();
                 return instObj.GetComponent<GameplayRoot>();
             }
 

@@ -18,10 +18,12 @@ public class RotateY : MonoBehaviour
     }
 
     /// <summary>
-    /// With no target given, the component's own transform spins.
+    /// With no target given, the component's own transform spins. A spin already running is
+    /// stopped first.
     /// </summary>
     public void StartAnim(Transform m_Transform)
     {
+        Stop();
         if (m_Transform == null)
         {
             m_Transform = this.transform;

@@ -28,10 +28,11 @@ namespace SydaTia.Game
             skeletonArr[(int)type].transform.localPosition = new Vector3(skeletonArr[(int)type].transform.localPosition.x - 20, skeletonArr[(int)type].transform.localPosition.y +100, 0);
             skeletonArr[(int)type].AnimationState.SetAnimation(track, anim, false);
             int state = 0;
-            // A new End handler is added on every call and none is removed, so earlier handlers on
-            // the same skeleton still run.
-            skeletonArr[(int)type].AnimationState.End += (TrackEntry a)=>
+            // The End handler removes itself when it runs, so a later call does not run it again.
+            Spine.AnimationState.TrackEntryDelegate onEnd = null;
+            onEnd = (TrackEntry a)=>
             {
+                skeletonArr[(int)type].AnimationState.End -= onEnd;
                 // The timer fires twice, one second apart, so the skeleton is hidden and action
                 // runs about two seconds after the end.
                 Timer.S.Post2Scale(V =>
@@ -49,6 +50,7 @@ namespace SydaTia.Game
                 }, 1f, 2);
                 
             };
+            skeletonArr[(int)type].AnimationState.End += onEnd;
         }
 
     }

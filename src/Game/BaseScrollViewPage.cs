@@ -167,8 +167,7 @@ namespace SydaTia.Game
         /// <param name="list"></param>
         public void BuildContent(List<BaseItemInfo<T>> list)
         {
-            // Only grows the pool of views. Extra views beyond list.Count keep their old content
-            // and stay visible.
+            // Only grows the pool of views. Extra views beyond list.Count are hidden.
             if (list.Count > ItemList.Count)
             {
                 // The count is saved first because CreateItem adds to ItemList while the loop is
@@ -184,6 +183,10 @@ namespace SydaTia.Game
                 list[i].Index = i;
                 ItemList[i].SetItemInfo(list[i]);
                 ItemList[i].SetActive(true);
+            }
+            for (int i = list.Count; i < ItemList.Count; i++)
+            {
+                ItemList[i].SetActive(false);
             }
         }
 

@@ -33,6 +33,18 @@ namespace SydaTia.Game
             EasyTouch.On_DragEnd += On_DragEnd;
         }
 
+        void OnDestroy()
+        {
+            EasyTouch.On_Swipe -= On_Drag;
+            EasyTouch.On_SwipeStart -= On_DragStart;
+            EasyTouch.On_SwipeEnd -= On_DragEnd;
+            EasyTouch.On_Swipe2Fingers -= On_Swipe2Fingers;
+
+            EasyTouch.On_Drag -= On_Drag;
+            EasyTouch.On_DragStart -= On_DragStart;
+            EasyTouch.On_DragEnd -= On_DragEnd;
+        }
+
         float cameraSize;
         void Start()
         {

@@ -193,9 +193,9 @@ namespace SydaTia.Game
             }
             else
             {
-                // The rate is truncated to hundredths before multiplying, e.g. rate 1.157 and
-                // price 1000 give 1000*115/100 = 1150.
-                m_UpgradeBigPrice = (m_UpgradeBigPrice * (BigInteger)((int)(m_UpLevelRate * 100))) / (BigInteger)100;
+                // The rate is rounded to hundredths before multiplying, e.g. rate 1.15 and price
+                // 1000 give 1000*115/100 = 1150.
+                m_UpgradeBigPrice = (m_UpgradeBigPrice * (BigInteger)((int)System.Math.Round(m_UpLevelRate * 100))) / (BigInteger)100;
             }
             m_UpgradePrice = m_UpgradeBigPrice.ToString();
             SetDataDirty();

@@ -176,6 +176,10 @@ namespace SydaTia.Game
                     currentCookItem.SetItemInfo(currentCookInfo);
 
                 }
+                else
+                {
+                    currentCookItem.ShowMsg();
+                }
             }
             else
             {

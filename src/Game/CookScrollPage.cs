@@ -52,6 +52,7 @@ namespace SydaTia.Game
             {
                 BaseItemInfo<CookInfo> info = new BaseItemInfo<CookInfo>();
                 info.Data = new CookInfo();
+                info.Data.Id = i;
                 info.Data.Star = DataClassHandler<PlayerInfo>.data.m_ChefInfo.ChefList[i];
                 ItemInfoList[i] = info;
             }

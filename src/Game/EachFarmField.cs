@@ -18,9 +18,15 @@ namespace SydaTia.Game
             m_info = TSingleton<UpgradeInfoHelper>.S.GetUpgradeInfoList()[m_index];
             // Weapon count is one more than the required rebirths: 0 rebirths gives 1.
             m_unlockWeaponCount = m_info.m_RebornTimes + 1;
-            // Registered on every Init; repeated Init calls add duplicate handlers.
+            // Removed first, so repeated Init calls keep one handler; OnDestroy removes it.
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnUpgradeRefresh, UpdateLevel);
             TSingleton<EventSystem>.S.Register(EventID.OnUpgradeRefresh, UpdateLevel);
 
+        }
+
+        private void OnDestroy()
+        {
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnUpgradeRefresh, UpdateLevel);
         }
 
         private void UpdateLevel(int key, params object[] param)

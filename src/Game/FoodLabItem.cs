@@ -37,6 +37,12 @@ namespace SydaTia.Game
             TSingleton<EventSystem>.S.Register((int)EventID.OnReFreshFoodUpGradeCD, ReFreshCD);
         }
 
+        void OnDestroy()
+        {
+            TSingleton<EventSystem>.S.UnRegister((int)EventID.OnCleanAllAdCD, CleanAdCD);
+            TSingleton<EventSystem>.S.UnRegister((int)EventID.OnReFreshFoodUpGradeCD, ReFreshCD);
+        }
+
         void OnClickDevelop()
         {
             // Under the test flag the level rises at once on click, and the countdown then only
@@ -71,8 +77,8 @@ namespace SydaTia.Game
             text_Name.text = TDUpgradeItemTable.dataList[ItemInfo.Index].key;
             text_Price.text = string.Format("Price:{0}(<color=#FF7252FF>+{1}%</color>)", StringHelper.FormatBigMoney(TSingleton<UpgradeInfoHelper>.S.GetInfoById(ItemInfo.Index).GetFoodPrice()),
                 StringHelper.FormatBigMoney(TSingleton<UpgradeInfoHelper>.S.GetInfoById(ItemInfo.Index).UpgradeFoodAdd()));
-            // Loading an item whose stored timer is zero takes the else branch in ReFreshCD and,
-            // without the test flag, adds a level.
+            // Loading an item whose stored research ended while it was away takes the else branch
+            // in ReFreshCD and, without the test flag, adds a level.
             ReFreshCD(0, null);
         }
 
@@ -85,7 +91,8 @@ namespace SydaTia.Game
 
         void CleanAdCD(int i, params object[] param)
         {
-            if (!TMonoSingleton<UIShowControl>.S.GetFoodLabTest())
+            // Only an item whose countdown is running gains the level.
+            if (!TMonoSingleton<UIShowControl>.S.GetFoodLabTest() && bCountDown)
             {
                 TSingleton<UpgradeInfoHelper>.S.GetInfoById(ItemInfo.Index).FoodLevel++;
                 text_Lv.text = "Lv:" + TSingleton<UpgradeInfoHelper>.S.GetInfoById(ItemInfo.Index).FoodLevel.ToString();
@@ -98,8 +105,9 @@ namespace SydaTia.Game
         void ReFreshCD(int i, params object[] param)
         {
             // A countdown resumes only when a saved upgrade time exists and some time remains.
-            // Otherwise the research is treated as finished.
-            if (TSingleton<UpgradeInfoHelper>.S.GetInfoById(ItemInfo.Index).UpgradeTime != 0 && TSingleton<UpgradeInfoHelper>.S.GetInfoById(ItemInfo.Index).FoodUpgradeTimeCD() != 0)
+            // Otherwise a saved research is treated as finished.
+            bool bResearching = TSingleton<UpgradeInfoHelper>.S.GetInfoById(ItemInfo.Index).UpgradeTime != 0;
+            if (bResearching && TSingleton<UpgradeInfoHelper>.S.GetInfoById(ItemInfo.Index).FoodUpgradeTimeCD() != 0)
             {
                 button_Develop.gameObject.SetActive(false);
                 countDownTime = TSingleton<UpgradeInfoHelper>.S.GetInfoById(ItemInfo.Index).FoodUpgradeTimeCD();
@@ -108,7 +116,7 @@ namespace SydaTia.Game
             }
             else
             {
-                if (!TMonoSingleton<UIShowControl>.S.GetFoodLabTest())
+                if (!TMonoSingleton<UIShowControl>.S.GetFoodLabTest() && bResearching)
                 {
                     TSingleton<UpgradeInfoHelper>.S.GetInfoById(ItemInfo.Index).FoodLevel++;
                     text_Lv.text = "Lv:" + TSingleton<UpgradeInfoHelper>.S.GetInfoById(ItemInfo.Index).FoodLevel.ToString();

@@ -66,7 +66,7 @@ namespace SydaTia.Game
         {
             // Shows the rewarded ad only when the ready check passes; otherwise the player gets a
             // notice and no ad call is made.
-            if (ADShowControl.S.IsADInterReady())
+            if (ADShowControl.S.IsADRewardReady())
             {
                 ADShowControl.S.ShowIncentiveAD(() =>
                 {

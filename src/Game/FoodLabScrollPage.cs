@@ -30,6 +30,11 @@ namespace SydaTia.Game
             ReBuildPage();
         }
 
+        void OnDestroy()
+        {
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnReborn, OnReborn);
+        }
+
         /// <summary>
         /// Closing and resetting to -1 makes the next BuildPage rebuild everything after a rebirth.
         /// </summary>

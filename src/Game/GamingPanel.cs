@@ -130,6 +130,7 @@ namespace SydaTia.Game
 
             TSingleton<EventSystem>.S.Register(EventID.OnReborn, UpdateNewCountry);
             TSingleton<EventSystem>.S.Register(EventID.OnMoneyRefresh, UpdateNewCountry);
+            TSingleton<EventSystem>.S.Register(EventID.OnMoneyRefresh, OnMoneyAddRefresh);
             TSingleton<EventSystem>.S.Register(EventID.OnRateTimeRefresh, UpdateRateTime);
             TSingleton<EventSystem>.S.Register(EventID.OnRateStateRefresh, UpdateRateState);
             // The first bonus offer is scheduled right after the panel is set up.
@@ -156,6 +157,15 @@ namespace SydaTia.Game
             m_ChefBtn.onClick.RemoveAllListeners();
             m_RestaurantBtn.onClick.RemoveAllListeners();
             m_GuideBtn.onClick.RemoveAllListeners();
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnRunBonus, RunBonus);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnCookerGet, PlayParticle);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnReborn, UpdateNewCountry);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnMoneyRefresh, UpdateNewCountry);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnMoneyRefresh, OnMoneyAddRefresh);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnRateTimeRefresh, UpdateRateTime);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnRateStateRefresh, UpdateRateState);
+            TMonoSingleton<Timer>.S.Cancel(m_BonusTimerId);
+            m_ShakeTweener.Kill();
         }
 
 

@@ -106,7 +106,7 @@ namespace SydaTia.Game
 
         private void OnADLevelBtnClick()
         {
-            if (TSingleton<ADShowControl>.S.IsADInterReady())
+            if (TSingleton<ADShowControl>.S.IsADRewardReady())
             {
                 TSingleton<ADShowControl>.S.ShowIncentiveAD(() =>
                 {

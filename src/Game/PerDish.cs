@@ -53,6 +53,7 @@ namespace SydaTia.Game
                     _Place.IsEating = true;
                     _Place.StartEat(this);
                     StopMove();
+                    break;
                 }
             }
         }

@@ -60,7 +60,7 @@ namespace SydaTia.Game
 
         private void OnADCollectBtnClick()
         {
-            if (TSingleton<ADShowControl>.S.IsADInterReady())
+            if (TSingleton<ADShowControl>.S.IsADRewardReady())
             {
                 // The gold is added only in the reward callback. The panel closes right after the
                 // ad is requested, not inside the callback.

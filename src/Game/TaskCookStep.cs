@@ -24,13 +24,13 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Pays each finished trigger from index on and returns the first unfinished one, or 0 past
-        /// the end. The caller must store the result, or rewards repeat.
+        /// Pays each finished trigger from index on and returns the first unfinished one, or the
+        /// count past the end. The caller must store the result, or rewards repeat.
         /// </summary>
         public int GetFinishTaskIndex(int index)
         {
             if (index >= triggerList.Count)
-                return 0;
+                return triggerList.Count;
             for (int i = index; i < triggerList.Count; i++)
             {
                 if (triggerList[i].bFinish())
@@ -42,7 +42,7 @@ namespace SydaTia.Game
                     return i;
                 }
             }
-            return 0;
+            return triggerList.Count;
         }
     }
 }

@@ -25,12 +25,12 @@ namespace SydaTia.Game
 
         /// <summary>
         /// With 5 triggers and index 2, if 2 and 3 are finished, both pay and 4 is returned. If all
-        /// are finished, 0 is returned.
+        /// are finished, 5 is returned.
         /// </summary>
         public int GetFinishTaskIndex(int index)
         {
             if (index >= triggerList.Count)
-                return 0;
+                return triggerList.Count;
             for (int i = index; i < triggerList.Count; i++)
             {
                 if (triggerList[i].bFinish())
@@ -42,7 +42,7 @@ namespace SydaTia.Game
                     return i;
                 }
             }
-            return 0;
+            return triggerList.Count;
         }
     }
 }

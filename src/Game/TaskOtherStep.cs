@@ -24,13 +24,13 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Rewards are paid on every call, so passing an old index pays again. The result is 0 when
-        /// index is past the end or every trigger is finished.
+        /// Rewards are paid on every call, so passing an old index pays again. The result is the
+        /// count when index is past the end or every trigger is finished.
         /// </summary>
         public int GetFinishTaskIndex(int index)
         {
             if (index >= triggerList.Count)
-                return 0;
+                return triggerList.Count;
             for (int i = index; i < triggerList.Count; i++)
             {
                 if (triggerList[i].bFinish())
@@ -42,7 +42,7 @@ namespace SydaTia.Game
                     return i;
                 }
             }
-            return 0;
+            return triggerList.Count;
         }
     }
 }

@@ -48,6 +48,7 @@ namespace SydaTia.Game
             m_NextPageBtn.onClick.RemoveAllListeners();
             m_EndBtn.onClick.RemoveAllListeners();
             m_CloseBtn.onClick.RemoveAllListeners();
+            m_Tween.Kill();
         }
 
         protected override void OnPanelOpen(params object[] args)
@@ -70,9 +71,12 @@ namespace SydaTia.Game
 
             m_Root.transform.localPosition = m_Offset;
 
-            // m_listString must be set by now, or this indexing throws.
+            // m_listString must be set by now, or this indexing throws. Each open starts at the
+            // first page.
+            m_TextIndex = 0;
             m_GuideTips.text = m_listString[m_TextIndex];
             m_EndBtn.gameObject.SetActive(false);
+            m_NextPageBtn.gameObject.SetActive(true);
 
             // With a single page, End replaces Next at once.
             if (m_TextIndex >= m_listString.Length - 1)

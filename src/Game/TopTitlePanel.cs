@@ -65,6 +65,8 @@ namespace SydaTia.Game
             TSingleton<EventSystem>.S.UnRegister(EventID.OnExpAddrefresh, OnExpAddRefresh);
             TSingleton<EventSystem>.S.UnRegister(EventID.OnUpgradeRefresh, UpdateMyUI);
             TSingleton<EventSystem>.S.UnRegister(EventID.OnLevelUp, OnMoneyAddRefresh);
+            m_ShakeTweener.Kill();
+            m_ProgressTween.Kill();
         }
 
         protected override void OnPanelHideComplete()

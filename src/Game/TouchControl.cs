@@ -50,12 +50,12 @@ namespace SydaTia.Game
                     return;
                 }
             }
-            RayCastCheck();
+            RayCastCheck(gesture.position);
         }
 
-        private void RayCastCheckDown()
+        private void RayCastCheckDown(Vector2 position)
         {
-            Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
+            Ray ray = Camera.main.ScreenPointToRay(position);
             if (Physics.Raycast(ray, out hit))       //判断是否点击了
             {
 
@@ -67,9 +67,9 @@ namespace SydaTia.Game
                 }
             }
         }
-        private void RayCastCheck()
+        private void RayCastCheck(Vector2 position)
         {
-            Ray ray = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
+            Ray ray = Camera.main.ScreenPointToRay(position);
             if (Physics.Raycast(ray, out hit, 1000))
             {
 
@@ -117,7 +117,7 @@ namespace SydaTia.Game
                     return;
                 }
             }
-            RayCastCheckDown();
+            RayCastCheckDown(gesture.position);
         }
 
 

@@ -129,12 +129,12 @@ namespace SydaTia.Game
         {
             base.BeforDestroy();
             m_CloseBtn.onClick.RemoveAllListeners();
-            m_UpgradeBtn.onClick.RemoveAllListeners();
+            m_UpgradeBtn.onLonClick.RemoveAllListeners();
             m_AdUpgradeBtn.onClick.RemoveAllListeners();
             m_ChefBtn1.onClick.RemoveAllListeners();
             m_ChefBtn2.onClick.RemoveAllListeners();
-            m_LeftBtn.onClick.AddListener(OnLeftBtnClick);
-            m_RightBtn.onClick.AddListener(OnLeftBtnClick);
+            m_LeftBtn.onClick.RemoveAllListeners();
+            m_RightBtn.onClick.RemoveAllListeners();
             TSingleton<EventSystem>.S.UnRegister(EventID.OnUpgradeRefresh, OnUpgradeRefresh);
             TSingleton<EventSystem>.S.UnRegister(EventID.OnMoneyRefresh, UpdateMyUI);
             TSingleton<EventSystem>.S.UnRegister(EventID.OnChefRefresh, UpdateMyUI);
@@ -230,6 +230,7 @@ namespace SydaTia.Game
                 m_SeatTextNext.text = string.Format("{0}", fromWholeDataBy2Index.seatNum);
                 m_ProfitTextNext.text = string.Format("{0}/min", StringHelper.FormatBigMoney(m_upgradeInfo.GetProfitNext()));
                 m_UpgradeBtn.gameObject.SetActive(true);
+                m_AdUpgradeBtn.enabled = true;
                 m_AdUpgradeBtn.gameObject.SetActive(true);
             }
             else
@@ -291,6 +292,8 @@ namespace SydaTia.Game
         private void OnLeftBtnClick()
         {
             m_Index--;
+            // The seat hint is recomputed for the room shown, as on open.
+            m_UnlockDeskLevel = 1;
             if (m_Index <= 0)
             {
                 m_Index = 0;
@@ -302,6 +305,8 @@ namespace SydaTia.Game
         private void OnRightBtnClick()
         {
             m_Index++;
+            // The seat hint is recomputed for the room shown, as on open.
+            m_UnlockDeskLevel = 1;
             // Clamped to the same last index that hides the right arrow.
             if (m_Index >= DataClassHandler<PlayerInfo>.data.GetUnlockMainLevel() - 1)
             {
@@ -351,7 +356,7 @@ namespace SydaTia.Game
 
         private void OnADLevelBtnClick()
         {
-            if (TSingleton<ADShowControl>.S.IsADInterReady())
+            if (TSingleton<ADShowControl>.S.IsADRewardReady())
             {
                 TSingleton<ADShowControl>.S.ShowIncentiveAD(delegate
                 {

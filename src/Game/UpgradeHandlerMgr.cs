@@ -88,9 +88,8 @@ namespace SydaTia.Game
 
         public UpgradeHandler GetUpgradeHandlerByID(int ID)
         {
-            // ID is a position in the list, not the table id. A skipped row shifts every position
-            // after it.
-            return m_UpgradeHandlerList[ID];
+            // ID is the table id, so a skipped row does not shift the rows after it.
+            return m_UpgradeHandlerDic[ID];
         }
     }
 }

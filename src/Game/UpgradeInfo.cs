@@ -337,13 +337,12 @@ namespace SydaTia.Game
 			return m_ResProfitBig;
 		}
 
-		int GetRebornRate()
+		long GetRebornRate()
 		{
 			// Every four floors share a reborn tier. For example, with reborn count 3 floor 5
 			// (room 1) gives 50 to the power 1 = 50, and later rooms get a factor of 1.
 			int room = m_ItemID / 4;
-			// Mathf.Pow with a float result is cast to int, so large reborn counts overflow.
-			int rate = (int)Mathf.Pow(50, DataClassHandler<PlayerInfo>.data.m_ReBornCount - 1 - room);
+			long rate = (long)Math.Pow(50, DataClassHandler<PlayerInfo>.data.m_ReBornCount - 1 - room);
 			if (rate < 1)
 			{
 				rate = 1;

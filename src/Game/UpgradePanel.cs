@@ -107,11 +107,15 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// This does not close the panel. bMerge only stops OnClose from adding the initial chef as
-        /// well; further clicks add the target again.
+        /// This does not close the panel. bMerge stops OnClose from adding the initial chef as
+        /// well, and further clicks from adding the target again.
         /// </summary>
         void OnClickSuperMerge()
         {
+            if (bMerge)
+            {
+                return;
+            }
             bMerge = true;
             //直接相加即可
             DataClassHandler<PlayerInfo>.data.m_ChefInfo.AddChefInfo(targetStar);

@@ -65,12 +65,11 @@ namespace SydaTia.Game
                 CurrentWayPointID++;
             }
 
-            // After the last waypoint the index is held at a fixed value and the walker turns to
-            // face target; Update indexes path_objs with it on the next frame, so the path needs
-            // more than that many points.
+            // After the last waypoint the index is held on it and the walker turns to face
+            // target.
             if (CurrentWayPointID >= PathToFollow.path_objs.Count)
             {
-                CurrentWayPointID = 8;
+                CurrentWayPointID = PathToFollow.path_objs.Count - 1;
                 Vector3 dir = target.position - transform.position;
                 transform.rotation = Quaternion.LookRotation(dir, Vector3.up);
             }

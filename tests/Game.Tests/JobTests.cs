@@ -96,8 +96,10 @@ namespace SydaTia.Game.Tests
         [Fact]
         public void GuestsAreServedAndPay()
         {
-            string output = new GameRun().Play("wait 120", "show UIRoot/TopTitlePanel");
-            Assert.True(Money(Texts(output, "m_MoneyText").Last()) > 30, output);
+            string output = new GameRun().Play("wait 120", "show UIRoot/TopTitlePanel", "show UIRoot/GamingPanel/m_MoneyText");
+            string[] money = Texts(output, "m_MoneyText");
+            Assert.True(Money(money[0]) > 30, output);
+            Assert.Equal(money[0], money[1]);   // the gaming panel's gold follows too
             Assert.Matches("m_LevelFillIamge fill 0\\.[1-9]", output);
             Assert.DoesNotContain("Error:", output);
         }
@@ -116,6 +118,29 @@ namespace SydaTia.Game.Tests
             Assert.Contains("m_UpgradeBtn [button off]", output);   // 5 gold does not pay the next 29
             Assert.Contains("LevelText \"No.1  Lv.5\"", output);
             Assert.Contains("Ad watched: BounsReward LevelUp_", output);
+
+            // Arrows from room 1 at the top level to room 2 (Lv.20) and room 3 (Lv.1): the ad button and the seat hint
+            // follow the room shown. Eight taps on the upgrade button show the hold hint; a ninth shows it from page one.
+            var game = new GameRun();
+            game.Play("wait 1");
+            EditSave(game, s =>
+            {
+                s["m_UpgradeInfoList"][0]["m_ItemLevel"] = 50;
+                s["m_UpgradeInfoList"][1]["m_ItemLevel"] = 20;
+                s["m_UpgradeInfoList"][1]["m_IsUnLock"] = true;
+                s["m_UpgradeInfoList"][2]["m_IsUnLock"] = true;
+                s["m_UnLockMainLevel"] = 3;
+            });
+            string tip = "show UIRoot/TipsPanel/m_GuideTips";
+            output = game.Play(Cmds("wait 2", "key F1", "click " + Room(1, "/Levelup"), "click " + Upgrade + "m_LeftBtn",
+                "click " + Upgrade + "m_RightBtn", "click " + Upgrade + "m_AdUpgradeBtn", "show " + Upgrade + "m_RestaurantLevelText",
+                "click " + Upgrade + "m_RightBtn", "show " + Upgrade + "m_NextSeatRequireLevelText",
+                Repeat(8, "click " + Upgrade + "m_UpgradeBtn"), tip, "click UIRoot/TipsPanel/m_NextPageBtn", tip,
+                "click " + Upgrade + "m_UpgradeBtn", tip));
+            Assert.Contains("m_RestaurantLevelText \"Level23\"", output);
+            Assert.Contains("m_NextSeatRequireLevelText \"+1 seat at Lv.6\"", output);
+            string[] tips = Texts(output, "m_GuideTips");
+            Assert.Equal(new[] { tips[0], tips[1], tips[0] }, tips);
         }
 
         [Fact]
@@ -178,13 +203,14 @@ namespace SydaTia.Game.Tests
             var game = new GameRun();
             string output = game.Play("wait 5", "click \"ManController/m_CookerRoot/CookerWalker1(Clone)\"",
                 "click UIRoot/GamingPanel/m_ChefBtn", "wait 1", $"show {Grid}[2]/text_Additional",
-                $"drag {Grid}[0] {Grid}[1]", $"show {Grid}[1]",
+                $"drag {Grid}[0] UIRoot", $"show {Grid}[0]/image_Cook", $"drag {Grid}[0] {Grid}[1]", $"show {Grid}[1]",
                 $"drag {Grid}[1] {Chefs}cookInUsePage/CookItem[0]", $"show {Chefs}cookInUsePage/text_FoodPrice",
                 $"drag {Grid}[2] {Chefs}Go_Garbage", $"show {Grid}[2]", "click " + Chefs + "button_Back",
                 "key F4", "key F4", "key F4", "wait 60", "click \"ManController/m_CookerRoot/CookerWalker1(Clone)\"",
                 "show UIRoot/ChefFullPanel");
             Assert.Equal(new[] { "+25%", "+50%", "" }, Texts(output, "text_Additional"));
             Assert.Contains("starList[1]", output);   // two stars after the merge
+            Assert.DoesNotContain("no active object at " + Grid + "[0]/image_Cook", output);   // dropped off the slots, it is back
             Assert.Contains("(<color=#FFD03DFF>+2</color>)", output);
             Assert.Contains("m_ChefFullButton [button]", output);
             JsonNode save = JsonNode.Parse(File.ReadAllText(SavePath(game)));

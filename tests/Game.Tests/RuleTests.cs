@@ -142,6 +142,7 @@ namespace SydaTia.Game.Tests
                 Assert.Equal("187500", ninth.GetShowProfit().ToString());
                 Assert.Equal("227500", first.GetProfitNext().ToString());
             });
+            WithRebornCount(7, () => Assert.Equal("1171875000000", first.GetShowProfit().ToString()));
         }
 
         [Fact]

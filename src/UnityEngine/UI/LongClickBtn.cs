@@ -125,6 +125,7 @@ namespace UnityEngine.UI
         /// </summary>
         protected override void OnEnable()
         {
+            base.OnEnable();
             resetTime();
         }
 
