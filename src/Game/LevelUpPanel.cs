@@ -63,12 +63,12 @@ namespace SydaTia.Game
             } else
             {
                 range = RandomHelper.Range(1, 3);
-                biginterger = TSingleton<UpgradeInfoHelper>.S.GetEarnProfit() * (BigInteger)(int)(range * 100) / (BigInteger)100;
+                biginterger = TSingleton<UpgradeInfoHelper>.S.GetEarnProfit() * (int)(range * 100) / 100;
             }
 
             m_NormalMoneyText.text = StringHelper.FormatBigMoney(biginterger);
             // The ad button shows five times the normal amount.
-            m_ADMoneyText.text = StringHelper.FormatBigMoney(biginterger * (BigInteger)5);
+            m_ADMoneyText.text = StringHelper.FormatBigMoney(biginterger * 5);
         }
 
 

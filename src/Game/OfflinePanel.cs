@@ -18,7 +18,7 @@ namespace SydaTia.Game
         private Text m_ThreeRewardText;
 
         private long m_OfflineTime;
-        private BigInteger m_currentReward = (BigInteger)0;
+        private BigInteger m_currentReward = 0;
 
         protected override void OnUIInit()
         {
@@ -65,10 +65,10 @@ namespace SydaTia.Game
             // Seconds become minutes, times the per-minute profit, divided by 5. Multiplying first
             // keeps precision in integer division: 3600 s at 500 per minute gives 3600*500/60/5 =
             // 6000.
-            m_currentReward = ((BigInteger)m_OfflineTime * TMonoSingleton<LevelControl>.S.GetPerMinProf()) / (BigInteger)60 / (BigInteger)5;
+            m_currentReward = (m_OfflineTime * TMonoSingleton<LevelControl>.S.GetPerMinProf()) / 60 / 5;
             m_CurrentRewardText.text = "$" + StringHelper.FormatBigMoney(m_currentReward);
             // The ad offer shows three times the base reward, the amount the ad callback grants.
-            m_ThreeRewardText.text = "$" + StringHelper.FormatBigMoney(m_currentReward * (BigInteger)3);
+            m_ThreeRewardText.text = "$" + StringHelper.FormatBigMoney(m_currentReward * 3);
         }
 
         private void OnADCollectBtnClick()
@@ -101,7 +101,7 @@ namespace SydaTia.Game
         {
             if(isShowSuccess && isRewardSuccess)
             {
-                DataClassHandler<PlayerInfo>.data.AddGoldCount(m_currentReward * (BigInteger)3, true, true);
+                DataClassHandler<PlayerInfo>.data.AddGoldCount(m_currentReward * 3, true, true);
                 HideSelfWithAnim();
             } else
             {

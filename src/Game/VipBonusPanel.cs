@@ -21,7 +21,7 @@ namespace SydaTia.Game
         [SerializeField]
         private Button m_CancelButton2;
 
-        private BigInteger m_RewardCount = (BigInteger)0;
+        private BigInteger m_RewardCount = 0;
 
         protected override void OnUIInit()
         {
@@ -34,7 +34,7 @@ namespace SydaTia.Game
         {
             // Fixed when the panel opens; the callback pays this stored amount even if income
             // changes meanwhile.
-            m_RewardCount = TMonoSingleton<LevelControl>.S.GetPerMinProf() * (BigInteger)15;
+            m_RewardCount = TMonoSingleton<LevelControl>.S.GetPerMinProf() * 15;
             m_RewardCountText.text = "+ " + StringHelper.FormatBigMoney(m_RewardCount);
         }
 
