@@ -321,18 +321,18 @@ namespace SydaTia.Game
         {
             if (TSingleton<AdsMgr>.S.GetAdInterface("Reward0").isAdReady)
             {
-                var playerSpeed = 0f;
+                var cashierSpeed = 0f;
                 // Total serving rate is the sum of m_PeoplePerS over the unlocked cashiers, taken
                 // as ids 0 through count - 1. For example, three cashiers at 0.5, 0.5 and 1.0 give
                 // 2.0.
                 for (int i = 0; i < TSingleton<CashierInfoHelper>.S.GetUnlockCashier(); i++)
                 {
-                    playerSpeed += (float)TSingleton<CashierInfoHelper>.S.GetInfoById(i).m_PeoplePerS;
+                    cashierSpeed += (float)TSingleton<CashierInfoHelper>.S.GetInfoById(i).m_PeoplePerS;
                 }
                 var guestSpeed = TMonoSingleton<LevelControl>.S.GetGuestSpeed(DataClassHandler<PlayerInfo>.data.m_GuestLevel);
                 // Equal rates count as "not faster than guests", so the bus, which adds guests, is
                 // only offered when cashiers already outpace arrivals.
-                if (playerSpeed <= guestSpeed)
+                if (cashierSpeed <= guestSpeed)
                 {
                     int showWhich = RandomHelper.Range(0, 3);
                     if (showWhich == 0)

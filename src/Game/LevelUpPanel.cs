@@ -56,19 +56,19 @@ namespace SydaTia.Game
         /// </summary>
         private void UpdateMyUI()
         {
-            BigInteger biginterger;
+            BigInteger bonus;
             if (m_Level + 1 < 20)
             {
-                biginterger = new BigInteger(TDLevelTable.GetData(m_Level).levelBonus);
+                bonus = new BigInteger(TDLevelTable.GetData(m_Level).levelBonus);
             } else
             {
                 range = RandomHelper.Range(1, 3);
-                biginterger = TSingleton<UpgradeInfoHelper>.S.GetEarnProfit() * (int)(range * 100) / 100;
+                bonus = TSingleton<UpgradeInfoHelper>.S.GetEarnProfit() * (int)(range * 100) / 100;
             }
 
-            m_NormalMoneyText.text = StringHelper.FormatBigMoney(biginterger);
+            m_NormalMoneyText.text = StringHelper.FormatBigMoney(bonus);
             // The ad button shows five times the normal amount.
-            m_ADMoneyText.text = StringHelper.FormatBigMoney(biginterger * 5);
+            m_ADMoneyText.text = StringHelper.FormatBigMoney(bonus * 5);
         }
 
 

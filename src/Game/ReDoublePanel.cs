@@ -13,7 +13,7 @@ namespace SydaTia.Game
         [SerializeField]
         private Button m_ADBtn;
         private long m_OfflineTime;
-        private BigInteger m_biginteger;
+        private BigInteger m_GoldCount;
         private string m_DoubleName;
 
 
@@ -33,8 +33,8 @@ namespace SydaTia.Game
             base.OnPanelOpen(args);
             if(args.Length > 0)
             {
-                m_biginteger = (BigInteger)args[0];
-                m_ADOfflineGlodText.text = StringHelper.FormatBigMoney(m_biginteger);
+                m_GoldCount = (BigInteger)args[0];
+                m_ADOfflineGlodText.text = StringHelper.FormatBigMoney(m_GoldCount);
             }
 
             if(args.Length > 1)
@@ -66,7 +66,7 @@ namespace SydaTia.Game
                 // ad is requested, not inside the callback.
                 TSingleton<ADShowControl>.S.ShowIncentiveAD(() =>
                 {
-                    DataClassHandler<PlayerInfo>.data.AddGoldCount(m_biginteger, true, false);
+                    DataClassHandler<PlayerInfo>.data.AddGoldCount(m_GoldCount, true, false);
                 }, "ReDouble_" + m_DoubleName, null, "Reward0");
                 OnCloseBtnClick();
             } else

@@ -160,8 +160,8 @@ namespace SydaTia.Game
             if (DataClassHandler<PlayerInfo>.data.GetExpProgress() >= 1f && !isshowleveluppage)
             {
                 isshowleveluppage = true;
-                int num = TMonoSingleton<AudioMgr>.S.PlaySoundShoot("RebornBtn");
-                TMonoSingleton<AudioMgr>.S.SetVolume(num, 0.5f);
+                int soundId = TMonoSingleton<AudioMgr>.S.PlaySoundShoot("RebornBtn");
+                TMonoSingleton<AudioMgr>.S.SetVolume(soundId, 0.5f);
             }
             if (IsJump)
             {
