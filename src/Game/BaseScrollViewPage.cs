@@ -150,9 +150,9 @@ namespace SydaTia.Game
         /// <summary>
         /// Takes the given list of views as ItemList; it must be at least as long as ItemInfoList.
         /// </summary>
-        public void BuildContent(List<BaseItem<T>> List)
+        public void BuildContent(List<BaseItem<T>> items)
         {
-            ItemList = List;
+            ItemList = items;
             for (int i = 0; i < itemInfoList.Count; i++)
             {
                 itemInfoList[i].Index = i;

@@ -34,8 +34,8 @@ namespace SydaTia.Game
             }
             int index = (level - 1) / 5;
             m_ChefImg.texture = TSingleton<CookMergeFacade>.S.GetCookText(index);
-            int num = (level - 1) % 5 + 1;
-            for (int j = 0; j < num; j++)
+            int starCount = (level - 1) % 5 + 1;
+            for (int j = 0; j < starCount; j++)
             {
                 m_StarsImg[j].gameObject.SetActive(true);
                 m_StarsImg[j].texture = TSingleton<CookMergeFacade>.S.GetStarText(index);

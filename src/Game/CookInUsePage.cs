@@ -33,14 +33,14 @@ namespace SydaTia.Game
         private void Init()
         {
             cookItemList = new List<CookItem>();
-            CookItem[] Arr = transform.GetComponentsInChildren<CookItem>();
-            for (int i = 0; i < Arr.Length; i++)
+            CookItem[] cookItems = transform.GetComponentsInChildren<CookItem>();
+            for (int i = 0; i < cookItems.Length; i++)
             {
                 // Indexes start at -2, so the first two CookItems found are numbered -2 and -1.
-                Arr[i].Index = i-2;
-                Arr[i].ItemInfo.Data = new CookInfo();
-                cookItemList.Add(Arr[i]);
-                ItemInfoList.Add(Arr[i].ItemInfo);
+                cookItems[i].Index = i-2;
+                cookItems[i].ItemInfo.Data = new CookInfo();
+                cookItemList.Add(cookItems[i]);
+                ItemInfoList.Add(cookItems[i].ItemInfo);
             }
             SetCookMsg();
         }
@@ -91,15 +91,15 @@ namespace SydaTia.Game
                 button_NextPage.gameObject.SetActive(true);
             }
             //获取当前房间的厨师
-            int[] arr = TSingleton<UpgradeInfoHelper>.S.GetChefByRestaurantID(pageIndex);
+            int[] chefStars = TSingleton<UpgradeInfoHelper>.S.GetChefByRestaurantID(pageIndex);
             // The room's two chef stars go into the first two items only; the other items are left
             // unchanged.
-            ItemInfoList[0].Data.Star = arr[0];
-            ItemInfoList[1].Data.Star = arr[1];
-            List<BaseItem<CookInfo>> List = new List<BaseItem<CookInfo>>();
-            List.Add(cookItemList[0]);
-            List.Add(cookItemList[1]);
-            BuildContent(List);
+            ItemInfoList[0].Data.Star = chefStars[0];
+            ItemInfoList[1].Data.Star = chefStars[1];
+            List<BaseItem<CookInfo>> contentList = new List<BaseItem<CookInfo>>();
+            contentList.Add(cookItemList[0]);
+            contentList.Add(cookItemList[1]);
+            BuildContent(contentList);
             text_Page.text = "Room" + (pageIndex + 1).ToString();
             
 
@@ -137,17 +137,17 @@ namespace SydaTia.Game
         public int[] GetCookInUseMsg()
         {
             CookItem[] cookItemlist = GetComponentsInChildren<CookItem>();
-            int index1 = -1; int index2 = -1;
+            int star1 = -1; int star2 = -1;
             // A slot whose data is null is returned as -1.
             if (cookItemlist[0].ItemInfo.Data != null)
             {
-                index1 = cookItemlist[0].ItemInfo.Data.Star;
+                star1 = cookItemlist[0].ItemInfo.Data.Star;
             }
             if (cookItemlist[1].ItemInfo.Data != null)
             {
-                index2 = cookItemlist[1].ItemInfo.Data.Star;
+                star2 = cookItemlist[1].ItemInfo.Data.Star;
             }
-            return new int[] { index1, index2 };
+            return new int[] { star1, star2 };
         }
     }
 }
