@@ -225,9 +225,9 @@ namespace SydaTia.Game
             {
                 // Table rows are 0-based while item levels start at 1, so m_ItemLevel selects the
                 // next level's row.
-                TDGrassArea fromWholeDataBy2Index = TDGrassAreaTable.GetFromWholeDataBy2Index(m_upgradeInfo.m_ItemID, m_upgradeInfo.m_ItemLevel);
-                m_EatingSpeedTextNext.text = string.Format("{0}/min", fromWholeDataBy2Index.eatTimeSpeed.ToString("0.0"));
-                m_SeatTextNext.text = string.Format("{0}", fromWholeDataBy2Index.seatNum);
+                TDGrassArea nextLevelRow = TDGrassAreaTable.GetFromWholeDataBy2Index(m_upgradeInfo.m_ItemID, m_upgradeInfo.m_ItemLevel);
+                m_EatingSpeedTextNext.text = string.Format("{0}/min", nextLevelRow.eatTimeSpeed.ToString("0.0"));
+                m_SeatTextNext.text = string.Format("{0}", nextLevelRow.seatNum);
                 m_ProfitTextNext.text = string.Format("{0}/min", StringHelper.FormatBigMoney(m_upgradeInfo.GetProfitNext()));
                 m_UpgradeBtn.gameObject.SetActive(true);
                 m_AdUpgradeBtn.enabled = true;
@@ -332,25 +332,25 @@ namespace SydaTia.Game
                 // seats 2, 2, 3 for levels 1 to 3, at level 1, checks rows 1 then 2, so the hint
                 // reads Lv.3.
                 int seatNum = TDGrassAreaTable.GetFromWholeDataBy2Index(m_Index, m_upgradeInfo.m_ItemLevel - 1).seatNum;
-                int num = m_upgradeInfo.m_ItemLevel - 1;
-                int seatNum2;
+                int row = m_upgradeInfo.m_ItemLevel - 1;
+                int rowSeatNum;
                 do
                 {
-                    num++;
-                    seatNum2 = TDGrassAreaTable.GetFromWholeDataBy2Index(m_Index, num).seatNum;
-                    if (seatNum2 > seatNum)
+                    row++;
+                    rowSeatNum = TDGrassAreaTable.GetFromWholeDataBy2Index(m_Index, row).seatNum;
+                    if (rowSeatNum > seatNum)
                     {
-                        m_UnlockDeskLevel = num + 1;
+                        m_UnlockDeskLevel = row + 1;
                         break;
                     }
                     // Reaching the last row without an increase means no further seat is coming.
-                    if (num + 1 >= TDGrassAreaTable.count)
+                    if (row + 1 >= TDGrassAreaTable.count)
                     {
                         m_UnlockDeskLevel = -1;
                         break;
                     }
                 }
-                while (seatNum2 <= seatNum);
+                while (rowSeatNum <= seatNum);
             }
         }
 
