@@ -62,10 +62,10 @@ namespace SydaTia.Game
         /// </summary>
         public Sprite FindSprite(string name)
         {
-            var step1Panel = TMonoSingleton<UIMgr>.S.FindPanel(UIID.GamingPanel) as GamingPanel;
-            if (step1Panel != null)
+            var gamingPanel = TMonoSingleton<UIMgr>.S.FindPanel(UIID.GamingPanel) as GamingPanel;
+            if (gamingPanel != null)
             {
-                return step1Panel.FindSprite(name);
+                return gamingPanel.FindSprite(name);
             }
             else
             {
@@ -172,8 +172,8 @@ namespace SydaTia.Game
             {
                 return false;
             }
-            AbstractPanel TryNewBandPanel = TMonoSingleton<UIMgr>.S.FindPanel(UIID.OfflinePanel);
-            if (TryNewBandPanel != null)
+            AbstractPanel OfflinePanel = TMonoSingleton<UIMgr>.S.FindPanel(UIID.OfflinePanel);
+            if (OfflinePanel != null)
             {
                 return false;
             }
@@ -182,8 +182,8 @@ namespace SydaTia.Game
             {
                 return false;
             }
-            AbstractPanel SignPanel = TMonoSingleton<UIMgr>.S.FindPanel(UIID.VipBonusPanel);
-            if (SignPanel != null)
+            AbstractPanel VipBonusPanel = TMonoSingleton<UIMgr>.S.FindPanel(UIID.VipBonusPanel);
+            if (VipBonusPanel != null)
             {
                 return false;
             }
