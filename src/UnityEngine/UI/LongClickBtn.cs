@@ -22,7 +22,7 @@ namespace UnityEngine.UI
         /// <summary>
         /// A value of -1 means no repeat timer is running. resetTime puts it back to -1.
         /// </summary>
-        private int m_Int = -1;
+        private int m_RepeatTimerID = -1;
         private int m_tempClickCount = 0;
         private int m_longClickGuideID = -1;
 
@@ -53,13 +53,13 @@ namespace UnityEngine.UI
             base.OnPointerDown(eventData);
             // The check stops a second press from starting a second timer while one is already
             // running.
-            if (m_Int == -1)
+            if (m_RepeatTimerID == -1)
             {
                 m_Count = 0;
                 m_Delay = 0.3f;
                 // The first four ticks come every 0.2 s. On the fifth tick, about 1 s after the
                 // press, the timer is swapped for a 0.06 s one.
-                m_Int = TMonoSingleton<Timer>.S.Post2Really(CountTime, 0.2f, -1);
+                m_RepeatTimerID = TMonoSingleton<Timer>.S.Post2Really(CountTime, 0.2f, -1);
             }
         }
 
@@ -68,9 +68,9 @@ namespace UnityEngine.UI
             m_Count++;
             if (m_Count == 5)
             {
-                TMonoSingleton<Timer>.S.Cancel(m_Int);
+                TMonoSingleton<Timer>.S.Cancel(m_RepeatTimerID);
                 CallBack();
-                m_Int = TMonoSingleton<Timer>.S.Post2Really(CountTime, 0.06f,-1);
+                m_RepeatTimerID = TMonoSingleton<Timer>.S.Post2Really(CountTime, 0.06f,-1);
             }
             Press();
         }
@@ -131,8 +131,8 @@ namespace UnityEngine.UI
 
         public void resetTime()
         {
-            TMonoSingleton<Timer>.S.Cancel(m_Int);
-            m_Int = -1;
+            TMonoSingleton<Timer>.S.Cancel(m_RepeatTimerID);
+            m_RepeatTimerID = -1;
             m_Count = 0;
         }
     }
