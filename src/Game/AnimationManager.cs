@@ -19,12 +19,12 @@ namespace SydaTia.Game
             base.OnSingletonInit();
             skeletonArr = GetComponentsInChildren<SkeletonGraphic>();
         }
-        public void PlayAnim(AnimType type, int track, string anim,Vector3 vec,Action action = null)//只播放一次
+        public void PlayAnim(AnimType type, int track, string anim,Vector3 position,Action action = null)//只播放一次
         {
             // Puts the skeleton at the world point, then moves it 20 left and 100 up in local
             // units.
             skeletonArr[(int)type].enabled = true;
-            skeletonArr[(int)type].transform.position = vec;
+            skeletonArr[(int)type].transform.position = position;
             skeletonArr[(int)type].transform.localPosition = new Vector3(skeletonArr[(int)type].transform.localPosition.x - 20, skeletonArr[(int)type].transform.localPosition.y +100, 0);
             skeletonArr[(int)type].AnimationState.SetAnimation(track, anim, false);
             int state = 0;

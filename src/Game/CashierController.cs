@@ -64,18 +64,18 @@ namespace SydaTia.Game
         /// </summary>
         public Cashier GetCanSequenceCashier()
         {
-            Cashier it;
-            int c = 0;
+            Cashier cashier;
+            int tryCount = 0;
             do
             {
-                c++;
-                it = m_CashierList[RandomHelper.Range(0, m_UnlockCashierCount)];
-                if (c >= 10)
+                tryCount++;
+                cashier = m_CashierList[RandomHelper.Range(0, m_UnlockCashierCount)];
+                if (tryCount >= 10)
                 {
                     break;
                 }
-            } while (it.GetIsSequenceFull() && c < 10);
-            return it;
+            } while (cashier.GetIsSequenceFull() && tryCount < 10);
+            return cashier;
         }
         private void OnCashierLevelUpButtonClick()
         {

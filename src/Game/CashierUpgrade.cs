@@ -27,9 +27,9 @@ namespace SydaTia.Game
                 // above. Without '#', both values stay 0.
                 if(param.Contains("#"))
                 {
-                    string[] p = param.Split('#');
-                    cashierIndex = int.Parse(p[0]);
-                    goal= int.Parse(p[1]);
+                    string[] parts = param.Split('#');
+                    cashierIndex = int.Parse(parts[0]);
+                    goal= int.Parse(parts[1]);
                 }
             }
         }

@@ -89,17 +89,17 @@ namespace SydaTia.Game
             // trusted; the setter also logs analytics and marks data dirty.
             if (Max == 1)
             {
-                int mMax = -1;
+                int highestStar = -1;
                 for (int i = 0; i < ChefList.Count; i++)
                 {
-                    if (ChefList[i] > mMax)
+                    if (ChefList[i] > highestStar)
                     {
-                        mMax = ChefList[i];
+                        highestStar = ChefList[i];
                     }
                 }
-                if (Max < mMax)
+                if (Max < highestStar)
                 {
-                    Max = mMax;
+                    Max = highestStar;
                 }
             }
             return Max;

@@ -47,10 +47,10 @@ namespace SydaTia.Game
         /// </summary>
         void OnChefMerge(int key,params object[] param)
         {
-            bool bFlag = false;
+            bool bSetTargetLevel = false;
             if (param[0] != null)
-                bFlag = (bool)param[0];
-            if (bFlag)
+                bSetTargetLevel = (bool)param[0];
+            if (bSetTargetLevel)
                 targetCookItem.ItemInfo.Data.Star = targetLevel;
             else
                 targetCookItem.ItemInfo.Data.Star++;
@@ -144,16 +144,16 @@ namespace SydaTia.Game
                         {
                             // The levels differ, so the two slots swap levels using fresh info
                             // objects, and the selection follows the chef to its new slot.
-                            BaseItemInfo<CookInfo> newInfo = new BaseItemInfo<CookInfo>();
-                            newInfo.Data = new CookInfo();
-                            newInfo.Data.Star = currentCookInfo.Data.Star;
-                            hit.transform.GetComponent<CookItem>().SetItemInfo(newInfo);
+                            BaseItemInfo<CookInfo> targetNewInfo = new BaseItemInfo<CookInfo>();
+                            targetNewInfo.Data = new CookInfo();
+                            targetNewInfo.Data.Star = currentCookInfo.Data.Star;
+                            hit.transform.GetComponent<CookItem>().SetItemInfo(targetNewInfo);
 
-                            BaseItemInfo<CookInfo> newInfo2 = new BaseItemInfo<CookInfo>();
-                            newInfo2.Data = new CookInfo();
-                            newInfo2.Data.Star = info.Data.Star;
+                            BaseItemInfo<CookInfo> currentNewInfo = new BaseItemInfo<CookInfo>();
+                            currentNewInfo.Data = new CookInfo();
+                            currentNewInfo.Data.Star = info.Data.Star;
 
-                            currentCookItem.SetItemInfo(newInfo2);
+                            currentCookItem.SetItemInfo(currentNewInfo);
                             currentCookItem.ShowChoiceImage(false);
                             currentCookItem = hit.transform.GetComponent<CookItem>();
                             currentCookItem.ShowChoiceImage(true);

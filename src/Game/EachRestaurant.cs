@@ -223,26 +223,26 @@ namespace SydaTia.Game
             GameObject dish = Ixberex.TMonoSingleton<Ixberex.GameObjectPoolMgr>.S.Allocate("Dish");
             dish.transform.position = SendMealTrs.position;
             dish.transform.SetParent(m_DishesController.transform);
-            var _perdish = dish.GetComponent<PerDish>();
-            _perdish.InitPerDish(m_Dopath, this);
-            _perdish.ChangeFoodColor(m_Index);
-            m_DishesController.ADDNewDish(_perdish);
+            var perDish = dish.GetComponent<PerDish>();
+            perDish.InitPerDish(m_Dopath, this);
+            perDish.ChangeFoodColor(m_Index);
+            m_DishesController.ADDNewDish(perDish);
             // Pooled objects can still carry tweens from earlier use, so those are killed and the
             // path tween is cleared before the new slide starts.
             dish.transform.DOKill();
-            _perdish.Reset();
+            perDish.Reset();
             // The dish slides for 0.5 seconds to the start of the path. Only then does it join the
             // loop, at touch speed 3 or at the current band speed.
             dish.transform.DOMove(m_Dopath.transform.position, 0.5f).OnComplete(() =>
             {
-                _perdish.StartMove();
+                perDish.StartMove();
                 if (m_IsTouchChanging)
                 {
-                    _perdish.ChangeSpeed(3);
+                    perDish.ChangeSpeed(3);
                 }
                 else
                 {
-                    _perdish.ChangeSpeed(m_BandSpeed);
+                    perDish.ChangeSpeed(m_BandSpeed);
                 }
             });
         }
@@ -372,10 +372,10 @@ namespace SydaTia.Game
                     // Every 5 chef numbers share one model. For example, chef numbers 1 to 5 use
                     // "Cooker1" and 6 to 10 use "Cooker2". A number of 0 leaves the slot empty.
                     int modelIndex = (m_ChefNumber[0] - 1) / 5;
-                    GameObject obj = Ixberex.TMonoSingleton<Ixberex.GameObjectPoolMgr>.S.Allocate("Cooker" + (modelIndex + 1));
-                    obj.transform.SetParent(m_ChefsTrs[0]);
-                    obj.transform.localPosition = Vector3.zero;
-                    obj.transform.localEulerAngles = new Vector3(0, 90, 0);
+                    GameObject cooker = Ixberex.TMonoSingleton<Ixberex.GameObjectPoolMgr>.S.Allocate("Cooker" + (modelIndex + 1));
+                    cooker.transform.SetParent(m_ChefsTrs[0]);
+                    cooker.transform.localPosition = Vector3.zero;
+                    cooker.transform.localEulerAngles = new Vector3(0, 90, 0);
                 }
             }
             if (m_ChefNumber[1] != m_upgradeinfo.Chef2)
@@ -393,10 +393,10 @@ namespace SydaTia.Game
                 if (m_ChefNumber[1] > 0)
                 {
                     int modelIndex = (m_ChefNumber[1] - 1) / 5;
-                    GameObject obj = Ixberex.TMonoSingleton<Ixberex.GameObjectPoolMgr>.S.Allocate("Cooker" + (modelIndex + 1));
-                    obj.transform.SetParent(m_ChefsTrs[1]);
-                    obj.transform.localPosition = Vector3.zero;
-                    obj.transform.localEulerAngles = new Vector3(0, 90, 0);
+                    GameObject cooker = Ixberex.TMonoSingleton<Ixberex.GameObjectPoolMgr>.S.Allocate("Cooker" + (modelIndex + 1));
+                    cooker.transform.SetParent(m_ChefsTrs[1]);
+                    cooker.transform.localPosition = Vector3.zero;
+                    cooker.transform.localEulerAngles = new Vector3(0, 90, 0);
                 }
             }
         }

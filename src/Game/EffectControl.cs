@@ -72,14 +72,14 @@ namespace SydaTia.Game
         /// <param name="effectname">资源名称</param>
         public void PlayEffect( Transform parentTrs,Vector3 localPosition, string effectname)
         {
-            GameObject obj = TMonoSingleton<GameObjectPoolMgr>.S.Allocate(effectname);
-            if (!obj.GetComponent<ParticleCtrller>())
+            GameObject effect = TMonoSingleton<GameObjectPoolMgr>.S.Allocate(effectname);
+            if (!effect.GetComponent<ParticleCtrller>())
             {
-                obj.AddComponent<ParticleCtrller>();
+                effect.AddComponent<ParticleCtrller>();
             }
-            obj.transform.SetParent(parentTrs);
-            obj.transform.localPosition = localPosition;
-            obj.transform.localScale = Vector3.one;
+            effect.transform.SetParent(parentTrs);
+            effect.transform.localPosition = localPosition;
+            effect.transform.localScale = Vector3.one;
         }
         public void PlayEndEatEffectAt(Transform parentTrs, Vector3 localPosition )
         {

@@ -19,16 +19,16 @@ namespace SydaTia.Game
             m_EventDic.Clear();
             for (int i=0;i<TDEventsTable.count;i++)
             {
-                TDEvents m_Event = TDEventsTable.GetData(i);
-                int type = m_Event.type;
+                TDEvents eventData = TDEventsTable.GetData(i);
+                int type = eventData.type;
                 if (m_EventDic.ContainsKey(type))
                 {
-                    m_EventDic[type].Add(m_Event);
+                    m_EventDic[type].Add(eventData);
                 }
                 else
                 {
                     List<TDEvents> newEvents = new List<TDEvents>()
-                    {  m_Event };
+                    {  eventData };
                     m_EventDic.Add(type, newEvents);
                 }
             }
@@ -49,8 +49,8 @@ namespace SydaTia.Game
         public TDEvents GetRandomTDEvent()
         {
             // Upper bound is exclusive, so every list index can be drawn.
-            int RandomEventID = RandomHelper.Range(0, GetRandomEvents().Count);
-            return GetRandomEvents()[RandomEventID];
+            int randomIndex = RandomHelper.Range(0, GetRandomEvents().Count);
+            return GetRandomEvents()[randomIndex];
         }
     }
 }

@@ -35,9 +35,9 @@ namespace SydaTia.Game
                 // Without '#', both stay 0, which is met at once.
                 if (param.Contains("#"))
                 {
-                    string[] p = param.Split('#');
-                    foodSum = int.Parse(p[0]);
-                    foodLevel = int.Parse(p[1]);
+                    string[] parts = param.Split('#');
+                    foodSum = int.Parse(parts[0]);
+                    foodLevel = int.Parse(parts[1]);
                 }
             }
         }

@@ -12,8 +12,8 @@ namespace SydaTia.Game
     public class ChefGuideCommand : AbstractGuideCommand
     {
         private IUINodeFinder m_Finder;
-        private IUINodeFinder m_Finder1;
-        private IUINodeFinder m_Finder2;
+        private IUINodeFinder m_StartFinder;
+        private IUINodeFinder m_EndFinder;
         Vector3 m_Offset;
         Button GuideBtn;
         Transform Start;
@@ -36,8 +36,8 @@ namespace SydaTia.Game
                 if (pv.Length > 2)
                 {
                     m_Finder = pv[0] as IUINodeFinder;
-                    m_Finder1 = pv[1] as IUINodeFinder;
-                    m_Finder2 = pv[2] as IUINodeFinder;
+                    m_StartFinder = pv[1] as IUINodeFinder;
+                    m_EndFinder = pv[2] as IUINodeFinder;
                 }
             }
             catch (Exception e)
@@ -49,8 +49,8 @@ namespace SydaTia.Game
         protected override void OnStart()
         {
             RectTransform target = m_Finder.FindNode(false) as RectTransform;
-            Start = m_Finder1.FindNode(false);
-            End = m_Finder2.FindNode(false);
+            Start = m_StartFinder.FindNode(false);
+            End = m_EndFinder.FindNode(false);
             // If the target is missing, it returns without opening the panel or listening for the
             // end event.
             if (target == null)

@@ -37,15 +37,15 @@ namespace SydaTia.Game
         /// Does nothing but log when the target has no Button; otherwise the panel opens over that
         /// button and its click ends the step.
         /// </summary>
-        public void ShowGuideByButton(RectTransform m_RealButton,int index ,int NextGuideId = -1)
+        public void ShowGuideByButton(RectTransform realButton,int index ,int NextGuideId = -1)
         {
-            if (m_RealButton.GetComponent<Button>())
+            if (realButton.GetComponent<Button>())
             {
                 m_IsGuide = true;
                 m_GuideIndex = index;
                 m_NextGuideId = NextGuideId;
-                TMonoSingleton<UIMgr>.S.OpenTopPanel<UIID>(UIID.MyGuidePanel, null,m_RealButton.rectTransform() );
-                m_Button = m_RealButton.GetComponent<Button>();
+                TMonoSingleton<UIMgr>.S.OpenTopPanel<UIID>(UIID.MyGuidePanel, null,realButton.rectTransform() );
+                m_Button = realButton.GetComponent<Button>();
                 m_Button.onClick.AddListener(ButtonClickCall);
 
             }

@@ -72,13 +72,13 @@ namespace SydaTia.Game
 
         private void InitTotalFarmField()
         {
-            GameObject obj = UnityEngine.Object.Instantiate(m_ResLoader.LoadSync("MapContainer") as GameObject);
-            obj.transform.SetParent(m_levelRoot);
-            obj.transform.localPosition = Vector3.zero;
-            obj.transform.localEulerAngles = Vector3.zero;
-            obj.transform.localScale = Vector3.one;
-            obj.SetActive(true);
-            m_totalMap = obj.GetComponent<TotalMap>();
+            GameObject mapContainer = UnityEngine.Object.Instantiate(m_ResLoader.LoadSync("MapContainer") as GameObject);
+            mapContainer.transform.SetParent(m_levelRoot);
+            mapContainer.transform.localPosition = Vector3.zero;
+            mapContainer.transform.localEulerAngles = Vector3.zero;
+            mapContainer.transform.localScale = Vector3.one;
+            mapContainer.SetActive(true);
+            m_totalMap = mapContainer.GetComponent<TotalMap>();
             m_totalMap.InitTotalMap();
         }
 
@@ -150,23 +150,23 @@ namespace SydaTia.Game
         public void InitVipCar()
         {
             // Registers pools only; cars and buses are taken from them in the Allocate methods.
-            GameObject _carParent = m_ResLoader.LoadSync("Carparent") as GameObject;
-            TMonoSingleton<GameObjectPoolMgr>.S.AddPool("Carparent", _carParent,2,1);
+            GameObject carPrefab = m_ResLoader.LoadSync("Carparent") as GameObject;
+            TMonoSingleton<GameObjectPoolMgr>.S.AddPool("Carparent", carPrefab,2,1);
         }
 
         public void InitBus()
         {
-            GameObject _bus = m_ResLoader.LoadSync("BusPrefab") as GameObject;
-            TMonoSingleton<GameObjectPoolMgr>.S.AddPool("BusPrefab", _bus,2,1);
+            GameObject busPrefab = m_ResLoader.LoadSync("BusPrefab") as GameObject;
+            TMonoSingleton<GameObjectPoolMgr>.S.AddPool("BusPrefab", busPrefab,2,1);
         }
 
         public void AllocateVipCar()
         {
-            GameObject _obj =  TMonoSingleton<GameObjectPoolMgr>.S.Allocate("Carparent");
-            _obj.transform.SetParent(m_carRoot);
-            _obj.transform.localPosition = Vector3.zero;
-            _obj.SetActive(true);
-            m_CarRoot = _obj.GetComponent<CarRoot>();
+            GameObject car =  TMonoSingleton<GameObjectPoolMgr>.S.Allocate("Carparent");
+            car.transform.SetParent(m_carRoot);
+            car.transform.localPosition = Vector3.zero;
+            car.SetActive(true);
+            m_CarRoot = car.GetComponent<CarRoot>();
             // The flag is set before Init so that Init already sees a VIP car as present.
             m_IsVipCarIns = true;
             m_CarRoot.Init();
@@ -184,12 +184,12 @@ namespace SydaTia.Game
 
         public void AllocateBus(int count)
         {
-            GameObject _obj =  TMonoSingleton<GameObjectPoolMgr>.S.Allocate("BusPrefab");
-            _obj.transform.SetParent(m_busRoot);
-            _obj.transform.localPosition = Vector3.zero;
-            _obj.transform.localEulerAngles = Vector3.zero;
-            _obj.SetActive(true);
-            m_Bus = _obj.GetComponent<Bus>();
+            GameObject bus =  TMonoSingleton<GameObjectPoolMgr>.S.Allocate("BusPrefab");
+            bus.transform.SetParent(m_busRoot);
+            bus.transform.localPosition = Vector3.zero;
+            bus.transform.localEulerAngles = Vector3.zero;
+            bus.SetActive(true);
+            m_Bus = bus.GetComponent<Bus>();
             // count is the number of passengers handed to the bus.
             m_Bus.Init(count);
         }
