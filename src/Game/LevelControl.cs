@@ -268,8 +268,7 @@ namespace SydaTia.Game
             }
 
             // The ratio is applied to the seat total before the cast to int.
-            int count = (int)((1 - GetGuestSpeed(DataClassHandler<PlayerInfo>.data.m_GuestLevel) / eatSpeedAll) * seatAll);
-            return count;
+            return (int)((1 - GetGuestSpeed(DataClassHandler<PlayerInfo>.data.m_GuestLevel) / eatSpeedAll) * seatAll);
         }
     }
 }
