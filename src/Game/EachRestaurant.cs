@@ -152,8 +152,8 @@ namespace SydaTia.Game
             m_UnlockBtn = transform.Find("Canvas (1)/Unlock").GetComponent<UnityEngine.UI.Button>();
             // OnDisable removes all listeners, so each enable starts with exactly one handler per
             // button.
-            m_LevelUpBtn.onClick.AddListener(new UnityEngine.Events.UnityAction(OnLevelUpBtnClick));
-            m_UnlockBtn.onClick.AddListener(new UnityEngine.Events.UnityAction(OnUnlockBtnClick));
+            m_LevelUpBtn.onClick.AddListener(OnLevelUpBtnClick);
+            m_UnlockBtn.onClick.AddListener(OnUnlockBtnClick);
         }
         private void OnDisable()
         {
