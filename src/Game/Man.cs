@@ -322,9 +322,9 @@ namespace SydaTia.Game
             }
         }
 
-        public void SetAnimation(bool force)
+        public void SetAnimation(bool isPlay)
         {
-            if (force)
+            if (isPlay)
             {
                 dotweenAnimtion.DOPlay();
             }

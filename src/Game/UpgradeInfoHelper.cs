@@ -65,10 +65,10 @@ namespace SydaTia.Game
         /// </summary>
         protected void AddItem(TDUpgradeItem data)
         {
-            UpgradeInfo obj = new UpgradeInfo();
-            obj.SetItemID(data.id);
-            obj.Init(true);
-            m_UpgradeInfoList.Add(obj);
+            UpgradeInfo info = new UpgradeInfo();
+            info.SetItemID(data.id);
+            info.Init(true);
+            m_UpgradeInfoList.Add(info);
         }
 
         public List<UpgradeInfo> GetUpgradeInfoList()
@@ -105,13 +105,13 @@ namespace SydaTia.Game
                 if(m_UpgradeInfoList[i].m_IsUnLock)
                  profit += m_UpgradeInfoList[i].GetAllPrice();
             }
-            double earnProfit = 0;
+            double guestsPerSecond = 0;
             double baseRate = 0;
             // Sums the guests-per-second of every unlocked cashier, assuming cashiers unlock in
             // index order from 0.
             for (int i=0;i<TSingleton<CashierInfoHelper>.S.GetUnlockCashier();i++)
             {
-                earnProfit += TSingleton<CashierInfoHelper>.S.GetInfoById(i).m_PeoplePerS;
+                guestsPerSecond += TSingleton<CashierInfoHelper>.S.GetInfoById(i).m_PeoplePerS;
             }
             
             //能接待的客人数
@@ -127,12 +127,12 @@ namespace SydaTia.Game
             }
             // Serving speed is capped by how many guests can be received: the smaller of the two
             // wins.
-            earnProfit = baseRate<earnProfit? baseRate:earnProfit;
+            guestsPerSecond = baseRate<guestsPerSecond? baseRate:guestsPerSecond;
 
             // Rate is scaled by 100 and truncated to int before dividing by main level times 100,
             // keeping two decimals. Example: profit 1000, rate 2.5, main level 2 gives
             // 1000*250/200 = 1250.
-            profit = profit * (int)(earnProfit*100) / (DataClassHandler<PlayerInfo>.data.GetUnlockMainLevel()*100);
+            profit = profit * (int)(guestsPerSecond*100) / (DataClassHandler<PlayerInfo>.data.GetUnlockMainLevel()*100);
 
             return profit;
         }
