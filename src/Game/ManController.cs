@@ -202,9 +202,9 @@ namespace SydaTia.Game
         /// </summary>
         public void RecycleCookerRoot()
         {
-            var num = m_RecycleCookerRoot.transform.childCount;
+            var childCount = m_RecycleCookerRoot.transform.childCount;
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < childCount; i++)
             {
                 if (m_RecycleCookerRoot.GetChild(0).transform.GetComponent<CookerWalker>())
                 {
@@ -233,9 +233,9 @@ namespace SydaTia.Game
 
         private void RecycleAllCooker()
         {
-            var num1 = m_CookerRoot.transform.childCount;
+            var childCount = m_CookerRoot.transform.childCount;
 
-            for (int i = 0; i < num1; i++)
+            for (int i = 0; i < childCount; i++)
             {
                 if (m_CookerRoot.GetChild(0).transform.GetComponent<CookerWalker>())
                 {
@@ -250,9 +250,9 @@ namespace SydaTia.Game
         /// </summary>
         private void RecycleAllMen()
         {
-            var num2 = m_ManRoot.transform.childCount;
+            var childCount = m_ManRoot.transform.childCount;
 
-            for (int i = 0; i < num2; i++)
+            for (int i = 0; i < childCount; i++)
             {
                 if (m_ManRoot.GetChild(0).transform.GetComponent<Man>())
                 {

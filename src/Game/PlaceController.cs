@@ -193,9 +193,9 @@ namespace SydaTia.Game
         {
             if (m_upgradeinfo.m_DiningTable > m_upgradeinfo.m_TableIDlist.Count)
             {
-                int num = m_upgradeinfo.m_DiningTable - m_upgradeinfo.m_TableIDlist.Count;
+                int unlockCount = m_upgradeinfo.m_DiningTable - m_upgradeinfo.m_TableIDlist.Count;
 
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < unlockCount; i++)
                 {
                     RandomUnlockPlace();
                 }

@@ -26,9 +26,9 @@ namespace SydaTia.Game
                 // The format is "roomIndex#goal", for example "4#20". Without '#', both stay 0.
                 if (param.Contains("#"))
                 {
-                    string[] p = param.Split('#');
-                    roomIndex = int.Parse(p[0]);
-                    goal = int.Parse(p[1]);
+                    string[] parts = param.Split('#');
+                    roomIndex = int.Parse(parts[0]);
+                    goal = int.Parse(parts[1]);
                 }
             }
         }

@@ -14,11 +14,11 @@ namespace SydaTia.Game
         {
             for (int i = 0; i < TDTaskCookTable.dataList.Count; i++)
             {
-                ITaskTrigger data = TSingleton<TaskFactory>.S.Create(TDTaskCookTable.dataList[i].taskType);
-                if (data != null)
+                ITaskTrigger trigger = TSingleton<TaskFactory>.S.Create(TDTaskCookTable.dataList[i].taskType);
+                if (trigger != null)
                 {
-                    data.SetParam(TDTaskCookTable.dataList[i].iD, TDTaskCookTable.dataList[i].goal);
-                    triggerList.Add(data);
+                    trigger.SetParam(TDTaskCookTable.dataList[i].iD, TDTaskCookTable.dataList[i].goal);
+                    triggerList.Add(trigger);
                 }
              }
         }

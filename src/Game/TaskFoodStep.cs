@@ -14,11 +14,11 @@ namespace SydaTia.Game
         {
             for (int i = 0; i < TDTaskFoodTable.dataList.Count; i++)
             {
-                ITaskTrigger data = TSingleton<TaskFactory>.S.Create(TDTaskFoodTable.dataList[i].taskType);
-                if (data != null)
+                ITaskTrigger trigger = TSingleton<TaskFactory>.S.Create(TDTaskFoodTable.dataList[i].taskType);
+                if (trigger != null)
                 {
-                    data.SetParam(TDTaskFoodTable.dataList[i].iD, TDTaskFoodTable.dataList[i].goal);
-                    triggerList.Add(data);
+                    trigger.SetParam(TDTaskFoodTable.dataList[i].iD, TDTaskFoodTable.dataList[i].goal);
+                    triggerList.Add(trigger);
                 }
             }
         }

@@ -14,11 +14,11 @@ namespace SydaTia.Game
         {
             for (int i = 0; i < TDTaskOtherTable.dataList.Count; i++)
             {
-                ITaskTrigger data = TSingleton<TaskFactory>.S.Create(TDTaskOtherTable.dataList[i].taskType);
-                if (data != null)
+                ITaskTrigger trigger = TSingleton<TaskFactory>.S.Create(TDTaskOtherTable.dataList[i].taskType);
+                if (trigger != null)
                 {
-                    data.SetParam(TDTaskOtherTable.dataList[i].iD, TDTaskOtherTable.dataList[i].goal);
-                    triggerList.Add(data);
+                    trigger.SetParam(TDTaskOtherTable.dataList[i].iD, TDTaskOtherTable.dataList[i].goal);
+                    triggerList.Add(trigger);
                 }
             }
         }

@@ -48,12 +48,12 @@ namespace SydaTia.Game
         private void CreateTaskTrigger(Type type)
         {
             Type[] t = { };
-            var facc = type.GetConstructor(t);
-            if (facc == null)
+            var constructor = type.GetConstructor(t);
+            if (constructor == null)
                 return;
             TSingleton<TaskFactory>.S.RegisterCreator(type.Name, () =>
              {
-                 return facc.Invoke(null) as ITaskTrigger;
+                 return constructor.Invoke(null) as ITaskTrigger;
              });
         }
 
