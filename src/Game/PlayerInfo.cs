@@ -375,11 +375,9 @@ namespace SydaTia.Game
 
 		public float GetExpProgress()
 		{
-			float f = 0;
 			// Progress is a ratio; with a zero denominator the float division yields infinity or
 			// NaN.
-			f = (float)(m_Exp / denomiter);
-			return f;
+			return (float)(m_Exp / denomiter);
 		}
 
 		#endregion

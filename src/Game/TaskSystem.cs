@@ -47,8 +47,7 @@ namespace SydaTia.Game
         /// </summary>
         private void CreateTaskTrigger(Type type)
         {
-            Type[] t = { };
-            var constructor = type.GetConstructor(t);
+            var constructor = type.GetConstructor(Type.EmptyTypes);
             if (constructor == null)
                 return;
             TSingleton<TaskFactory>.S.RegisterCreator(type.Name, () =>

@@ -76,8 +76,7 @@ namespace SydaTia.Game
             try
             {
                 // true allows non-public parameterless constructors.
-                object obj = Activator.CreateInstance(type, true);
-                return obj as UpgradeHandler;
+                return Activator.CreateInstance(type, true) as UpgradeHandler;
             }
             catch (Exception e)
             {

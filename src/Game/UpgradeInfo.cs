@@ -452,8 +452,7 @@ namespace SydaTia.Game
 				needadd = 400;
 				needadd += FoodLevel-200;
 			}
-			BigInteger add = new BigInteger(needadd) ;
-			return add;
+			return new BigInteger(needadd);
 		}
 		//获取厨师1加成百分比
 		public int GetChef1Percent()

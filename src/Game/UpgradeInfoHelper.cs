@@ -24,9 +24,8 @@ namespace SydaTia.Game
             // 使用位置约定数据
             for (int i = 0; i < itemList.Count; i++)
             {
-                TDUpgradeItem data = itemList[i];
                 // 当配置表和存档数据都被拆分出来的时候，存档数据在初始化配置表的时候就会被初始化
-                AddItem(data); // 初始化存档
+                AddItem(itemList[i]); // 初始化存档
                
             }
             return isChanged;
@@ -40,9 +39,7 @@ namespace SydaTia.Game
             List<TDUpgradeItem> itemList = TDUpgradeItemTable.dataList;
             if (TDUpgradeItemTable.dataList.Count > m_UpgradeInfoList.Count)
             {
-                int cout = m_UpgradeInfoList.Count;
-
-                for (int i = cout; i < TDUpgradeItemTable.dataList.Count; i++)
+                for (int i = m_UpgradeInfoList.Count; i < TDUpgradeItemTable.dataList.Count; i++)
                 {
                     AddItem(itemList[i]); // 初始化存档               
                 }
