@@ -525,14 +525,14 @@ namespace SydaTia.Game
 			// from FoodLevel.
 			if (UpgradeTime != 0)
 			{
-				TimeSpan nowTime = Ixberex.TimeHelper.GetPastTime(recordTime);
+				TimeSpan pastTime = Ixberex.TimeHelper.GetPastTime(recordTime);
 
-				if (nowTime.TotalSeconds >= UpgradeTime)
+				if (pastTime.TotalSeconds >= UpgradeTime)
 				{
 					UpgradeTime = 0;
 					return 0;
 				}
-				return UpgradeTime - nowTime.TotalSeconds;
+				return UpgradeTime - pastTime.TotalSeconds;
 			}
 
 			if (FoodLevel <= 10)
