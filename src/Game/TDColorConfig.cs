@@ -7,7 +7,7 @@ namespace SydaTia.Game
 
 	public class TDColorConfig
 	{
-		private EInt m_ID = (EInt)0; 
+		private EInt m_ID = 0; 
 		private string m_ColorA; 
 		private string m_ColorB; 
 		private string m_ColorC; 
@@ -20,7 +20,7 @@ namespace SydaTia.Game
 		{
 		}
 
-		public int iD{ get { return (int)m_ID; } }
+		public int iD{ get { return m_ID; } }
 		public string colorA{ get { return m_ColorA; } }
 		public string colorB{ get { return m_ColorB; } }
 		public string colorC{ get { return m_ColorC; } }
@@ -40,7 +40,7 @@ namespace SydaTia.Game
 				switch (filedIndex[filedIdx])
 				{ 
 				case 0:
-					m_ID = (EInt)dataR.ReadInt();
+					m_ID = dataR.ReadInt();
 					break;
 				case 1:
 					m_ColorA = dataR.ReadString();

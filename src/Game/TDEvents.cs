@@ -8,8 +8,8 @@ namespace SydaTia.Game
 	/// </summary>
 	public class TDEvents
 	{
-		private EInt m_ID = (EInt)0;
-		private EInt m_Type = (EInt)0;
+		private EInt m_ID = 0;
+		private EInt m_Type = 0;
 
 		public void Reset()
 		{

@@ -9,15 +9,15 @@ namespace SydaTia.Game
 	/// </summary>
 	public class TDGrassAreaD
 	{
-		private EInt m_ID = (EInt)0; 
-		private EInt m_Level = (EInt)0; 
+		private EInt m_ID = 0; 
+		private EInt m_Level = 0; 
 		private string m_Cost; 
-		private EInt m_SeatNum = (EInt)0; 
-		private EFloat m_EatTime = (EFloat)0f; 
-		private EFloat m_EatTimeSpeed = (EFloat)0f; 
+		private EInt m_SeatNum = 0; 
+		private EFloat m_EatTime = 0f; 
+		private EFloat m_EatTimeSpeed = 0f; 
 		private string m_Price; 
 		private string m_Profit; 
-		private EFloat m_Band = (EFloat)0f; 
+		private EFloat m_Band = 0f; 
 
 		public TDGrassAreaD()
 		{
@@ -27,15 +27,15 @@ namespace SydaTia.Game
 		{
 		}
 
-		public int iD{ get { return (int)m_ID; } }
-		public int level{ get { return (int)m_Level; } }
+		public int iD{ get { return m_ID; } }
+		public int level{ get { return m_Level; } }
 		public string cost{ get { return m_Cost; } }
-		public int seatNum{ get { return (int)m_SeatNum; } }
-		public float eatTime{ get { return (float)m_EatTime; } }
-		public float eatTimeSpeed{ get { return (float)m_EatTimeSpeed; } }
+		public int seatNum{ get { return m_SeatNum; } }
+		public float eatTime{ get { return m_EatTime; } }
+		public float eatTimeSpeed{ get { return m_EatTimeSpeed; } }
 		public string price{ get { return m_Price; } }
 		public string profit{ get { return m_Profit; } }
-		public float band{ get { return (float)m_Band; } }
+		public float band{ get { return m_Band; } }
 
 		/// <summary>
 		/// Reads until MoreFieldOnRow returns -1. filedIndex turns a column's position in the file
@@ -52,22 +52,22 @@ namespace SydaTia.Game
 				switch (filedIndex[filedIdx])
 				{ 
 				case 0:
-					m_ID = (EInt)dataR.ReadInt();
+					m_ID = dataR.ReadInt();
 					break;
 				case 1:
-					m_Level = (EInt)dataR.ReadInt();
+					m_Level = dataR.ReadInt();
 					break;
 				case 2:
 					m_Cost = dataR.ReadString();
 					break;
 				case 3:
-					m_SeatNum = (EInt)dataR.ReadInt();
+					m_SeatNum = dataR.ReadInt();
 					break;
 				case 4:
-					m_EatTime = (EFloat)dataR.ReadFloat();
+					m_EatTime = dataR.ReadFloat();
 					break;
 				case 5:
-					m_EatTimeSpeed = (EFloat)dataR.ReadFloat();
+					m_EatTimeSpeed = dataR.ReadFloat();
 					break;
 				case 6:
 					m_Price = dataR.ReadString();
@@ -76,7 +76,7 @@ namespace SydaTia.Game
 					m_Profit = dataR.ReadString();
 					break;
 				case 8:
-					m_Band = (EFloat)dataR.ReadFloat();
+					m_Band = dataR.ReadFloat();
 					break;
 				}
 			}

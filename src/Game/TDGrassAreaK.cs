@@ -5,15 +5,15 @@ namespace SydaTia.Game
 {
 	public class TDGrassAreaK
 	{
-		private EInt m_ID = (EInt)0;
-		private EInt m_Level = (EInt)0;
+		private EInt m_ID = 0;
+		private EInt m_Level = 0;
 		private string m_Cost;
-		private EInt m_SeatNum = (EInt)0;
-		private EFloat m_EatTime = (EFloat)0;
-		private EFloat m_EatTimeSpeed = (EFloat)0;
+		private EInt m_SeatNum = 0;
+		private EFloat m_EatTime = 0;
+		private EFloat m_EatTimeSpeed = 0;
 		private string m_Price;
 		private string m_Profit;
-		private EFloat m_Band = (EFloat)0;
+		private EFloat m_Band = 0;
 
 		public TDGrassAreaK()
 		{ 

@@ -5,11 +5,11 @@ namespace SydaTia.Game
 {
 	public class TDGuest
 	{
-		private EInt m_ID = (EInt)0;
-		private EInt m_Level = (EInt)0;
+		private EInt m_ID = 0;
+		private EInt m_Level = 0;
 		private string m_Cost;
-		private EFloat m_Num = (EFloat)0;
-		private EFloat m_NumCalc = (EFloat)0;
+		private EFloat m_Num = 0;
+		private EFloat m_NumCalc = 0;
 
 		public TDGuest()
 		{ 

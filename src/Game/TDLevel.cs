@@ -5,11 +5,11 @@ namespace SydaTia.Game
 {
 	public class TDLevel
 	{
-		private EInt m_ID = (EInt)0;
-		private EInt m_Level = (EInt)0;
+		private EInt m_ID = 0;
+		private EInt m_Level = 0;
 		private string m_Exp;
 		private string m_LevelBonus;
-		private EInt m_Sec = (EInt)0;
+		private EInt m_Sec = 0;
 
 		public TDLevel()
 		{ 

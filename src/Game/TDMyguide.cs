@@ -8,11 +8,11 @@ namespace SydaTia.Game
 	/// </summary>
 	public class TDMyguide
 	{
-		private EInt m_ID = (EInt)0;
+		private EInt m_ID = 0;
 		private string m_Key;
 		private string m_GuidePanel;
 		private string m_GuideNote;
-		private EInt m_NexGuideId = (EInt)0;
+		private EInt m_NexGuideId = 0;
 
 		public int id { get { return m_ID; } }
 		public string key { get { return m_Key; } }

@@ -9,10 +9,10 @@ namespace SydaTia.Game
 	/// </summary>
 	public class TDParksad
 	{
-		private EInt m_ID = (EInt)0;
-		private EInt m_ParkADLevel = (EInt)0;
+		private EInt m_ID = 0;
+		private EInt m_ParkADLevel = 0;
 		private string m_ParkADCost;
-		private EFloat m_TaktTime = (EFloat)0f;
+		private EFloat m_TaktTime = 0f;
 		private string m_TaktTimeText;
 
 		public TDParksad()
@@ -27,7 +27,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_ID;
+				return m_ID;
 			}
 		}
 	
@@ -35,7 +35,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_ParkADLevel;
+				return m_ParkADLevel;
 			}
 		}
 
@@ -51,7 +51,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (float)m_TaktTime;
+				return m_TaktTime;
 			}
 		}
 
@@ -79,16 +79,16 @@ namespace SydaTia.Game
 				switch(filedIndex[indexOnRow])
 				{
 				case 0:
-					m_ID = (EInt)dataR.ReadInt();
+					m_ID = dataR.ReadInt();
 					break;
 				case 1:
-					m_ParkADLevel = (EInt)dataR.ReadInt();
+					m_ParkADLevel = dataR.ReadInt();
 					break;
 				case 2:
 					m_ParkADCost = dataR.ReadString();
 					break;
 				case 3:
-					m_TaktTime = (EFloat)dataR.ReadFloat();
+					m_TaktTime = dataR.ReadFloat();
 					break;
 				case 4:
 					m_TaktTimeText = dataR.ReadString();

@@ -9,10 +9,10 @@ namespace SydaTia.Game
 	/// </summary>
 	public class TDParkspace
 	{
-		private EInt m_ID = (EInt)0;
-		private EInt m_ParkLevel = (EInt)0;
+		private EInt m_ID = 0;
+		private EInt m_ParkLevel = 0;
 		private string m_ParkCost;
-		private EInt m_ParkNum = (EInt)0;
+		private EInt m_ParkNum = 0;
 
 		public TDParkspace()
 		{
@@ -26,7 +26,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_ID;
+				return m_ID;
 			}
 		}
 	
@@ -34,7 +34,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_ParkLevel;
+				return m_ParkLevel;
 			}
 		}
 
@@ -50,7 +50,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_ParkNum;
+				return m_ParkNum;
 			}
 		}
 	
@@ -69,16 +69,16 @@ namespace SydaTia.Game
 				switch(filedIndex[indexOnRow])
 				{
 				case 0:
-					m_ID = (EInt)dataR.ReadInt();
+					m_ID = dataR.ReadInt();
 					break;
 				case 1:
-					m_ParkLevel = (EInt)dataR.ReadInt();
+					m_ParkLevel = dataR.ReadInt();
 					break;
 				case 2:
 					m_ParkCost = dataR.ReadString();
 					break;
 				case 3:
-					m_ParkNum = (EInt)dataR.ReadInt();
+					m_ParkNum = dataR.ReadInt();
 					break;
 				}				
 			}

@@ -9,7 +9,7 @@ namespace SydaTia.Game
 	/// </summary>
 	public class TDReborn
 	{
-		private EInt m_ID = (EInt)0;
+		private EInt m_ID = 0;
 		private string m_Country;
 		private string m_Flag;
 		private string m_UnlockMoney;
@@ -26,7 +26,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_ID;
+				return m_ID;
 			}
 		}
 	
@@ -70,7 +70,7 @@ namespace SydaTia.Game
 				switch(filedIndex[indexOnRow])
 				{
 				case 0:
-					m_ID = (EInt)dataR.ReadInt();
+					m_ID = dataR.ReadInt();
 					break;
 				case 1:
 					m_Country = dataR.ReadString();

@@ -61,7 +61,7 @@ namespace SydaTia.Game
 			int keyValue = memberInstance.iD;
 			if (m_DataCache.ContainsKey(keyValue))
 			{
-				Log.e(string.Format("Invaild,  TDSubwayTable Id already exists {0}", (int)keyValue));
+				Log.e(string.Format("Invaild,  TDSubwayTable Id already exists {0}", keyValue));
 			}
 			else
 			{

@@ -9,10 +9,10 @@ namespace SydaTia.Game
 	/// </summary>
 	public class TDUpgradeItem
 	{
-		private EInt m_Id = (EInt)0;
+		private EInt m_Id = 0;
 		private string m_Key;
 		private string m_Icon;
-		private EInt m_UnlockLevel = (EInt)0;
+		private EInt m_UnlockLevel = 0;
 		private string m_Description;
 		private string m_Handler;
 		private string m_ButtonUpdater;
@@ -31,7 +31,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_Id;
+				return m_Id;
 			}
 		}
 	
@@ -55,7 +55,7 @@ namespace SydaTia.Game
 		{
 			get
 			{
-				return (int)m_UnlockLevel;
+				return m_UnlockLevel;
 			}
 		}
 
@@ -115,7 +115,7 @@ namespace SydaTia.Game
 				switch(filedIndex[indexOnRow])
 				{
 				case 0:
-					m_Id = (EInt)dataR.ReadInt();
+					m_Id = dataR.ReadInt();
 					break;
 				case 1:
 					m_Key = dataR.ReadString();
@@ -124,7 +124,7 @@ namespace SydaTia.Game
 					m_Icon = dataR.ReadString();
 					break;
 				case 3:
-					m_UnlockLevel = (EInt)dataR.ReadInt();
+					m_UnlockLevel = dataR.ReadInt();
 					break;
 				case 4:
 					m_Description = dataR.ReadString();
