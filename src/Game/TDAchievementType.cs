@@ -41,11 +41,10 @@ namespace SydaTia.Game
         }
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            var dicHeadIndex = new Dictionary<string, int>{
+            return new Dictionary<string, int>{
                 { "Id", 0 },
                 { "Process", 1 },
             };
-            return dicHeadIndex;
         }
     }
 }

@@ -124,7 +124,7 @@ namespace SydaTia.Game
         /// </summary>
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            var dicHeadIndex = new Dictionary<string, int>{
+            return new Dictionary<string, int>{
                 { "ID", 0 },
                 { "Level", 1 },
                 { "UnlockCost", 2 },
@@ -139,7 +139,6 @@ namespace SydaTia.Game
                 { "CalcD", 11 },
                 { "CalcE", 12 },
             };
-            return dicHeadIndex;
         }
     }
     public static class TDCashierTable

@@ -55,13 +55,12 @@ namespace SydaTia.Game
         }
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            var dicHeadIndex = new Dictionary<string, int>{
+            return new Dictionary<string, int>{
                 { "ID", 0 },
                 { "Level", 1 },
                 { "Cost", 2 },
                 { "LevelLimit", 3 },
             };
-            return dicHeadIndex;
         }
     }
     public static class TDCashierUnlockTable

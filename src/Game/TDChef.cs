@@ -56,13 +56,12 @@ namespace SydaTia.Game
         }
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            var dicHeadIndex = new Dictionary<string, int>{
+            return new Dictionary<string, int>{
                 { "ID", 0 },
                 { "Level", 1 },
                 { "Additional", 2 },
                 { "Picture", 3 },
             };
-            return dicHeadIndex;
         }
     }
 }

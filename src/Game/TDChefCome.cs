@@ -37,11 +37,10 @@ namespace SydaTia.Game
         }
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            var dicHeadIndex = new Dictionary<string, int>{
+            return new Dictionary<string, int>{
                 { "RoomNum", 0 },
                 { "ChefNum", 1 },
             };
-            return dicHeadIndex;
         }
     }
     public static class TDChefComeTable

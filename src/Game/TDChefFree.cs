@@ -37,11 +37,10 @@ namespace SydaTia.Game
         }
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            var dicHeadIndex = new Dictionary<string, int>{
+            return new Dictionary<string, int>{
                 { "ChefLevel", 0 },
                 { "ChefLevelFree", 1 },
             };
-            return dicHeadIndex;
         }
     }
     public static class TDChefFreeTable

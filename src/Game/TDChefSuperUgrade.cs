@@ -48,12 +48,11 @@ namespace SydaTia.Game
         }
         public static Dictionary<string, int> GetFieldHeadIndex()
         {
-            var dicHeadIndex = new Dictionary<string, int>{
+            return new Dictionary<string, int>{
                 { "Minus_level", 0 },
                 { "Added_level", 1 },
                 { "Rate", 2 },
             };
-            return dicHeadIndex;
         }
     }
     public static class TDChefSuperUgradeTable
