@@ -92,7 +92,7 @@ namespace SydaTia
                     resLoader.Recycle2Cache();
                     return null;
                 }
-                GameObject instObj = (GameObject)GameObject.Instantiate(data);
+                GameObject instObj = GameObject.Instantiate(data);
                 // The loader is recycled only after instantiation, since the instance is made from
                 // the loaded asset.
                 resLoader.Recycle2Cache();
@@ -117,7 +117,7 @@ namespace SydaTia
                     resLoader.Recycle2Cache();
                     return null;
                 }
-                GameObject instObj = (GameObject)GameObject.Instantiate(data);
+                GameObject instObj = GameObject.Instantiate(data);
                 // Recycled after instantiation, as in LoadLevelRoot; returns null when the prefab
                 // has no GameplayRoot.
                 resLoader.Recycle2Cache();
