@@ -56,13 +56,13 @@ namespace SydaTia
                 // none is found.
                 if (m_PlayRoot == null)
                 {
-                    GameplayRoot obj = UnityEngine.Object.FindObjectOfType<GameplayRoot>();
+                    GameplayRoot root = UnityEngine.Object.FindObjectOfType<GameplayRoot>();
 
-                    if (obj == null)
+                    if (root == null)
                     {
-                        obj = LoadRootFromRes();
+                        root = LoadRootFromRes();
                     }
-                    m_PlayRoot = obj;
+                    m_PlayRoot = root;
 
                     if (m_PlayRoot == null)
                     {
@@ -80,19 +80,19 @@ namespace SydaTia
                 resLoader.Add2Load(path);
 
                 resLoader.LoadSync();
-                IRes unitData = ResMgr.S.GetRes(path);
-                if (unitData == null || unitData.asset == null)
+                IRes res = ResMgr.S.GetRes(path);
+                if (res == null || res.asset == null)
                 {
                     resLoader.Recycle2Cache();
                     return null;
                 }
-                GameObject data = unitData.asset as GameObject;
-                if (data == null)
+                GameObject prefab = res.asset as GameObject;
+                if (prefab == null)
                 {
                     resLoader.Recycle2Cache();
                     return null;
                 }
-                GameObject instObj = GameObject.Instantiate(data);
+                GameObject instObj = GameObject.Instantiate(prefab);
                 // The loader is recycled only after instantiation, since the instance is made from
                 // the loaded asset.
                 resLoader.Recycle2Cache();
@@ -105,19 +105,19 @@ namespace SydaTia
                 resLoader.Add2Load(path);
 
                 resLoader.LoadSync();
-                IRes unitData = ResMgr.S.GetRes(path);
-                if (unitData == null || unitData.asset == null)
+                IRes res = ResMgr.S.GetRes(path);
+                if (res == null || res.asset == null)
                 {
                     resLoader.Recycle2Cache();
                     return null;
                 }
-                GameObject data = unitData.asset as GameObject;
-                if (data == null)
+                GameObject prefab = res.asset as GameObject;
+                if (prefab == null)
                 {
                     resLoader.Recycle2Cache();
                     return null;
                 }
-                GameObject instObj = GameObject.Instantiate(data);
+                GameObject instObj = GameObject.Instantiate(prefab);
                 // Recycled after instantiation, as in LoadLevelRoot; returns null when the prefab
                 // has no GameplayRoot.
                 resLoader.Recycle2Cache();
