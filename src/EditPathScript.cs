@@ -16,13 +16,13 @@ public class EditPathScript : MonoBehaviour
 		// order.
 		this.theArray = base.GetComponentsInChildren<Transform>();
 		this.path_objs.Clear();
-		Transform[] array = this.theArray;
-		for (int i = 0; i < array.Length; i++)
+		Transform[] children = this.theArray;
+		for (int i = 0; i < children.Length; i++)
 		{
-			Transform transform = array[i];
-			if (transform != base.transform)
+			Transform child = children[i];
+			if (child != base.transform)
 			{
-				this.path_objs.Add(transform);
+				this.path_objs.Add(child);
 			}
 		}
 		for (int j = 0; j < this.path_objs.Count; j++)
@@ -31,8 +31,8 @@ public class EditPathScript : MonoBehaviour
 			// The first point gets no sphere or line.
 			if (j > 0)
 			{
-				Vector3 position2 = this.path_objs[j - 1].position;
-				Gizmos.DrawLine(position2, position);
+				Vector3 previousPosition = this.path_objs[j - 1].position;
+				Gizmos.DrawLine(previousPosition, position);
 				Gizmos.DrawSphere(position, 0.1f);
 			}
 		}

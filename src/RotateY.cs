@@ -21,14 +21,14 @@ public class RotateY : MonoBehaviour
     /// With no target given, the component's own transform spins. A spin already running is
     /// stopped first.
     /// </summary>
-    public void StartAnim(Transform m_Transform)
+    public void StartAnim(Transform target)
     {
         Stop();
-        if (m_Transform == null)
+        if (target == null)
         {
-            m_Transform = this.transform;
+            target = this.transform;
         }
-        m_Tweener = m_Transform.DORotate(new Vector3(0, -360, 0), m_Duration, RotateMode.LocalAxisAdd).SetLoops(-1).SetEase(Ease.Linear);
+        m_Tweener = target.DORotate(new Vector3(0, -360, 0), m_Duration, RotateMode.LocalAxisAdd).SetLoops(-1).SetEase(Ease.Linear);
     }
 
     public void Stop()
