@@ -170,7 +170,7 @@ namespace Ixberex
 
         private GameObject Create(string poolName)
         {
-            GameObject obj = (GameObject)Instantiate(m_Pools[poolName].prefab);
+            GameObject obj = Instantiate(m_Pools[poolName].prefab);
             m_Owner[obj] = poolName;
             return obj;
         }
