@@ -29,7 +29,7 @@ namespace UnityEngine
 
     internal static class World
     {
-        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         static readonly List<GameObject> s_Roots = new List<GameObject>();
         static readonly List<Object> s_Doomed = new List<Object>();
         static readonly List<Component> s_Filling = new List<Component>();
@@ -197,7 +197,7 @@ namespace UnityEngine
                 Type[] sig = args.Select(a => a.GetType()).ToArray();
                 for (Type t = type; m == null && t != typeof(MonoBehaviour); t = t.BaseType)
                 {
-                    m = t.GetMethod(message, Fields, null, sig, null);
+                    m = t.GetMethod(message, Declared, null, sig, null);
                 }
                 s_Messages[(type, message)] = m;
             }
@@ -377,7 +377,7 @@ namespace UnityEngine
             List<FieldInfo> list = new List<FieldInfo>();
             for (Type t = type; t != null && t != typeof(Object); t = t.BaseType)
             {
-                foreach (FieldInfo f in t.GetFields(Fields))
+                foreach (FieldInfo f in t.GetFields(Declared))
                 {
                     if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)))
                     {
