@@ -101,7 +101,7 @@ namespace SydaTia.Game
                     return;
                 }
                 SpawnCooker();
-            }, 60/TDChefComeTable.GetGuestById(DataClassHandler<PlayerInfo>.data.GetUnlockMainLevel()).chefNum, -1);
+            }, 60/TDChefComeTable.GetChefComeById(DataClassHandler<PlayerInfo>.data.GetUnlockMainLevel()).chefNum, -1);
         }
 
         public void SpawnMan()
@@ -127,7 +127,7 @@ namespace SydaTia.Game
                 maxCookLevel = 1;
             }
 
-            int levelRange = TDChefFreeTable.GetGuestById(maxCookLevel).chefLevelFree;
+            int levelRange = TDChefFreeTable.GetChefFreeById(maxCookLevel).chefLevelFree;
             // A random level from 1 to chefLevelFree inclusive.
             int level = RandomHelper.Range(1, levelRange + 1);
 

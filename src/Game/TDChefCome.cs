@@ -56,7 +56,7 @@ namespace SydaTia.Game
         /// null: an unknown id falls back to the first row, and an empty table throws
         /// ArgumentOutOfRangeException at dataList[0].
         /// </summary>
-        public static TDChefCome GetGuestById(int id)
+        public static TDChefCome GetChefComeById(int id)
         {
             for (int i = 0; i < dataList.Count; i++)
             {
@@ -89,7 +89,7 @@ namespace SydaTia.Game
         }
         /// <summary>
         /// Keyed by roomNum. A repeated room logs an error and only the first row is kept, so
-        /// GetGuestById and GetData agree on the match.
+        /// GetChefComeById and GetData agree on the match.
         /// </summary>
         private static void OnAddRow(TDChefCome memberInstance)
         {

@@ -56,7 +56,7 @@ namespace SydaTia.Game
         /// null, so a caller cannot tell a miss from a real match; an empty table throws at
         /// dataList[0].
         /// </summary>
-        public static TDChefFree GetGuestById(int id)
+        public static TDChefFree GetChefFreeById(int id)
         {
             for (int i = 0; i < dataList.Count; i++)
             {
@@ -110,7 +110,7 @@ namespace SydaTia.Game
         public static int count { get { return m_DataCache.Count; } }
         public static List<TDChefFree> dataList { get { return m_DataList; } }
         /// <summary>
-        /// Returns null with a warning for a missing level; GetGuestById falls back to the first
+        /// Returns null with a warning for a missing level; GetChefFreeById falls back to the first
         /// row instead.
         /// </summary>
         public static TDChefFree GetData(int key)
