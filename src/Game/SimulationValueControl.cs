@@ -55,7 +55,7 @@ namespace SydaTia.Game
         /// <summary>
         /// 暴击倍数
         /// </summary>
-        public MultipleValueWrap BultgangValue = new MultipleValueWrap(1);
+        public MultipleValueWrap CritValue = new MultipleValueWrap(1);
 
         public MultipleValueWrap hammerSpeed = new MultipleValueWrap(1);
 
