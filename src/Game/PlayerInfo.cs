@@ -103,7 +103,7 @@ namespace SydaTia.Game
 				m_ChefInfo = new ChefInfo();
 				m_ChefInfo.InitMyInfo();
 			}
-			m_DiamondCount = (EInt)0;
+			m_DiamondCount = 0;
 			m_Exp = 0;
 			m_UnLockMainLevel = 1;
 			m_ParkLevel = 1;
@@ -339,19 +339,19 @@ namespace SydaTia.Game
 		#region 钻石
 		public void AddDiamondCount(int Diamond)
 		{
-			m_DiamondCount = (EInt)((int)m_DiamondCount + Diamond);
+			m_DiamondCount = m_DiamondCount + Diamond;
 
 			// Diamonds are clamped at zero when spending exceeds the balance.
-			if ((int)m_DiamondCount <= 0)
+			if (m_DiamondCount <= 0)
 			{
-				m_DiamondCount = (EInt)0;
+				m_DiamondCount = 0;
 			}
 			SetDataDirty();
 		}
 
 		public int GetDiamondCount()
 		{
-			return (int)m_DiamondCount;
+			return m_DiamondCount;
 		}
 
 		#endregion
